@@ -1,0 +1,884 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+
+public partial class guiMenu : MonoBehaviour
+{
+    /// <summary>
+    /// Draws the title bar, right-aligned box and the mode-specific button. The method switches
+    /// GUI.skin to topAreaSkin and ends by switching to homescreenSkin, whatever skin was active
+    /// before.
+    /// </summary>
+    public virtual void drawTopBar()
+    {
+        GUI.skin = this.topAreaSkin;
+        GUI.Box(new Rect(0f, 0f, (float) Screen.width, (float) this.topBarHeight), string.Empty, "BarBackground");
+        float width = 179f * this.guiModifier();
+        float num2 = 32f * this.guiModifier();
+        // Keeps the box 10 units from the right edge and centres it vertically. At guiModifier 1
+        // on a 1024-wide screen it starts at x = 1024 - 10 - 179 = 835.
+        GUI.Box(new Rect((((float) Screen.width) - (10f * this.guiModifier())) - width, (((float) this.topBarHeight) - num2) / 2f, width, num2), string.Empty, "VB");
+        // The title is measured so the mode button starts 20 units after its end, whatever the
+        // title length.
+        float x = GUI.skin.GetStyle("Label").CalcSize(new GUIContent(this.titleString)).x;
+        GUI.Label(new Rect(10f * this.guiModifier(), 0f, x, (float) this.topBarHeight), this.titleString);
+        if (this.mockup_reviewPageMode == "index")
+        {
+            if (this.checklistOpen)
+            {
+                // While the checklist is open the select button is drawn but cannot be pressed.
+                // Both GUI.enabled and GUI.color are put back right after, so later controls are
+                // unaffected.
+                GUI.enabled = false;
+                GUI.color = new Color(1f, 1f, 1f, 2f);
+            }
+            if (GUI.Button(new Rect((20f * this.guiModifier()) + x, (((float) this.topBarHeight) - (23f * this.guiModifier())) / 2f, 100f * this.guiModifier(), 23f * this.guiModifier()), string.Empty, "SelectUnitBtn"))
+            {
+                this.showSystemsBox = !this.showSystemsBox;
+            }
+            if (this.checklistOpen)
+            {
+                GUI.enabled = true;
+                GUI.color = new Color(1f, 1f, 1f, 1f);
+            }
+        }
+        else if (this.mockup_reviewPageMode == "notecard_menu")
+        {
+            // Edit/Done only toggles when there is no keyboard or it is inactive. This keeps the
+            // edit state from flipping while text is being typed.
+            if (GUI.Button(new Rect((20f * this.guiModifier()) + x, (((float) this.topBarHeight) - (23f * this.guiModifier())) / 2f, 54f * this.guiModifier(), 23f * this.guiModifier()), string.Empty, !this.editingNotecards ? "EditBtn" : "DoneBtn") && (RuntimeServices.EqualityOperator(this.keyboard, null) || !this.keyboard.active))
+            {
+                this.editingNotecards = !this.editingNotecards;
+            }
+        }
+        GUI.skin = this.homescreenSkin;
+    }
+
+    /// <summary>
+    /// The rect height worked out first must grow by the same conditions, in the same order, as the
+    /// buttons drawn inside the group below. If one side changes without the other, buttons spill
+    /// outside the group and Touch mis-reports the tools area.
+    /// </summary>
+    public virtual void joyToolsExplore()
+    {
+        // num is the running vertical offset inside the group. It grows by one row (num2) after
+        // each button.
+        int num = 0;
+        float num2 = 32f * this.guiModifier();
+        float y = 55f * this.guiModifier();
+        if (this.mockup_reviewPageMode.Contains("quiz"))
+        {
+            this.joyToolsRect.x = 30f * this.guiModifier();
+        }
+        else
+        {
+            this.joyToolsRect.x = 280f * this.guiModifier();
+        }
+        this.joyToolsRect.y = this.topBarHeight + (15f * this.guiModifier());
+        this.joyToolsRect.width = 130f * this.guiModifier();
+        // The base height is the top offset plus one row for Refresh View. At guiModifier 1 in a
+        // normal scene, outside a quiz, in single-select mode: 55 + 32 + 96 + 32 + 64 = 279.
+        this.joyToolsRect.height = y + num2;
+        if (!this.endOfScene && (this.selectionFunctionsReference.lastSelectedObject != null))
+        {
+            if (this.isNormalScene())
+            {
+                this.joyToolsRect.height += num2 * 3f;
+            }
+            if (!this.quizFlag)
+            {
+                if (!this.mainScriptReference.shiftDown)
+                {
+                    this.joyToolsRect.height += num2;
+                }
+                else
+                {
+                    this.joyToolsRect.height += num2 * 2f;
+                }
+            }
+            if (this.isNormalScene())
+            {
+                this.joyToolsRect.height += num2 * 2f;
+            }
+        }
+        // Touch tests this same rect, so it must be assigned before it is used there.
+        GUI.BeginGroup(this.joyToolsRect);
+        GUI.skin = this.popupsSkin;
+        float width = 108f * this.guiModifier();
+        float height = 18f * this.guiModifier();
+        float x = 11f * this.guiModifier();
+        Rect position = new Rect(0f, 0f, 1f, 1f);
+        if (GUI.Button(new Rect(x, y + num, width, height), "Refresh View"))
+        {
+            base.StartCoroutine(this.timelineManagerFunctionsReference.initTimeline(this.quickviewsTimeline));
+            this.toolsFlag = false;
+        }
+        // The row step is truncated to int. With a fractional guiModifier the rows can drift
+        // slightly against the float height computed above.
+        num += (int) num2;
+        if (!this.endOfScene && (this.selectionFunctionsReference.lastSelectedObject != null))
+        {
+            if (this.isNormalScene())
+            {
+                if (GUI.Button(new Rect(x, y + num, width, height), "Show"))
+                {
+                    this.guiFunctionsReference.solidSelectedObjects();
+                    this.guiFunctionsReference.showSelectedObjects();
+                }
+                num += (int) num2;
+                if (GUI.Button(new Rect(x, y + num, width, height), "Fade"))
+                {
+                    this.guiFunctionsReference.showSelectedObjects();
+                    this.guiFunctionsReference.transparentSelectedObjects();
+                }
+                num += (int) num2;
+                if (GUI.Button(new Rect(x, y + num, width, height), "Hide"))
+                {
+                    this.guiFunctionsReference.hideSelectedObjects();
+                }
+                num += (int) num2;
+            }
+            if (!this.quizFlag)
+            {
+                if (!this.mainScriptReference.shiftDown)
+                {
+                    if (GUI.Button(new Rect(x, y + num, width, height), "Multiple Select"))
+                    {
+                        this.mainScriptReference.shiftDown = true;
+                        this.toolsFlag = false;
+                    }
+                    num += (int) num2;
+                }
+                else
+                {
+                    if (GUI.Button(new Rect(x, y + num, width, height), "Single Select"))
+                    {
+                        this.mainScriptReference.shiftDown = false;
+                        this.toolsFlag = false;
+                    }
+                    num += (int) num2;
+                    if (GUI.Button(new Rect(x, y + num, width, height), "Deselect All"))
+                    {
+                        this.selectionFunctionsReference.deselectAll(string.Empty);
+                    }
+                    num += (int) num2;
+                }
+            }
+            if (this.isNormalScene())
+            {
+                if (GUI.Button(new Rect(x, y + num, width, height), "Fade Others"))
+                {
+                    this.guiFunctionsReference.transparentOthers("unity");
+                    this.toolsFlag = false;
+                }
+                num += (int) num2;
+                if (GUI.Button(new Rect(x, y + num, width, height), "Hide Others"))
+                {
+                    this.guiFunctionsReference.hideOthers("unity");
+                    this.toolsFlag = false;
+                }
+                num += (int) num2;
+            }
+        }
+        GUI.EndGroup();
+        GUI.skin = this.homescreenSkin;
+    }
+
+    /// <summary>
+    /// Returns true for the Digestive and Muscular systems whatever the target. For other systems
+    /// it returns false only when the current target is one of the listed names. An empty target,
+    /// for example when no chapter or section is selected, counts as normal.
+    /// </summary>
+    public virtual bool isNormalScene()
+    {
+        string text = string.Empty;
+        if (this.quizFlag)
+        {
+            text = this.referenceManager.quizManager().chosenQuiz.shortName;
+        }
+        else if ((this.selectedChapterIndex >= 0) && (this.selectedSectionIndex >= 0))
+        {
+            // lastSelectedChapterIndex takes precedence whenever it is not -1.
+            text = this.selectedSystem.sections[(this.lastSelectedChapterIndex != -1) ? this.lastSelectedChapterIndex : this.selectedChapterIndex].nodes[this.selectedSectionIndex].target;
+        }
+        return !((this.selectedSystem.name != "Digestive") && (this.selectedSystem.name != "Muscular") &&
+            ((text == "Integumentary System Dissection") || (text == "Hair Structure") || (text == "Sudoriferous Glands") ||
+             (text == "Sebaceous Glands") || (text == "Dermis Layers") || (text == "Epidermis Cells") ||
+             (text == "Epidermis Layers") || (text == "Skin Layers") || (text == "Papillae Dissection") ||
+             (text == "Tongue Dissection") || (text == "Cochlea Dissection") || (text == "Tongue Nervous") ||
+             (text == "Papillae") || (text == "Cochlea Cross Section") || (text == "Organ of Corti") ||
+             (text == "Touch Receptors") || (text == "Skin Cross-Section")));
+    }
+
+    /// <summary>
+    /// Records that a quick view was opened and queues its timeline for the next update.
+    /// </summary>
+    public virtual void openSubview(string target)
+    {
+        bool flag = false;
+        // A target is added only once. readyForLastQV is set when the number of distinct targets
+        // reaches the number of qvButtons.
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.buttonsPressed);
+        while (enumerator.MoveNext())
+        {
+            object current = enumerator.Current;
+            string str = (string) RuntimeServices.Coerce(current, typeof(string));
+            if (str == target)
+            {
+                flag = true;
+                break;
+            }
+        }
+        if (!flag)
+        {
+            this.buttonsPressed.Add(target);
+            if (this.buttonsPressed.Count == this.qvButtons.Count)
+            {
+                this.readyForLastQV = true;
+            }
+        }
+        int index = 0;
+        // The views list comes from the last selected system when that index is set, otherwise
+        // from the current one.
+        object obj3 = this.viewsHash[(this.lastSelectedSystemIndex != -1) ? this.systems[this.lastSelectedSystemIndex].name : this.systems[this.selectedSystemIndex].name];
+        List<quickviewsObject> list = (List<quickviewsObject>) RuntimeServices.Coerce(obj3, typeof(List<quickviewsObject>));
+        // The loop leaves index at the first entry whose shortName matches target. The list[index]
+        // reads below rely on target being present.
+        for (index = 0; index < list.Count; index++)
+        {
+            if (list[index].shortName == target)
+            {
+                break;
+            }
+        }
+        // Below the threshold, any loaded component is removed and the joystick and wheel are
+        // hidden. The stored value is then raised to 0x19, so this block does not run again until
+        // the value is lowered elsewhere.
+        if (PlayerPrefs.GetInt("_load_content") < 0x16)
+        {
+            if (GameObject.Find("component") != null)
+            {
+                this.selectionFunctionsReference.deselectAll("placeholder");
+                UnityEngine.Object.Destroy(GameObject.Find("component"));
+            }
+            this.mainScriptReference.joystick.renderer.enabled = false;
+            this.mainScriptReference.wheel.guiTexture.enabled = false;
+            this.loadedCurrentScene = false;
+            PlayerPrefs.SetInt("_load_content", 0x19);
+        }
+        this.endOfScene = false;
+        if (!this.loadedCurrentScene)
+        {
+            this.setSpinnerImages();
+        }
+        this.quickviewsScale = list[index].originalSize * this.guiModifier();
+        // The parent timeline is captured only the first time, while it is still empty. Repeated
+        // subviews therefore keep pointing back to the original timeline.
+        if (this.parentQuickviewsTimeline == string.Empty)
+        {
+            this.parentQuickviewsTimeline = this.quickviewsTimeline;
+        }
+        this.quickviewsTimeline = list[index].timeline;
+        // The timeline is not started here. The flag defers initTimeline to the next update.
+        this.callInitTimelineOnNextUpdate = true;
+        this.lastQuickviewsSelection = this.quickviewsSelection;
+        this.quickviewsFullName = list[index].fullName;
+        this.quickviewsSelection = string.Empty;
+    }
+
+    /// <summary>
+    /// Lays out one breadcrumb entry per ancestor and stores rects and texts by ancestor index.
+    /// Index 0 is obj itself.
+    /// </summary>
+    public virtual void establishBreadcrumbTrail(GameObject obj, bool soundExists)
+    {
+        int num;
+        int num2;
+        int num3 = 0;
+        float breadcrumbHeight = 0f;
+        float num5 = 2f * this.guiModifier();
+        float num6 = 0f;
+        float num7 = 16f * this.guiModifier();
+        float num8 = 45f * this.guiModifier();
+        GameObject obj2 = null;
+        if (obj != null)
+        {
+            obj2 = obj;
+            // The ancestor chain is rebuilt only when the object changes. Layout is still
+            // recomputed on every call.
+            if (obj != this.lastBreadcrumbObj)
+            {
+                this.ancestorList = new UnityScript.Lang.Array();
+                // obj must sit below an object named "Anatomy". The walk stops at the direct child
+                // of "Anatomy", which becomes the last entry.
+                while (obj2.transform.parent.name != "Anatomy")
+                {
+                    this.ancestorList[this.ancestorList.length] = obj2;
+                    obj2 = obj2.transform.parent.gameObject;
+                }
+                this.lastBreadcrumbObj = obj;
+            }
+            breadcrumbHeight = 0f;
+            num6 = this.topBarHeight;
+            num2 = 0;
+            this.bcRect = new Rect[this.ancestorList.length];
+            this.bcText = new string[this.ancestorList.length];
+            // Iterates from the outermost ancestor to the selected object, so entries are laid out
+            // left to right.
+            for (int i = this.ancestorList.length - 1; i >= 0; i--)
+            {
+                string name = ((GameObject) this.ancestorList[i]).name;
+                if (name.IndexOf("#") != -1)
+                {
+                    // Anything from the first '#' on is dropped from the label. For example
+                    // "Aorta#2" becomes "Aorta".
+                    name = name.Substring(0, name.IndexOf("#"));
+                }
+                name = name.Replace("[", "(");
+                name = name.Replace("]", ")");
+                if (i == 0)
+                {
+                    // The selected object (index 0) is measured in the bold style, matching how it
+                    // is drawn.
+                    num = (int) GUI.skin.GetStyle("BarTextBold").CalcSize(new GUIContent(name)).x;
+                }
+                else
+                {
+                    num = (int) GUI.skin.GetStyle("BarText").CalcSize(new GUIContent(name)).x;
+                }
+                // The selected entry reserves 32 units for the definition button, plus another 32
+                // when a sound button is shown.
+                if (i == 0)
+                {
+                    if (soundExists)
+                    {
+                        num += (int) (32f * this.guiModifier());
+                    }
+                }
+                if (i == 0)
+                {
+                    num += (int) (32f * this.guiModifier());
+                }
+                // Wraps to a new row when the next entry plus the 16-unit gap would pass the right
+                // edge. Rows after the first lose a further 45 units. At modifier 1, width 1024
+                // and sideWidth 200, the first row's limit is 822 and later rows' limit is 777.
+                if (((breadcrumbHeight + num) + num7) > (((Screen.width - this.sideWidth) - num5) - ((num6 != this.topBarHeight) ? num8 : 0f)))
+                {
+                    num2++;
+                    breadcrumbHeight = 0f;
+                    num6 += this.breadcrumbHeight;
+                }
+                // The local named breadcrumbHeight holds the running x offset within the current
+                // row, and num6 holds the row's y.
+                Rect rect = new Rect((breadcrumbHeight + this.sideWidth) + num5, num6, (float) num, (float) this.breadcrumbHeight);
+                this.bcRect[i] = rect;
+                this.bcText[i] = name;
+                breadcrumbHeight += (float) (num + num7);
+            }
+            // breadcrumbRows counts extra rows only, so the drawn height is breadcrumbHeight *
+            // (breadcrumbRows + 1).
+            this.breadcrumbRows = num2;
+        }
+    }
+
+    /// <summary>
+    /// Returns -1 for content that needs no purchase and 0 for content behind the purchase. Unknown
+    /// names return -1.
+    /// </summary>
+    public virtual int getSystemDLC(string str)
+    {
+        int num = -1;
+        string str2 = str;
+        if (str2 == "Circulatory (Cardiovascular) System")
+        {
+            return 0;
+        }
+        if (str2 == "Digestive System")
+        {
+            return 0;
+        }
+        if (str2 == "Endocrine System")
+        {
+            return 0;
+        }
+        if (str2 == "Integumentary (Skin) System")
+        {
+            return 0;
+        }
+        if (str2 == "Lymphatic System")
+        {
+            return 0;
+        }
+        if (str2 == "Muscular System")
+        {
+            return 0;
+        }
+        if (str2 == "Nervous System")
+        {
+            return 0;
+        }
+        if (str2 == "Reproductive System")
+        {
+            return 0;
+        }
+        if (str2 == "Respiratory System")
+        {
+            return -1;
+        }
+        if (str2 == "Skeletal System")
+        {
+            return 0;
+        }
+        if (str2 == "Urinary System")
+        {
+            return 0;
+        }
+        return -1;
+    }
+
+    public virtual void displayBreadcrumb(GameObject obj)
+    {
+        GUI.skin = this.topAreaSkin;
+        float x = 0f;
+        bool flag = false;
+        float num2 = 45f * this.guiModifier();
+        if (obj != null)
+        {
+            flag = this.referenceManager.proMan().doesSoundExistForObject(obj.name);
+            // The trail is re-laid out when the object changes or the stored width differs from
+            // the available width.
+            if ((obj != this.lastBreadcrumbObj) || (this.lastBreadcrumbWidth != (Screen.width - this.sideWidth) - num2))
+            {
+                this.lastBreadcrumbWidth = Screen.width;
+                this.establishBreadcrumbTrail(obj, flag);
+            }
+            // A null layout clears lastBreadcrumbObj, forcing a rebuild on the next call.
+            if (this.bcRect == null)
+            {
+                this.lastBreadcrumbObj = null;
+            }
+            else
+            {
+                GUI.Box(new Rect((float) this.sideWidth, (float) this.topBarHeight, (float) ((Screen.width - this.sideWidth) - num2), (float) (this.breadcrumbHeight * (this.breadcrumbRows + 1))), string.Empty, "BreadcrumbBackground");
+                // The last entry is the top-level system under "Anatomy", so purchase state is
+                // decided by the system name.
+                int num3 = this.getSystemDLC(this.bcText[this.bcRect.Length - 1]);
+                bool flagx = (num3 == -1) || this.referenceManager.freemiumMan().isPurchased();
+                Color color = GUI.color;
+                if (!flagx)
+                {
+                    // Locked trails are drawn at half opacity. The original colour is restored
+                    // after the entries are drawn.
+                    GUI.color = new Color(1f, 1f, 1f, 0.5f);
+                }
+                int i = this.bcRect.Length - 1;
+                // Only ancestors are clickable for navigation. The loop stops before index 0,
+                // which is the selected object itself.
+                for (; i > 0; i--)
+                {
+                    if (GUI.Button(this.bcRect[i], this.bcText[i], "BarText"))
+                    {
+                        // While drawing is open a click only shows a warning and never navigates.
+                        if (this.drawOpen)
+                        {
+                            this.showingDrawPopupWarning = true;
+                        }
+                        else if (flagx)
+                        {
+                            // Showing happens before selecting, both by transform instance id.
+                            // lastSelectedObject is then set directly.
+                            this.visibilityFunctionsReference.showObjectByID(((GameObject) this.ancestorList[i]).transform.GetInstanceID().ToString());
+                            this.selectionFunctionsReference.selectObjectByID(((GameObject) this.ancestorList[i]).transform.GetInstanceID().ToString());
+                            this.selectionFunctionsReference.lastSelectedObject = (GameObject) this.ancestorList[i];
+                        }
+                        else
+                        {
+                            this.openInAppPurchase(num3);
+                        }
+                    }
+                    // Puts a '>' separator 4 units after each ancestor.
+                    GUI.Label(new Rect((this.bcRect[i].x + this.bcRect[i].width) + 4f, this.bcRect[i].y - 2f, 8f, (float) this.breadcrumbHeight), ">", "BarTextArrow");
+                }
+                // The bold label is narrowed by the space that establishBreadcrumbTrail reserved
+                // for the buttons: 64 units with sound, 32 without.
+                if (GUI.Button(new Rect(this.bcRect[0].x, this.bcRect[0].y, this.bcRect[0].width - ((i == 0 && flag) ? (64f * this.guiModifier()) : (32f * this.guiModifier())), this.bcRect[0].height), this.bcText[0], "BarTextBold"))
+                {
+                }
+                GUI.color = color;
+                float num5 = 22f * this.guiModifier();
+                float num6 = 19f * this.guiModifier();
+                float num7 = 24f * this.guiModifier();
+                float num8 = 19f * this.guiModifier();
+                if (flag && GUI.Button(new Rect((this.bcRect[0].x + this.bcRect[0].width) - (num5 + (32f * this.guiModifier())), this.bcRect[0].y - ((num6 - this.bcRect[0].height) / 2f), num5, num6), string.Empty, "SoundBtn"))
+                {
+                    // The sound name is the part of the object name after the first '~', with
+                    // every '@' removed. For example "A~b@c" plays "bc". Names without '~' play
+                    // nothing.
+                    int index = obj.name.IndexOf("~");
+                    string soundName = null;
+                    if (index != -1)
+                    {
+                        soundName = obj.name.Substring(index + 1, obj.name.Length - (index + 1));
+                        soundName = soundName.Replace("@", string.Empty);
+                        this.referenceManager.proMan().playSound(soundName);
+                    }
+                }
+                if (GUI.Button(new Rect((this.bcRect[0].x + this.bcRect[0].width) - num7, this.bcRect[0].y - ((num8 - this.bcRect[0].height) / 2f), num7, num8), string.Empty, "DefinitionBtn"))
+                {
+                    if (this.drawOpen)
+                    {
+                        this.showingDrawPopupWarning = true;
+                    }
+                    else
+                    {
+                        this.definitionsOpen = !this.definitionsOpen;
+                        this.definitionScrollPos = Vector2.zero;
+                        // Opening or closing definitions always closes the checklist, and the
+                        // joystick and wheel are hidden if it was open.
+                        if (this.checklistOpen)
+                        {
+                            this.mainScriptReference.wheel.guiTexture.enabled = false;
+                            this.mainScriptReference.joystick.renderer.enabled = false;
+                        }
+                        this.checklistOpen = false;
+                        // checklistOpen was just set to false, so this always stores 0.
+                        PlayerPrefs.SetInt("_savedReviewChecklist", !this.checklistOpen ? 0 : 1);
+                    }
+                }
+            }
+        }
+        GUI.skin = this.vbSkin;
+    }
+
+    /// <summary>
+    /// Lists the names, one per line, of objects without sounds. Recursion goes only into objects
+    /// that have no renderer, so children of rendered meshes are not checked.
+    /// </summary>
+    public virtual string determineAllMissingSounds(GameObject obj)
+    {
+        string str = string.Empty;
+        if (!this.referenceManager.proMan().doesSoundExistForObject(obj.name))
+        {
+            str = obj.name + "\n";
+        }
+        if (obj.transform.renderer == null)
+        {
+            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
+            while (enumerator.MoveNext())
+            {
+                object current = enumerator.Current;
+                Transform transform = (Transform) RuntimeServices.Coerce(current, typeof(Transform));
+                str = str + this.determineAllMissingSounds(transform.gameObject);
+                UnityRuntimeServices.Update(enumerator, transform);
+            }
+        }
+        return str;
+    }
+
+    public virtual string determineAllMissingDefinitions(GameObject obj)
+    {
+        string str = string.Empty;
+        string id = this.utilityFunctionsReference.getID(obj);
+        id = id.Replace("@", string.Empty);
+        // The lookup key is the object's ID with '@' removed, the same stripping used for sound
+        // names.
+        if (RuntimeServices.EqualityOperator(this.systemLoadingBarReference.definitionsHash[id], null))
+        {
+            str = obj.name + "\n";
+        }
+        if (obj.transform.renderer == null)
+        {
+            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
+            while (enumerator.MoveNext())
+            {
+                object current = enumerator.Current;
+                Transform transform = (Transform) RuntimeServices.Coerce(current, typeof(Transform));
+                str = str + this.determineAllMissingDefinitions(transform.gameObject);
+                UnityRuntimeServices.Update(enumerator, transform);
+            }
+        }
+        return str;
+    }
+
+    public virtual bool isBlockingPopupShowing() =>
+        this.reviewFlag || this.contactFlag || this.storeFlag || this.moreFlag || this.helpFlag || this.searchFlag || this.showSearchResults || this.checklistOpen || this.drawOpen;
+
+    /// <summary>
+    /// Returns true while a search runs and, through touchWhileSearching, once more after it when
+    /// no touches remain. This swallows the release of a touch that began during the search.
+    /// </summary>
+    public virtual bool touchingSearchResults()
+    {
+        bool flag = true;
+        Vector3 vector = new Vector3();
+        if (Input.touchCount == 1)
+        {
+            // With exactly one touch its position is used. Otherwise the mouse position is used,
+            // including for multi-touch.
+            vector = (Vector3) Input.touches[0].position;
+        }
+        else
+        {
+            vector = Input.mousePosition;
+        }
+        if ((this.touchWhileSearching == flag) && (Input.touchCount == 0))
+        {
+            this.touchWhileSearching = false;
+            return true;
+        }
+        if (this.searchFunctionsReference.isSearching() == flag)
+        {
+            this.touchWhileSearching = true;
+            return true;
+        }
+        // Input y runs bottom-up while rects are top-down, so the rect edges are flipped with
+        // Screen.height.
+        if (this.showSearchResults && (vector.x >= this.searchResultsRect.x) && (vector.x <= (this.searchResultsRect.x + this.searchResultsRect.width)) && (vector.y <= (((float) Screen.height) - this.searchResultsRect.y)) && (vector.y > (((float) Screen.height) - (this.searchResultsRect.y + this.searchResultsHeight))))
+        {
+            // isStillOnSearch is only ever set to true here, so after one hit this method keeps
+            // returning true.
+            this.isStillOnSearch = true;
+            return true;
+        }
+        return this.isStillOnSearch;
+    }
+
+    public virtual bool isExitingQuiz() => 
+        this.exitingQuizPrompt;
+
+    /// <summary>
+    /// Returns true when the current press belongs to the interface rather than the 3D view.
+    /// Without a touch or a left mouse press it returns false. The checks run in order, and the
+    /// first match wins.
+    /// </summary>
+    public virtual bool Touch(bool excludeNav)
+    {
+        if ((Input.touchCount >= 1) || Input.GetMouseButton(0))
+        {
+            Vector3 vector = new Vector3();
+            if (Input.touchCount == 1)
+            {
+                vector = (Vector3) Input.touches[0].position;
+            }
+            else
+            {
+                vector = Input.mousePosition;
+            }
+            float screenHeight = (float) Screen.height;
+            // Resetting the filmstrip is a side effect that runs before any interface test can
+            // return.
+            if ((this.filmstripCurrentTime >= 0) && (vector.x > 250f) && (vector.y < this.currentBottomHeight))
+            {
+                this.filmstripCurrentTime = -1;
+            }
+            // In select modes the bottom 172 units of the screen belong to the interface.
+            if (this.mockup_reviewPageMode.Contains("select") && (vector.y < (172f * this.guiModifier())))
+            {
+                return true;
+            }
+            if (this.showQuizRecordFromMenu || this.showQuizResultsFromRecord)
+            {
+                return true;
+            }
+            if (this.reviewFlag || this.contactFlag || this.moreFlag || this.storeFlag)
+            {
+                return true;
+            }
+            if (this.referenceManager.quizManager().showingFinalResults)
+            {
+                return true;
+            }
+            if ((this.mockup_reviewPageMode == "index") || (this.mockup_reviewPageMode == "search") || (this.mockup_reviewPageMode == "notecard_menu") ||
+                (this.mockup_reviewPageMode == "mc_quiz") || (this.mockup_reviewPageMode == "mc_quiz_review") || (this.mockup_reviewPageMode == "toc") ||
+                (this.mockup_reviewPageMode == "quiz_toc") || (this.mockup_reviewPageMode == "system") || (this.mockup_reviewPageMode == "quiz_system"))
+            {
+                return true;
+            }
+            if (this.exitingQuizPrompt)
+            {
+                return true;
+            }
+            if (this.tipsShowing || this.onHomeScreen || this.onMediaScreen || this.onReviewScreen || this.endOfScene || this.sliderPressed || this.marketingOpen)
+            {
+                return true;
+            }
+            if (this.displayedImage != null)
+            {
+                return true;
+            }
+            if (vector.x <= this.sideWidth)
+            {
+                return true;
+            }
+            if (vector.y <= this.currentBottomHeight)
+            {
+                return true;
+            }
+            if (vector.y >= (screenHeight - this.topBarHeight))
+            {
+                return true;
+            }
+            if (this.checklistOpen)
+            {
+                return true;
+            }
+            // This is a band in the left column, centred on the space between the top bar and the
+            // bottom area. It spans from 76.5 units above that centre to 229.5 units below it.
+            if ((vector.x > this.sideWidth) && (vector.x <= (276f * this.guiModifier())) &&
+                (vector.y <= (screenHeight - ((((Screen.height - this.topBarHeight) - this.currentBottomHeight) / 2) - (229.5f * this.guiModifier())))) &&
+                (vector.y >= (screenHeight - ((((Screen.height - this.topBarHeight) - this.currentBottomHeight) / 2) + (76.5f * this.guiModifier())))))
+            {
+                return true;
+            }
+            if (this.onLastQV && this.readyForLastQV && !this.checklistOpen && !this.definitionsOpen && (vector.x >= this.lastQVRect.x) && (vector.x <= (this.lastQVRect.x + this.lastQVRect.width)) && ((screenHeight - vector.y) >= this.lastQVRect.y))
+            {
+                return true;
+            }
+            // The 39-unit square 45 units from the right edge, 20 units below the top bar, is
+            // tested in top-down coordinates.
+            if (this.isInsideRect(new Vector2(vector.x, screenHeight - vector.y), new Rect(((float) Screen.width) - (45f * this.guiModifier()), ((float) this.topBarHeight) + (20f * this.guiModifier()), 39f * this.guiModifier(), 39f * this.guiModifier())))
+            {
+                return true;
+            }
+            // touchingSearchResults changes touchWhileSearching and isStillOnSearch, so it is only
+            // reached when none of the earlier checks matched.
+            if (this.touchingSearchResults())
+            {
+                return true;
+            }
+            if ((vector.x > this.joyToolsRect.x) && (vector.x < (this.joyToolsRect.x + this.joyToolsRect.width)) && (vector.y > ((screenHeight - this.joyToolsRect.y) - this.joyToolsRect.height)) && (vector.y < (screenHeight - this.joyToolsRect.y)))
+            {
+                return true;
+            }
+            if (this.referenceManager.telestrater().telestraterIsActive())
+            {
+                return true;
+            }
+            if (this.autoOffConfirm)
+            {
+                return true;
+            }
+            if (vector.y >= (screenHeight - this.topBarHeight))
+            {
+                return true;
+            }
+            if (this.selectionFunctionsReference.lastSelectedObject != null)
+            {
+                // With a selection, the breadcrumb rows under the top bar count as interface,
+                // using the row count from the last layout.
+                if ((vector.y <= (screenHeight - this.topBarHeight)) && (vector.y >= (screenHeight - (this.topBarHeight + (this.breadcrumbHeight * (this.breadcrumbRows + 1))))))
+                {
+                    return true;
+                }
+            }
+            else
+            {
+                if (((this.ppOrientation < 2) && (vector.y >= (screenHeight - this.topBarHeight))) || ((this.ppOrientation >= 2) && (vector.y >= (screenHeight - this.topBarHeight))))
+                {
+                    return true;
+                }
+                // Once the stored load value has reached the threshold, any quick view selection
+                // claims every remaining touch.
+                if ((PlayerPrefs.GetInt("_load_content") >= 0x16) && (this.quickviewsSelection != string.Empty))
+                {
+                    return true;
+                }
+                if (vector.x <= (32f * this.guiModifier()))
+                {
+                    return true;
+                }
+                if (vector.y <= this.bottomBarHeight)
+                {
+                    return true;
+                }
+            }
+            // While a quiz is in progress, a fixed column from 21 to 129 units is claimed. Its
+            // vertical limits come from sideWidth and 282 units.
+            if (this.referenceManager.quizManager().quizInProgress && (vector.x >= (21f * this.guiModifier())) && (vector.x <= (129f * this.guiModifier())) && (vector.y <= (screenHeight - (this.sideWidth * this.guiModifier()))) && (vector.y >= (screenHeight - (282f * this.guiModifier()))))
+            {
+                return true;
+            }
+            if (this.searchFlag && (vector.y <= (screenHeight - this.searchTypeRect.y)) && (vector.y >= (screenHeight - (this.searchTypeRect.y + this.searchTypeRect.height))) && (vector.x >= this.searchTypeRect.x) && (vector.x <= (this.searchTypeRect.x + this.searchTypeRect.width)))
+            {
+                return true;
+            }
+            if (this.showSearchResults)
+            {
+                if ((vector.x >= this.searchResultsRect.x) && (vector.x <= (this.searchResultsRect.x + this.searchResultsRect.width)) && (vector.y <= (screenHeight - this.searchResultsRect.y)) && (vector.y > (screenHeight - (this.searchResultsRect.y + this.searchResultsHeight))))
+                {
+                    return true;
+                }
+                if (this.showSearchAZIndex && (vector.x >= this.AZIndexRect.x) && (vector.x <= (this.AZIndexRect.x + this.AZIndexRect.width)) && (vector.y <= (screenHeight - this.AZIndexRect.y)) && (vector.y > (screenHeight - (this.AZIndexRect.y + this.AZIndexRect.height))))
+                {
+                    return true;
+                }
+            }
+            // The quiz panel receives top-down coordinates.
+            if (this.referenceManager.quizManager().touchingQuizPanel(new Vector2(vector.x, screenHeight - vector.y)))
+            {
+                return true;
+            }
+            if (this.toolsFlag && (vector.x >= this.toolsRect.x) && (vector.x <= (this.toolsRect.x + this.toolsRect.width)) && (vector.y <= (screenHeight - this.toolsRect.y)))
+            {
+                return true;
+            }
+            if (this.checklistOpen && (vector.x >= this.reviewCheckRect.x) && (vector.x <= (this.reviewCheckRect.x + this.reviewCheckRect.width)) && (vector.y >= ((screenHeight - this.reviewCheckRect.y) - this.reviewCheckRect.height)) && (vector.y <= (screenHeight - this.reviewCheckRect.y)))
+            {
+                return true;
+            }
+            if (this.helpFlag && (vector.x >= this.helpRect.x) && (vector.x <= (this.helpRect.x + this.helpRect.width)) && (vector.y <= (screenHeight - this.helpRect.y)))
+            {
+                return true;
+            }
+            if (this.definitionsOpen && (vector.x >= this.definitionRect.x) && (vector.x <= (this.definitionRect.x + this.definitionRect.width)) && (vector.y <= (screenHeight - this.definitionRect.y)))
+            {
+                return true;
+            }
+            return this.drawOpen && (vector.x >= this.drawRect.x) && (vector.x <= (this.drawRect.x + this.drawRect.width)) && (vector.y <= (screenHeight - this.drawRect.y));
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Clears every panel flag except the one named, so at most that panel stays open. Any value
+    /// other than "help" also unloads unused assets and forces a garbage collection, which can
+    /// stall a frame.
+    /// </summary>
+    public virtual void toggleButtons(string inValue)
+    {
+        if (inValue != "definition")
+        {
+            this.definitionFlag = false;
+        }
+        if (inValue != "views")
+        {
+            this.viewsFlag = false;
+        }
+        if (inValue != "tools")
+        {
+            this.toolsFlag = false;
+        }
+        if (inValue != "screenshot")
+        {
+            this.screenshotFlag = false;
+        }
+        if (inValue != "quiz")
+        {
+            this.quizFlag = false;
+        }
+        if (inValue != "help")
+        {
+            this.helpFlag = false;
+            Resources.UnloadUnusedAssets();
+            System.GC.Collect();
+        }
+        if (inValue != "search")
+        {
+            this.searchFlag = false;
+        }
+    }
+}

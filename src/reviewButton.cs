@@ -1,0 +1,26 @@
+using System;
+
+[Serializable]
+public class reviewButton
+{
+	public reviewButton( String a, String b )
+	{
+		name = a;
+		// The target holds the b value and the name, e.g. ("Heart", "S1") gives "S1#Heart".
+		target = b + "#" + a;
+	}
+	
+	public virtual reviewButton clone()
+	{
+		// The constructor adds "#name" again, so the fields are set once more to keep the original
+		// target.
+		reviewButton clone = new reviewButton( name, target );
+		clone.name = name;
+		clone.target = target;
+		
+		return clone;
+	}
+	
+	public String name;
+	public String target;
+}
