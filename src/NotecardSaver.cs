@@ -511,10 +511,10 @@ using System.IO;
 						Destroy(thumb);
 						thumb = null;
 						
-						Array.Clear(bytes, 0, bytes.Length-1);
+						System.Array.Clear(bytes, 0, bytes.Length-1);
 						bytes = null;
 						
-						Array.Clear(pixels,0, pixels.Length);
+						System.Array.Clear(pixels,0, pixels.Length);
 						pixels = null;
 						
 						file=null;

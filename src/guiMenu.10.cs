@@ -202,7 +202,7 @@ public partial class guiMenu : MonoBehaviour {
 						if(node.type != "quizzes")
 							setDisplayFromIndexedObject(new indexedObject(node.type,section.name,node.name,node.target,systems[i].name,"",systems[i].dlc));
 						else{
-							displayedImage = "";	
+							displayedImage = null;	
 							checklistOpen = false;
 							onLastQV = false;
 							quizFlag = true;

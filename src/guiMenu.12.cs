@@ -261,7 +261,7 @@ public partial class guiMenu : MonoBehaviour {
 		GUI.Box(new Rect(0,0,sideWidth,heightOfPanel),string.Empty);
 		// The remembered system and chapter, when set (not -1), take priority over the current
 		// selection.
-		reviewSystem currentSystem = (lastSelectedSystemIndex != -1 ? systems[lastSelectedSystemIndex] : selectedSystem);
+		systemObject currentSystem = (lastSelectedSystemIndex != -1 ? systems[lastSelectedSystemIndex] : selectedSystem);
 		reviewSection currentSection = currentSystem.sections[(lastSelectedChapterIndex != -1 ? lastSelectedChapterIndex : selectedChapterIndex)];
 		// Assumes selectedSectionIndex is a valid index into this section's nodes.
 		reviewObject sectionNode = currentSection.nodes[selectedSectionIndex];

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public partial class guiMenu : MonoBehaviour
 {
-	private string scrollBeingTouched;
 	
 	///////////////
 	// *SCROLLING

@@ -5,7 +5,7 @@ using System;
 
 public partial class guiMenu
 {
-	public override void drawBottomBar()
+	public virtual void drawBottomBar()
 	{
 		GUI.skin = bottomBarSkin;
 		
@@ -461,7 +461,7 @@ public partial class guiMenu
 		GUI.skin = homescreenSkin;
 	}
 
-    public override void drawReviewScreen()
+    public virtual void drawReviewScreen()
     {
         GUI.skin = homescreenSkin;
         
@@ -745,7 +745,7 @@ public partial class guiMenu
         }
     }
 	
-	public override void drawTips()
+	public virtual void drawTips()
 	{
 		GUI.color = new Color(1, 1, 1, .5f);
 		if(GUI.Button(new Rect(0, 0, Screen.width, Screen.height), "", "Background"))
@@ -776,7 +776,7 @@ public partial class guiMenu
 		GUI.Box(new Rect(sideWidth + (Screen.width - sideWidth - newWidth) / 2, topBarHeight + (Screen.height - currentBottomHeight - topBarHeight - newHeight) / 2, newWidth, newHeight), (usingiPad2() == true) ? (Texture2D)Resources.Load ("ipad/im_tips_overlay_en_sd") : (Texture2D)Resources.Load ("ipad/im_tips_overlay_en_hd"), "Background");
 	}
 	
-    public override void drawExitingQuizPrompt(int windowID)
+    public virtual void drawExitingQuizPrompt(int windowID)
     {
         GUI.BeginGroup(new Rect(0, 0, exitQuizRect.width, exitQuizRect.height));
         

@@ -17,13 +17,15 @@ public class reviewObject
 	}
 	
 	/// <summary>
-	/// Returns a copy with buttons sorted by target in ordinal order. buttons must not be null;
-	/// scene is not copied and resets to empty.
+	/// Returns a copy with buttons sorted by target in ordinal order; a node without buttons keeps
+	/// none. scene is not copied and resets to empty.
 	/// </summary>
 	public virtual reviewObject cloneWithSortedButtons()
 	{
 		reviewObject clone = new reviewObject( name, type, target, time );
 		clone.text = text;
+		if( buttons == null )
+			return clone;
 		
 		List<reviewButton> buttonsClone = new List<reviewButton>();
 		

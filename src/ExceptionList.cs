@@ -1,0 +1,29 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Structures that are shown, faded or hidden together: selecting one member brings the others
+/// along.
+/// </summary>
+[Serializable]
+public class ExceptionList
+{
+	public ExceptionList()
+	{
+		exceptions = new List<GameObject>();
+	}
+	
+	/// <summary>
+	/// Adds the object with this exact scene name. A name not found in the loaded scene is
+	/// skipped, so one list serves every scene.
+	/// </summary>
+	public virtual void addExceptionObject( String objName )
+	{
+		GameObject temp = GameObject.Find( objName );
+		if( temp != null )
+			exceptions.Add( temp );
+	}
+	
+	public List<GameObject> exceptions;
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// The desktop input on the 3D view: a press picks the part drawn under the pointer, a drag turns
+/// the camera (or pans it from the joystick), the wheel and a drag on the on-screen disc zoom, shift adds to
+/// the selection and P selects a part's parent group.
+/// </summary>
+[Serializable]
+public class KeyboardMouseFunctions : MonoBehaviour
+{
+	// The picking colour under the pointer, as 0-255 components: a key into Main_VB's colour table.
+	public Vector3 currentKey;
+	public float rotateSpeed = 0.5f;
+	public float zoomSpeed = 10;
+	
+	private Main_VB mainScriptReference;
+	private GUIFunctions guiFunctionsReference;
+	private SelectionFunctions selectionFunctionsReference;
+	private TimelineManagerFunctions timelineManagerFunctionsReference;
+	private guiMenu guiMenuReference;
+	private ObjectInspectionCamera objectInspectionScript;
+	private Vector3 lastMousePosition;
+	
+	public virtual void Awake()
+	{
+		mainScriptReference = (Main_VB) GetComponent( "Main_VB" );
+		guiFunctionsReference = (GUIFunctions) GetComponent( "GUIFunctions" );
+		selectionFunctionsReference = (SelectionFunctions) GetComponent( "SelectionFunctions" );
+		timelineManagerFunctionsReference = (TimelineManagerFunctions) GetComponent( "TimelineManagerFunctions" );
+		guiMenuReference = (guiMenu) GetComponent( "guiMenu" );
+		objectInspectionScript = (ObjectInspectionCamera) GameObject.Find( "Main Camera" ).GetComponent( "ObjectInspectionCamera" );
+	}
+	
+	public virtual void Update()
+	{
+		if( Input.GetKeyDown( KeyCode.LeftShift ) || Input.GetKeyDown( KeyCode.RightShift ) )
+			mainScriptReference.shiftDown = true;
+		if( Input.GetKeyUp( KeyCode.LeftShift ) || Input.GetKeyUp( KeyCode.RightShift ) )
+			mainScriptReference.shiftDown = false;
+		mainScriptReference.pDown = Input.GetKey( KeyCode.P );
+		
+		Vector3 mouse = Input.mousePosition;
+		if( Input.GetMouseButtonDown( 0 ) )
+		{
+			mainScriptReference.mouseClickOverGUI = false;
+			objectInspectionScript.xRotationTotal = 0;
+			objectInspectionScript.yRotationTotal = 0;
+			guiFunctionsReference.joystickCheck();
+			guiFunctionsReference.wheelCheck();
+			mainScriptReference.mouseDownOnBody = !guiMenuReference.Touch( false );
+			currentKey = pickingColour( mouse );
+			selectionFunctionsReference.selectEvent();
+		}
+		else if( Input.GetMouseButton( 0 ) && mouse != lastMousePosition )
+		{
+			if( guiFunctionsReference.joystickClicked )
+				guiFunctionsReference.dragBody( mouse.x - lastMousePosition.x, mouse.y - lastMousePosition.y );
+			else if( guiFunctionsReference.wheelClicked )
+				zoom( ( mouse.y - lastMousePosition.y ) / 100 );
+			else if( mainScriptReference.mouseDownOnBody )
+			{
+				timelineManagerFunctionsReference.onRails = false;
+				objectInspectionScript.rotate( ( mouse.x - lastMousePosition.x ) * rotateSpeed, ( lastMousePosition.y - mouse.y ) * rotateSpeed );
+			}
+		}
+		if( Input.GetMouseButtonUp( 0 ) )
+		{
+			guiFunctionsReference.joystickClicked = false;
+			guiFunctionsReference.wheelClicked = false;
+			mainScriptReference.mouseClickOverGUI = false;
+			mainScriptReference.mouseDownOnBody = false;
+		}
+		
+		float wheel = Input.GetAxis( "Mouse ScrollWheel" );
+		if( wheel != 0 && !guiMenuReference.getOnHomeScreen() )
+			zoom( wheel );
+		lastMousePosition = mouse;
+	}
+	
+	private void zoom( float amount )
+	{
+		timelineManagerFunctionsReference.onRails = false;
+		objectInspectionScript.distance = Mathf.Clamp( objectInspectionScript.distance - amount * zoomSpeed, objectInspectionScript.distanceMin, objectInspectionScript.distanceMax );
+		objectInspectionScript.updateCamera();
+	}
+	
+	/// <summary>
+	/// Reads the picking colour drawn under the pointer.
+	/// </summary>
+	private Vector3 pickingColour( Vector3 mouse )
+	{
+		Texture2D pixel = new Texture2D( 1, 1, TextureFormat.RGB24, false );
+		pixel.ReadPixels( new Rect( mouse.x, mouse.y, 1, 1 ), 0, 0 );
+		Color c = pixel.GetPixel( 0, 0 );
+		return new Vector3( Mathf.Round( c.r * 255 ), Mathf.Round( c.g * 255 ), Mathf.Round( c.b * 255 ) );
+	}
+}

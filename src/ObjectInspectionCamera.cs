@@ -1,0 +1,45 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Orbits the main camera around pivotPosition: x turns it around the vertical axis, y tilts it,
+/// distance is kept between distanceMin and distanceMax. The rotation totals count how far the
+/// current gesture has turned it.
+/// </summary>
+[Serializable]
+public class ObjectInspectionCamera : MonoBehaviour
+{
+	public Vector3 pivotPosition;
+	public float x;
+	public float y;
+	public float distance = 10;
+	public float distanceMin = 2;
+	public float distanceMax = 25;
+	public float xRotationTotal;
+	public float yRotationTotal;
+	
+	public virtual void Start()
+	{
+		updateCamera();
+	}
+	
+	/// <summary>
+	/// Turns the camera by the given angles and adds them to the gesture's totals.
+	/// </summary>
+	public virtual void rotate( float xChange, float yChange )
+	{
+		x += xChange;
+		y = Mathf.Clamp( y + yChange, -89, 89 );
+		xRotationTotal += Mathf.Abs( xChange );
+		yRotationTotal += Mathf.Abs( yChange );
+		updateCamera();
+	}
+	
+	public virtual void updateCamera()
+	{
+		distance = Mathf.Clamp( distance, distanceMin, distanceMax );
+		Quaternion rotation = Quaternion.Euler( y, x, 0 );
+		transform.rotation = rotation;
+		transform.position = pivotPosition + rotation * new Vector3( 0, 0, -distance );
+	}
+}

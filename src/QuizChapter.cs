@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class QuizChapter
+{
+	public QuizChapter( String a )
+	{
+		name = a;
+		quizzes = new List<Quiz>();
+	}
+	
+	public String name;
+	public String fullName;
+	public List<Quiz> quizzes;
+}

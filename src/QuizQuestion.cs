@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class QuizQuestion
+{
+	public QuizQuestion()
+	{
+		answers = new List<String>();
+	}
+	
+	public virtual void addPossibleAnswer( String a )
+	{
+		answers.Add( a );
+	}
+	
+	public String prompt;
+	public List<String> answers;
+	public int correctAnswer;
+}

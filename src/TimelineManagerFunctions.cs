@@ -1,0 +1,178 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using UnityScript.Lang;
+
+/// <summary>
+/// Plays a view's timeline. The text holds one keyframe a line:
+/// "startTime|pivot x,pivot y,pivot z,yaw,pitch,distance,0|hidden IDs|faded IDs|selected IDs",
+/// the IDs being the structure IDs after '~' in the parts' names, separated by commas. From its
+/// start time on, a keyframe puts the camera there and shows every other part solid.
+/// </summary>
+[Serializable]
+public class TimelineManagerFunctions : MonoBehaviour
+{
+	public bool initialized;
+	public bool onRails;
+	public bool blinking;
+	public bool fading;
+	public bool timelinePlay;
+	public bool exploreModeOn;
+	public bool movieModeOn;
+	public bool EXPLORE_FLAG;
+	public float seekTime;
+	public UnityScript.Lang.Array keyframes = new UnityScript.Lang.Array();
+	// One Hashtable a keyframe, of the transform instance IDs that keyframe hides.
+	public UnityScript.Lang.Array disabledObjects = new UnityScript.Lang.Array();
+	public int lastExecutedFrame;
+	public Hashtable visibilityHash = new Hashtable();
+	public Hashtable selectionHash = new Hashtable();
+	
+	private int timelineCount;
+	private CameraFunctions cameraFunctionsReference;
+	private GUIFunctions guiFunctionsReference;
+	private SelectionFunctions selectionFunctionsReference;
+	private VisibilityFunctions visibilityFunctionsReference;
+	private XMLFunctions xmlFunctionsReference;
+	
+	public virtual void Awake()
+	{
+		cameraFunctionsReference = (CameraFunctions) GetComponent( "CameraFunctions" );
+		guiFunctionsReference = (GUIFunctions) GetComponent( "GUIFunctions" );
+		selectionFunctionsReference = (SelectionFunctions) GetComponent( "SelectionFunctions" );
+		visibilityFunctionsReference = (VisibilityFunctions) GetComponent( "VisibilityFunctions" );
+		xmlFunctionsReference = (XMLFunctions) GetComponent( "XMLFunctions" );
+	}
+	
+	/// <summary>
+	/// Reads the timeline, puts the view at its first keyframe and plays it. A timeline started
+	/// later replaces this one.
+	/// </summary>
+	public virtual IEnumerator initTimeline( string inValue )
+	{
+		int thisTimeline = ++timelineCount;
+		initialized = false;
+		timelinePlay = false;
+		// The model of a level being loaded is registered by the next frame.
+		yield return null;
+		if( thisTimeline != timelineCount )
+			yield break;
+		
+		keyframes = new UnityScript.Lang.Array();
+		disabledObjects = new UnityScript.Lang.Array();
+		foreach( string line in ( inValue ?? String.Empty ).Split( '\n' ) )
+		{
+			string[] fields = line.Trim().Split( '|' );
+			if( fields[0] == String.Empty )
+				continue;
+			keyframeObject keyframe = new keyframeObject();
+			keyframe.startTime = UnityBuiltins.parseFloat( fields[0] );
+			keyframe.camera = fields.Length > 1 ? fields[1] : String.Empty;
+			keyframe.hidden = idList( fields, 2 );
+			keyframe.faded = idList( fields, 3 );
+			keyframe.selected = idList( fields, 4 );
+			keyframes.Add( keyframe );
+			
+			Hashtable hidden = new Hashtable();
+			foreach( string id in keyframe.hidden )
+				if( xmlFunctionsReference.gameobjectIDHash[id] != null )
+					hidden[( (GameObject) xmlFunctionsReference.gameobjectIDHash[id] ).transform.GetInstanceID()] = 1;
+			disabledObjects.Add( hidden );
+		}
+		
+		seekTime = 0;
+		selectionFunctionsReference.deselectAll( "placeholder" );
+		guiFunctionsReference.showAll( "initTimeline" );
+		if( keyframes.length > 0 )
+		{
+			guiFunctionsReference.resetView( "initTimeline" );
+			executeKeyframe( 0 );
+		}
+		initialized = true;
+		timelinePlay = keyframes.length > 1;
+	}
+	
+	/// <summary>
+	/// inValue is "time|apply": the timeline goes to that time, and with apply "true" the view
+	/// takes that time's keyframe.
+	/// </summary>
+	public virtual IEnumerator seekTimeline( string inValue )
+	{
+		string[] values = inValue.Split( '|' );
+		seekTime = UnityBuiltins.parseFloat( values[0] );
+		int frame = keyframeAt( seekTime );
+		if( values.Length > 1 && values[1] == "true" && keyframes.length > 0 )
+			executeKeyframe( frame );
+		else
+			lastExecutedFrame = frame;
+		yield break;
+	}
+	
+	public virtual void stopTimeline( string inValue )
+	{
+		timelinePlay = false;
+	}
+	
+	public virtual void playTimeline( string inValue )
+	{
+		timelinePlay = initialized && keyframes.length > 1;
+	}
+	
+	public virtual void executeKeyframeCamera( int index )
+	{
+		string camera = ( (keyframeObject) keyframes[index] ).camera;
+		if( camera != String.Empty )
+			cameraFunctionsReference.cameraMove( camera );
+	}
+	
+	public virtual void Update()
+	{
+		if( !initialized || !timelinePlay )
+			return;
+		seekTime += Time.deltaTime;
+		int frame = keyframeAt( seekTime );
+		if( frame != lastExecutedFrame )
+			executeKeyframe( frame );
+		if( frame == keyframes.length - 1 )
+		{
+			timelinePlay = false;
+			onRails = false;
+		}
+	}
+	
+	/// <summary>
+	/// Camera, hidden, faded and selected parts of one keyframe.
+	/// </summary>
+	private void executeKeyframe( int index )
+	{
+		keyframeObject keyframe = (keyframeObject) keyframes[index];
+		lastExecutedFrame = index;
+		executeKeyframeCamera( index );
+		guiFunctionsReference.showAll( String.Empty );
+		foreach( string id in keyframe.faded )
+			if( xmlFunctionsReference.gameobjectIDHash[id] != null )
+				visibilityFunctionsReference.transparentObjectByID( String.Empty + ( (GameObject) xmlFunctionsReference.gameobjectIDHash[id] ).transform.GetInstanceID() );
+		selectionFunctionsReference.deselectAll( "placeholder" );
+		foreach( string id in keyframe.selected )
+			if( xmlFunctionsReference.gameobjectIDHash[id] != null )
+			{
+				GameObject part = (GameObject) xmlFunctionsReference.gameobjectIDHash[id];
+				selectionFunctionsReference.selectObject( part );
+				selectionHash[part.transform.GetInstanceID()] = 1;
+			}
+	}
+	
+	private int keyframeAt( float time )
+	{
+		int index = 0;
+		for( int i = 0; i < keyframes.length; i++ )
+			if( ( (keyframeObject) keyframes[i] ).startTime <= time )
+				index = i;
+		return index;
+	}
+	
+	private static string[] idList( string[] fields, int index )
+	{
+		return fields.Length > index && fields[index].Trim() != String.Empty ? fields[index].Replace( " ", String.Empty ).Split( ',' ) : new string[0];
+	}
+}
