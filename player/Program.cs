@@ -1,0 +1,103 @@
+// The start: runs the app in the engine stand-in and feeds it a script of input, one command a
+// line, from the file named on the command line or from standard input. See README.md.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string file = null, dataDir = Path.Combine(Environment.CurrentDirectory, "player-data");
+        int width = 1024, height = 768;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--size") { var wh = args[++i].Split('x'); width = int.Parse(wh[0]); height = int.Parse(wh[1]); }
+            else if (args[i] == "--data") dataDir = args[++i];
+            else file = args[i];
+        }
+        Scenes.Start(dataDir, width, height);
+        var input = file == null ? Console.In : new StreamReader(file);
+        string line;
+        while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line == "" || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            Run(line);
+        }
+        PlayerPrefs.Save();
+        return 0;
+    }
+
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();
+    }
+
+    /// A press and release at a point in GUI coordinates (origin top left).
+    public static void Click(float x, float y)
+    {
+        Input.MoveMouse(x, Screen.height - y);
+        Input.SetButton(0, true);
+        Frames(1);
+        Input.SetButton(0, false);
+        Frames(1);
+    }
+
+    public static void Run(string line)
+    {
+        int space = line.IndexOf(' ');
+        string cmd = space < 0 ? line : line.Substring(0, space), arg = space < 0 ? "" : line.Substring(space + 1);
+        var num = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(a => float.TryParse(a, out var f) ? f : 0).ToArray();
+        switch (cmd)
+        {
+            case "frames": Frames((int)num[0]); break;
+            case "click": Click(num[0], num[1]); break;
+            case "press":
+                var c = GUI.Drawn.FirstOrDefault(d => d.enabled && d.kind != "Texture" && (d.text == arg || d.style == arg));
+                if (c == null) Console.WriteLine("no control named " + arg);
+                else Click(c.rect.x + c.rect.width / 2, c.rect.y + c.rect.height / 2);
+                break;
+            case "type":
+                if (TouchScreenKeyboard.current == null || !TouchScreenKeyboard.current.active) Console.WriteLine("no keyboard is open");
+                else { TouchScreenKeyboard.current.Type(arg); Frames(1); }
+                break;
+            case "key":
+                var key = Input.Key(arg);
+                Input.SetKey(key, true);
+                Frames(1);
+                Input.SetKey(key, false);
+                Frames(1);
+                break;
+            case "send":
+                GameObject.Find("Dispatcher").SendMessage("dispatch", arg);
+                Frames(1);
+                break;
+            case "screen":
+                foreach (var d in GUI.Drawn) Console.WriteLine(d);
+                foreach (var g in Engine.Objects)
+                {
+                    if (g.guiText != null && g.guiText.enabled && g.guiText.text != "") Console.WriteLine("GUIText " + g.name + " \"" + g.guiText.text.Replace("\n", "\\n") + "\"");
+                    if (g.guiTexture != null && g.guiTexture.enabled) Console.WriteLine("GUITexture " + g.name);
+                }
+                break;
+            case "scene":
+                var cam = GameObject.Find("Main Camera");
+                Console.WriteLine("camera position " + cam.transform.position + " rotation " + cam.transform.eulerAngles + " cullingMask " + cam.camera.cullingMask);
+                var anatomy = GameObject.Find("Anatomy");
+                if (anatomy != null) foreach (Transform t in anatomy.transform) Print(t, 0);
+                break;
+            default: Console.WriteLine("unknown command " + cmd); break;
+        }
+    }
+
+    static void Print(Transform t, int depth)
+    {
+        var r = t.renderer;
+        Console.WriteLine(new string(' ', depth * 2) + t.name + " [" + t.GetInstanceID() + "]" + (t.gameObject.layer != 0 ? " layer " + t.gameObject.layer : "") +
+            (r == null ? "" : (r.enabled ? " on " : " off ") + r.material.color + " " + r.material.shader?.name));
+        foreach (Transform child in t) Print(child, depth + 1);
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// Runs the app in the engine stand-in, as the player does, in a fresh data folder.
+static class App
+{
+    public static StringWriter Log;
+    public static string DataDir;
+
+    public static void Start(string dataDir = null)
+    {
+        DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "anatomy-tests", Guid.NewGuid().ToString("N"));
+        WWW.proxy = "http://127.0.0.1:9";
+        Engine.Out = Log = new StringWriter();
+        Scenes.Start(DataDir);
+    }
+
+    /// Starts the app and runs it until the first load has finished and the home screen shows.
+    public static void Home(string dataDir = null)
+    {
+        Start(dataDir);
+        Until(() => Drawn("CourseReview") != null);
+    }
+
+    public static void Until(Func<bool> done, int frames = 400)
+    {
+        for (int i = 0; i < frames && !done(); i++) Engine.Frame();
+        Assert.True(done(), "not reached in " + frames + " frames:\n" + Log);
+    }
+
+    public static void Run(params string[] commands)
+    {
+        foreach (var c in commands) Program.Run(c);
+    }
+
+    public static GUI.Control Drawn(string textOrStyle) =>
+        GUI.Drawn.FirstOrDefault(d => d.text == textOrStyle || d.style == textOrStyle);
+
+    public static T Body<T>() where T : Component => GameObject.Find("Body").GetComponent<T>();
+}
