@@ -56,9 +56,31 @@ public static class Program
             case "frames": Frames((int)num[0]); break;
             case "click": Click(num[0], num[1]); break;
             case "press":
-                var c = GUI.Drawn.FirstOrDefault(d => d.enabled && d.kind != "Texture" && (d.text == arg || d.style == arg));
+                var c = GUI.Drawn.FirstOrDefault(d => d.enabled && d.kind != "Texture" && d.visible.width > 0 && d.visible.height > 0 && (d.text == arg || d.style == arg));
                 if (c == null) Console.WriteLine("no control named " + arg);
-                else Click(c.rect.x + c.rect.width / 2, c.rect.y + c.rect.height / 2);
+                else Click(c.visible.x + c.visible.width / 2, c.visible.y + c.visible.height / 2);
+                break;
+            case "drag":
+                // From X1 Y1 to X2 Y2 over N frames, with the left button (or the right: "drag ... right").
+                int button = arg.EndsWith("right") ? 1 : 0, steps = num.Length > 4 ? Math.Max(1, (int)num[4]) : 5;
+                Input.MoveMouse(num[0], Screen.height - num[1]);
+                Input.SetButton(button, true);
+                Frames(1);
+                for (int i = 1; i <= steps; i++)
+                {
+                    Input.MoveMouse(num[0] + (num[2] - num[0]) * i / steps, Screen.height - (num[1] + (num[3] - num[1]) * i / steps));
+                    Frames(1);
+                }
+                Input.SetButton(button, false);
+                Frames(1);
+                break;
+            case "wheel":
+                Input.Scroll(num[0]);
+                Frames(1);
+                break;
+            case "pref":
+                var kv = arg.Split(' ', 2);
+                if (int.TryParse(kv[1], out var iv)) PlayerPrefs.SetInt(kv[0], iv); else PlayerPrefs.SetString(kv[0], kv[1]);
                 break;
             case "type":
                 if (TouchScreenKeyboard.current == null || !TouchScreenKeyboard.current.active) Console.WriteLine("no keyboard is open");

@@ -129,6 +129,9 @@ Chapter model#dummy~900000
         wheel.transform.localScale = Vector3.one * 0.5f;
         wheel.transform.position = guiCamera.camera.ScreenToWorldPoint(new Vector3(345, Screen.height - 300, 5));
 
+        // The view starts on the female model: the default layer and the female one (11).
+        foreach (var light in new[] { mainCamera, GameObject.Find("Reflected light"), GameObject.Find("Key light") }) light.light.cullingMask = 2049;
+        mainCamera.camera.cullingMask = body.GetComponent<guiMenu>().lastCullingMask = 2049;
         var main = body.GetComponent<Main_VB>();
         main.mainCamera = mainCamera;
         main.GUICamera = guiCamera;

@@ -3,7 +3,8 @@ using System;
 
 /// <summary>
 /// The desktop input on the 3D view: a press picks the part drawn under the pointer, a drag turns
-/// the camera (or pans it from the joystick), the wheel and a drag on the on-screen disc zoom, shift adds to
+/// the camera, a right drag or a drag from the joystick pans it, the wheel and a drag on the
+/// on-screen disc zoom, shift adds to
 /// the selection and P selects a part's parent group.
 /// </summary>
 [Serializable]
@@ -18,9 +19,11 @@ public class KeyboardMouseFunctions : MonoBehaviour
 	private GUIFunctions guiFunctionsReference;
 	private SelectionFunctions selectionFunctionsReference;
 	private TimelineManagerFunctions timelineManagerFunctionsReference;
+	private CameraFunctions cameraFunctionsReference;
 	private guiMenu guiMenuReference;
 	private ObjectInspectionCamera objectInspectionScript;
 	private Vector3 lastMousePosition;
+	private bool turning;
 	
 	public virtual void Awake()
 	{
@@ -28,6 +31,7 @@ public class KeyboardMouseFunctions : MonoBehaviour
 		guiFunctionsReference = (GUIFunctions) GetComponent( "GUIFunctions" );
 		selectionFunctionsReference = (SelectionFunctions) GetComponent( "SelectionFunctions" );
 		timelineManagerFunctionsReference = (TimelineManagerFunctions) GetComponent( "TimelineManagerFunctions" );
+		cameraFunctionsReference = (CameraFunctions) GetComponent( "CameraFunctions" );
 		guiMenuReference = (guiMenu) GetComponent( "guiMenu" );
 		objectInspectionScript = (ObjectInspectionCamera) GameObject.Find( "Main Camera" ).GetComponent( "ObjectInspectionCamera" );
 	}
@@ -48,7 +52,7 @@ public class KeyboardMouseFunctions : MonoBehaviour
 			objectInspectionScript.yRotationTotal = 0;
 			guiFunctionsReference.joystickCheck();
 			guiFunctionsReference.wheelCheck();
-			mainScriptReference.mouseDownOnBody = !guiMenuReference.Touch( false );
+			turning = mainScriptReference.mouseDownOnBody = !guiMenuReference.Touch( false );
 			currentKey = pickingColour( mouse );
 			selectionFunctionsReference.selectEvent();
 		}
@@ -58,11 +62,16 @@ public class KeyboardMouseFunctions : MonoBehaviour
 				guiFunctionsReference.dragBody( mouse.x - lastMousePosition.x, mouse.y - lastMousePosition.y );
 			else if( guiFunctionsReference.wheelClicked )
 				zoom( ( mouse.y - lastMousePosition.y ) / 100 );
-			else if( mainScriptReference.mouseDownOnBody )
+			else if( turning )
 			{
-				timelineManagerFunctionsReference.onRails = false;
+				takeCamera();
 				objectInspectionScript.rotate( ( mouse.x - lastMousePosition.x ) * rotateSpeed, ( lastMousePosition.y - mouse.y ) * rotateSpeed );
 			}
+		}
+		if( Input.GetMouseButton( 1 ) && mouse != lastMousePosition && !guiMenuReference.getOnHomeScreen() )
+		{
+			takeCamera();
+			guiFunctionsReference.dragBody( mouse.x - lastMousePosition.x, mouse.y - lastMousePosition.y );
 		}
 		if( Input.GetMouseButtonUp( 0 ) )
 		{
@@ -78,9 +87,18 @@ public class KeyboardMouseFunctions : MonoBehaviour
 		lastMousePosition = mouse;
 	}
 	
+	/// <summary>
+	/// The user takes the camera: a move under way stops and the timeline leaves its rails.
+	/// </summary>
+	private void takeCamera()
+	{
+		cameraFunctionsReference.animating = false;
+		timelineManagerFunctionsReference.onRails = false;
+	}
+	
 	private void zoom( float amount )
 	{
-		timelineManagerFunctionsReference.onRails = false;
+		takeCamera();
 		objectInspectionScript.distance = Mathf.Clamp( objectInspectionScript.distance - amount * zoomSpeed, objectInspectionScript.distanceMin, objectInspectionScript.distanceMax );
 		objectInspectionScript.updateCamera();
 	}

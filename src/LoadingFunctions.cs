@@ -159,11 +159,11 @@ public class LoadingFunctions : MonoBehaviour
     }
 
     /// <summary>
-    /// Called by Unity with the build index of the scene just loaded. Indices above 3 are ignored.
+    /// Called by Unity with the build index of the scene just loaded. Indices above 24 are ignored.
     /// </summary>
     public virtual void OnLevelWasLoaded(int level)
     {
-        if (level > 3)
+        if (level > 24)
         {
             return;
         }

@@ -29,6 +29,8 @@ public class TimelineManagerFunctions : MonoBehaviour
 	public Hashtable selectionHash = new Hashtable();
 	
 	private int timelineCount;
+	private Main_VB mainScriptReference;
+	private CannedAnimationFunctions cannedAnimationFunctionsReference;
 	private CameraFunctions cameraFunctionsReference;
 	private GUIFunctions guiFunctionsReference;
 	private SelectionFunctions selectionFunctionsReference;
@@ -37,6 +39,8 @@ public class TimelineManagerFunctions : MonoBehaviour
 	
 	public virtual void Awake()
 	{
+		mainScriptReference = (Main_VB) GetComponent( "Main_VB" );
+		cannedAnimationFunctionsReference = (CannedAnimationFunctions) GetComponent( "CannedAnimationFunctions" );
 		cameraFunctionsReference = (CameraFunctions) GetComponent( "CameraFunctions" );
 		guiFunctionsReference = (GUIFunctions) GetComponent( "GUIFunctions" );
 		selectionFunctionsReference = (SelectionFunctions) GetComponent( "SelectionFunctions" );
@@ -81,15 +85,15 @@ public class TimelineManagerFunctions : MonoBehaviour
 		}
 		
 		seekTime = 0;
+		lastExecutedFrame = 0;
 		selectionFunctionsReference.deselectAll( "placeholder" );
 		guiFunctionsReference.showAll( "initTimeline" );
+		guiFunctionsReference.resetView( "initTimeline" );
 		if( keyframes.length > 0 )
-		{
-			guiFunctionsReference.resetView( "initTimeline" );
 			executeKeyframe( 0 );
-		}
 		initialized = true;
-		timelinePlay = keyframes.length > 1;
+		if( keyframes.length > 1 || cannedAnimationFunctionsReference.myAnimation != null )
+			playTimeline( String.Empty );
 	}
 	
 	/// <summary>
@@ -105,24 +109,41 @@ public class TimelineManagerFunctions : MonoBehaviour
 			executeKeyframe( frame );
 		else
 			lastExecutedFrame = frame;
+		if( cannedAnimationFunctionsReference.myAnimation != null )
+		{
+			cannedAnimationFunctionsReference.gotoAndStop( values[0] );
+			mainScriptReference.mainCamera.audio.time = seekTime;
+		}
 		yield break;
 	}
 	
+	/// <summary>
+	/// A chapter scene's timeline is its animation and narration, which stop and play with it.
+	/// </summary>
 	public virtual void stopTimeline( string inValue )
 	{
 		timelinePlay = false;
+		if( cannedAnimationFunctionsReference.myAnimation != null )
+		{
+			cannedAnimationFunctionsReference.stopAnimation( inValue );
+			mainScriptReference.mainCamera.audio.Pause();
+		}
 	}
 	
 	public virtual void playTimeline( string inValue )
 	{
-		timelinePlay = initialized && keyframes.length > 1;
+		timelinePlay = initialized;
+		if( initialized && cannedAnimationFunctionsReference.myAnimation != null )
+		{
+			cannedAnimationFunctionsReference.playAnimation( inValue );
+			mainScriptReference.mainCamera.audio.Play();
+		}
 	}
 	
 	public virtual void executeKeyframeCamera( int index )
 	{
-		string camera = ( (keyframeObject) keyframes[index] ).camera;
-		if( camera != String.Empty )
-			cameraFunctionsReference.cameraMove( camera );
+		if( index < keyframes.length && ( (keyframeObject) keyframes[index] ).camera != String.Empty )
+			cameraFunctionsReference.cameraMove( ( (keyframeObject) keyframes[index] ).camera );
 	}
 	
 	public virtual void Update()
@@ -133,7 +154,7 @@ public class TimelineManagerFunctions : MonoBehaviour
 		int frame = keyframeAt( seekTime );
 		if( frame != lastExecutedFrame )
 			executeKeyframe( frame );
-		if( frame == keyframes.length - 1 )
+		if( cannedAnimationFunctionsReference.myAnimation == null && frame >= keyframes.length - 1 )
 		{
 			timelinePlay = false;
 			onRails = false;
@@ -141,13 +162,15 @@ public class TimelineManagerFunctions : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Camera, hidden, faded and selected parts of one keyframe.
+	/// Hidden, faded and selected parts of one keyframe, and its camera while the timeline is on
+	/// rails; off the rails the user has the camera.
 	/// </summary>
 	private void executeKeyframe( int index )
 	{
 		keyframeObject keyframe = (keyframeObject) keyframes[index];
 		lastExecutedFrame = index;
-		executeKeyframeCamera( index );
+		if( onRails )
+			executeKeyframeCamera( index );
 		guiFunctionsReference.showAll( String.Empty );
 		foreach( string id in keyframe.faded )
 			if( xmlFunctionsReference.gameobjectIDHash[id] != null )

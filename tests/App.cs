@@ -38,6 +38,24 @@ static class App
         foreach (var c in commands) Program.Run(c);
     }
 
+    /// From the home screen, through the course index, into a node of a system's chapter.
+    public static void Open(string system, string node)
+    {
+        Home();
+        Run("press CourseReview", "frames 2", "press " + system, "frames 2", "press " + node, "frames 30");
+    }
+
+    public static GameObject Part(string id) => (GameObject)Body<XMLFunctions>().gameobjectIDHash[id];
+    public static ObjectInspectionCamera Camera => GameObject.Find("Main Camera").GetComponent<ObjectInspectionCamera>();
+    /// The main camera's yaw, pitch and distance from the pivot, as a keyframe gives them.
+    public static Vector3 View()
+    {
+        var t = Camera.transform;
+        return new Vector3((float)System.Math.Round(t.eulerAngles.y, 1), (float)System.Math.Round(t.eulerAngles.x, 1), (float)System.Math.Round(Vector3.Distance(t.position, Camera.pivotPosition), 1));
+    }
+    public static bool Highlighted(string id) => Part(id).renderer.material.color == Body<SelectionFunctions>().emissiveHighlightColor;
+    public static void NoErrors() => Assert.DoesNotContain("Exception:", Log.ToString());
+
     public static GUI.Control Drawn(string textOrStyle) =>
         GUI.Drawn.FirstOrDefault(d => d.text == textOrStyle || d.style == textOrStyle);
 

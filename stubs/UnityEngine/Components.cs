@@ -46,15 +46,17 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f, fieldOfView = 60;
 
         // A pinhole camera looking down its forward axis over its viewport rect.
-        Vector3 Local(Vector3 screen)
-        {
-            float vw = rect.width * Screen.width, vh = rect.height * Screen.height;
-            float half = Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
-            float sx = (screen.x - (rect.x * Screen.width + vw / 2)) / (vh / 2), sy = (screen.y - (rect.y * Screen.height + vh / 2)) / (vh / 2);
-            return new Vector3(sx * half, sy * half, 1);
-        }
+        float Half => Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
+        Vector2 Centre => new Vector2((rect.x + rect.width / 2) * Screen.width, (rect.y + rect.height / 2) * Screen.height);
+        float Scale => rect.height * Screen.height / 2;
+        Vector3 Local(Vector3 screen) => new Vector3((screen.x - Centre.x) / Scale * Half, (screen.y - Centre.y) / Scale * Half, 1);
         public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + transform.rotation * (Local(p) * p.z);
         public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.rotation * Local(p));
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            var v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            return new Vector3(Centre.x + v.x / v.z / Half * Scale, Centre.y + v.y / v.z / Half * Scale, v.z);
+        }
     }
 
     public class Light : Behaviour

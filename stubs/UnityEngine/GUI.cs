@@ -68,7 +68,7 @@ namespace UnityEngine
         public class Control
         {
             public string kind, text, style;
-            public Rect rect;
+            public Rect rect, visible;
             public bool enabled;
             public override string ToString() => kind + " [" + rect + "] \"" + text.Replace("\n", "\\n") + "\"" + (style == "" ? "" : " style=" + style) + (enabled ? "" : " (disabled)");
         }
@@ -126,7 +126,7 @@ namespace UnityEngine
 
         static Rect Screenward(Rect r) => new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height);
         static void Record(string kind, Rect r, string text, GUIStyle style) =>
-            drawing.Add(new Control { kind = kind, rect = Screenward(r), text = text ?? "", style = style?.name ?? "", enabled = enabled });
+            drawing.Add(new Control { kind = kind, rect = Screenward(r), visible = Intersect(clip, Screenward(r)), text = text ?? "", style = style?.name ?? "", enabled = enabled });
         static bool Hit(Rect r)
         {
             var s = Screenward(r);
