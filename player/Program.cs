@@ -46,6 +46,19 @@ public static class Program
         Frames(1);
     }
 
+    /// One frame of two fingers on the screen, spread across X Y (GUI coordinates).
+    static void Touches(float x, float y, float apart, TouchPhase phase, float moved = 0)
+    {
+        var touches = new[] { -1, 1 }.Select(side => new Touch
+        {
+            fingerId = side < 0 ? 0 : 1, phase = phase,
+            position = new Vector2(x + side * apart / 2, Screen.height - y), deltaPosition = new Vector2(side * moved, 0)
+        }).ToArray();
+        Input.touches = touches;
+        Input.MoveMouse(touches[0].position.x, touches[0].position.y);
+        Frames(1);
+    }
+
     public static void Run(string line)
     {
         int space = line.IndexOf(' ');
@@ -73,6 +86,17 @@ public static class Program
                 }
                 Input.SetButton(button, false);
                 Frames(1);
+                break;
+            case "tap2":
+                Touches(num[0], num[1], 40, TouchPhase.Began);
+                Touches(num[0], num[1], 40, TouchPhase.Ended);
+                break;
+            case "pinch":
+                // Two fingers at X Y, from D1 apart to D2 apart over N frames.
+                int n = num.Length > 4 ? Math.Max(1, (int)num[4]) : 5;
+                Touches(num[0], num[1], num[2], TouchPhase.Began);
+                for (int i = 1; i <= n; i++) Touches(num[0], num[1], num[2] + (num[3] - num[2]) * i / n, TouchPhase.Moved, (num[3] - num[2]) / n / 2);
+                Touches(num[0], num[1], num[3], TouchPhase.Ended);
                 break;
             case "wheel":
                 Input.Scroll(num[0]);

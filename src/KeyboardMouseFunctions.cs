@@ -48,8 +48,6 @@ public class KeyboardMouseFunctions : MonoBehaviour
 		if( Input.GetMouseButtonDown( 0 ) )
 		{
 			mainScriptReference.mouseClickOverGUI = false;
-			objectInspectionScript.xRotationTotal = 0;
-			objectInspectionScript.yRotationTotal = 0;
 			guiFunctionsReference.joystickCheck();
 			guiFunctionsReference.wheelCheck();
 			turning = mainScriptReference.mouseDownOnBody = !guiMenuReference.Touch( false );

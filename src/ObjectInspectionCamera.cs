@@ -23,6 +23,16 @@ public class ObjectInspectionCamera : MonoBehaviour
 		updateCamera();
 	}
 	
+	public virtual void Update()
+	{
+		// A new press or touch starts a new gesture.
+		if( Input.GetMouseButtonDown( 0 ) || ( Input.touchCount > 0 && Input.GetTouch( 0 ).phase == TouchPhase.Began ) )
+		{
+			xRotationTotal = 0;
+			yRotationTotal = 0;
+		}
+	}
+	
 	/// <summary>
 	/// Turns the camera by the given angles and adds them to the gesture's totals.
 	/// </summary>

@@ -38,14 +38,17 @@ static class App
         foreach (var c in commands) Program.Run(c);
     }
 
-    /// From the home screen, through the course index, into a node of a system's chapter.
-    public static void Open(string system, string node)
+    /// From the home screen, through the course index, into a node of a system's chapter, and the
+    /// given frames on (by default past the views' last keyframes).
+    public static void Open(string system, string node, int frames = 60)
     {
         Home();
-        Run("press CourseReview", "frames 2", "press " + system, "frames 2", "press " + node, "frames 30");
+        Run("press CourseReview", "frames 2", "press " + system, "frames 2", "press " + node, "frames " + frames);
     }
 
     public static GameObject Part(string id) => (GameObject)Body<XMLFunctions>().gameobjectIDHash[id];
+    /// The web page's call on Body with a part's instance ID.
+    public static void Send(string method, string id) => Run("send Body~" + method + "~" + (id == "" ? "" : Part(id).transform.GetInstanceID().ToString()));
     public static ObjectInspectionCamera Camera => GameObject.Find("Main Camera").GetComponent<ObjectInspectionCamera>();
     /// The main camera's yaw, pitch and distance from the pivot, as a keyframe gives them.
     public static Vector3 View()

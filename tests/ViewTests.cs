@@ -7,7 +7,7 @@ public class ViewTests
     [Fact]
     public void OpeningAViewPutsTheCameraAndThePartsAtItsFirstKeyframe()
     {
-        App.Open("Respiratory", "1.1 The Lungs");
+        App.Open("Respiratory", "1.1 The Lungs", 30);
         Assert.True(App.Body<TimelineManagerFunctions>().initialized);
         Assert.Equal(new Vector3(180, 10, 12), App.View());
         Assert.Equal(0.3f, App.Part("001380").renderer.material.color.a, 3);
@@ -27,7 +27,7 @@ public class ViewTests
     [Fact]
     public void SubViewsChangeThePartsAndTheChapterEndsWithItsPopup()
     {
-        App.Open("Respiratory", "1.1 The Lungs");
+        App.Open("Respiratory", "1.1 The Lungs", 30);
         App.Run("press Left Lung", "frames 10");
         Assert.False(App.Part("001396").renderer.enabled);
         Assert.True(App.Highlighted("001403"));
@@ -50,7 +50,7 @@ public class ViewTests
     [Fact]
     public void RefreshViewReturnsTheCameraToTheKeyframe()
     {
-        App.Open("Respiratory", "1.1 The Lungs");
+        App.Open("Respiratory", "1.1 The Lungs", 30);
         App.Run("drag 600 400 700 420", "wheel 0.3");
         Assert.NotEqual(new Vector3(180, 10, 12), App.View());
         App.Run("press Refresh View", "frames 25");
@@ -60,7 +60,7 @@ public class ViewTests
     [Fact]
     public void DragWheelAndJoystickMoveTheCameraWithinItsLimits()
     {
-        App.Open("Respiratory", "1.1 The Lungs");
+        App.Open("Respiratory", "1.1 The Lungs", 30);
         var cam = App.Camera;
         App.Run("drag 600 400 700 420");
         Assert.Equal(new Vector3(230, 20, 12), App.View());
