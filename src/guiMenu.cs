@@ -578,7 +578,8 @@ public virtual bool getOnHomeScreen()
 /// Does a case-insensitive substring search over the indexed views. Entries whose displayName
 /// contains "Quiz" are skipped, and that check is case-sensitive and done on the original text. An
 /// empty subStr matches every other entry, because every string contains "". Results keep the order
-/// of indexedViews. A null subStr or a null field in any view throws.
+/// of indexedViews. A view without text or sub-views is matched on its other fields; a null subStr
+/// throws.
 /// </summary>
 public virtual System.Collections.Generic.List<indexedObject> findViewsWithSubstring(string subStr)
 {
@@ -592,7 +593,7 @@ public virtual System.Collections.Generic.List<indexedObject> findViewsWithSubst
 		    item.sectionName.ToLower().Contains(subStrLower) ||
             item.displayName.ToLower().Contains(subStrLower) ||
             item.target.ToLower().Contains(subStrLower) ||
-			item.assetText.ToLower().Contains(subStrLower) ||
+			item.assetText != null && item.assetText.ToLower().Contains(subStrLower) ||
 			hasSubviewWithString(item, subStrLower) )
 		    {
 			    foundViews.Add(item);
@@ -607,6 +608,8 @@ public virtual System.Collections.Generic.List<indexedObject> findViewsWithSubst
 /// </summary>
 public virtual bool hasSubviewWithString(indexedObject obj, string subStr)
 {
+	if(obj.buttonNames == null)
+		return false;
 	foreach(string item in obj.buttonNames)
 	{
 		if (item.ToLower().Contains(subStr))
