@@ -69,7 +69,7 @@ public static class Program
             case "frames": Frames((int)num[0]); break;
             case "click": Click(num[0], num[1]); break;
             case "press":
-                var c = GUI.Drawn.FirstOrDefault(d => d.enabled && d.kind != "Texture" && d.visible.width > 0 && d.visible.height > 0 && (d.text == arg || d.style == arg));
+                var c = GUI.Drawn.LastOrDefault(d => d.enabled && d.kind != "Texture" && d.visible.width > 0 && d.visible.height > 0 && (d.text == arg || d.style == arg));
                 if (c == null) Console.WriteLine("no control named " + arg);
                 else Click(c.visible.x + c.visible.width / 2, c.visible.y + c.visible.height / 2);
                 break;

@@ -158,7 +158,7 @@ public class QuizManager : MonoBehaviour {
 							break;
 					}
 				}	
-				else if(reader.NodeType!=System.Xml.XmlNodeType.Text) {
+				if(reader.NodeType!=System.Xml.XmlNodeType.Text) {
 					continue;
 				}
 				switch(thisElementName) {
@@ -393,6 +393,7 @@ public class QuizManager : MonoBehaviour {
 	public bool touchingQuizPanel(Vector2 coords) {
 		bool touching  = false;
 		if(quizInProgress) {
+			updateQuizRect();
 			if(coords.x >= quizRect.x && coords.x < quizRect.x + quizRect.width && coords.y >= quizRect.y && coords.y < quizRect.y + quizRect.height)
 				touching = true;			
 		}
@@ -411,16 +412,19 @@ public class QuizManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The panel rectangle is recomputed on every GUI pass. "select" quizzes use a strip 170 units
-	/// high at the bottom of the screen, and other quizzes use 300. touchingQuizPanel relies on the
-	/// most recent value.
+	/// "select" quizzes use a strip 170 units high at the bottom of the screen, and other quizzes
+	/// use 300. The panel and touchingQuizPanel recompute it each time.
 	/// </summary>
-	public void displayQuiz() {
-		bool answerCorrect = true;
+	private void updateQuizRect() {
 		if(chosenQuiz.type == "select")
 			quizRect = new Rect(0,Screen.height-170*refMan.guiMenu().guiModifier(),Screen.width,170*refMan.guiMenu().guiModifier());
 		else
 			quizRect = new Rect(0,Screen.height-300*refMan.guiMenu().guiModifier(),Screen.width,300*refMan.guiMenu().guiModifier());
+	}
+	
+	public void displayQuiz() {
+		bool answerCorrect = true;
+		updateQuizRect();
 		QuizQuestion q = getCurrentQuestion();	
 		GUI.Box(new Rect(0,0,quizRect.width,30*refMan.guiMenu().guiModifier()),chosenQuiz.fullName,"QuizBar");
 		GUI.Box(new Rect(0,0,70*refMan.guiMenu().guiModifier(),30*refMan.guiMenu().guiModifier()), (questionIdx+1) + " of " + chosenQuiz.questions.Count, "QuizBar");
