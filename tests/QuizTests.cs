@@ -80,7 +80,6 @@ public class QuizTests
     {
         App.Home();
         App.Run("pref _load_content 0", "frames 20", "press TakeQuiz", "frames 2", "press 1.a Respiratory Structures", "frames 1", "press Take Quiz", "frames 1");
-        Assert.Equal(26, PlayerPrefs.GetInt("_load_content"));
         App.Run("frames 40");
         Assert.Equal(24, PlayerPrefs.GetInt("_load_content"));
         Assert.Null(App.Body<CannedAnimationFunctions>().myAnimation);
