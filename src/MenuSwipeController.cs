@@ -3,12 +3,14 @@ using System;
 
 /// <summary>
 /// Drags on the menus scroll them: the list under the pointer moves with it, across or down as the
-/// drag first goes. The release that ends a drag is remembered, so it opens nothing.
+/// drag first goes. The release that ends a drag is remembered, so it opens nothing. The same
+/// gestures reach the notecard: a drag moves it, a double tap edits it, two fingers resize it.
 /// </summary>
 [Serializable]
 public class MenuSwipeController : MonoBehaviour
 {
 	public float dragThreshold = 10;
+	public float doubleTapTime = 0.4f;
 	
 	private guiMenu guiMenuReference;
 	private string scrollDirection = String.Empty;
@@ -16,6 +18,9 @@ public class MenuSwipeController : MonoBehaviour
 	private Vector2 lastPosition;
 	private bool dragging;
 	private Vector2 swipeStopPosition = new Vector2( -1, -1 );
+	private float lastTapTime = -1;
+	private Vector2 lastTapPosition;
+	private bool pinching;
 	
 	public virtual void Awake()
 	{
@@ -41,14 +46,19 @@ public class MenuSwipeController : MonoBehaviour
 	public virtual void Update()
 	{
 		Vector2 position = Input.mousePosition;
+		Vector2 guiPosition = new Vector2( position.x, Screen.height - position.y );
+		pinchGesture();
 		if( Input.GetMouseButtonDown( 0 ) )
 		{
+			guiMenuReference.beginDrag( guiPosition );
 			swipeStopPosition = new Vector2( -1, -1 );
 			scrollDirection = guiMenuReference.touchingScroll();
 			startPosition = position;
 			dragging = false;
 		}
-		else if( Input.GetMouseButton( 0 ) && scrollDirection != String.Empty )
+		else if( Input.GetMouseButton( 0 ) )
+			guiMenuReference.moveDrag( guiPosition );
+		if( Input.GetMouseButton( 0 ) && scrollDirection != String.Empty )
 		{
 			Vector2 moved = position - startPosition;
 			if( !dragging && moved.magnitude > dragThreshold )
@@ -65,11 +75,41 @@ public class MenuSwipeController : MonoBehaviour
 		}
 		if( Input.GetMouseButtonUp( 0 ) )
 		{
+			guiMenuReference.endDrag( guiPosition );
+			// A tap is a press released where it began; a second one soon after is a double tap.
+			if( ( position - startPosition ).magnitude < dragThreshold )
+			{
+				if( Time.time - lastTapTime <= doubleTapTime && ( position - lastTapPosition ).magnitude < dragThreshold )
+					guiMenuReference.doubleTapAt( guiPosition );
+				lastTapTime = Time.time;
+				lastTapPosition = position;
+			}
 			if( dragging )
-				swipeStopPosition = new Vector2( position.x, Screen.height - position.y );
+				swipeStopPosition = guiPosition;
 			dragging = false;
 			guiMenuReference.beingDragged = false;
 		}
 		lastPosition = position;
+	}
+	
+	private void pinchGesture()
+	{
+		if( Input.touchCount != 2 )
+			return;
+		Vector2 first = Input.GetTouch( 0 ).position, second = Input.GetTouch( 1 ).position;
+		first.y = Screen.height - first.y;
+		second.y = Screen.height - second.y;
+		if( Input.GetTouch( 0 ).phase == TouchPhase.Began || Input.GetTouch( 1 ).phase == TouchPhase.Began )
+		{
+			pinching = true;
+			guiMenuReference.beginPinchAt( first, second );
+		}
+		else if( pinching && ( Input.GetTouch( 0 ).phase == TouchPhase.Ended || Input.GetTouch( 1 ).phase == TouchPhase.Ended ) )
+		{
+			pinching = false;
+			guiMenuReference.endPinchAt( first, second );
+		}
+		else if( pinching )
+			guiMenuReference.movePinchAt( first, second, Input.GetTouch( 0 ).deltaPosition.magnitude + Input.GetTouch( 1 ).deltaPosition.magnitude );
 	}
 }

@@ -561,7 +561,7 @@ using System.IO;
 				count+=1;						
 				}
 			
-			notecardList[noteIndex].actualName = newName;
+			notecardList[noteIndex].actualName = sent;
 			saveCurrentNotecardsList();
 			}
 		
