@@ -20,7 +20,7 @@ namespace UnityEngine
         public virtual int height { get; protected set; }
     }
 
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture2D : Texture
     {
@@ -36,7 +36,6 @@ namespace UnityEngine
 
         public Color GetPixel(int x, int y) => pixels[Mathf.Min(Mathf.Max(y, 0), height - 1) * width + Mathf.Min(Mathf.Max(x, 0), width - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public Color[] GetPixels() => (Color[])pixels.Clone();
         public Color[] GetPixels(int x, int y, int w, int h)
         {
             var r = new Color[w * h];
@@ -87,7 +86,7 @@ namespace UnityEngine
     public static class Resources
     {
         /// The folder that holds the project's Resources, copied beside the build.
-        public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         public static Object Load(string path)

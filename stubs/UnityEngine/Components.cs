@@ -80,7 +80,7 @@ namespace UnityEngine
         public void Pause() => isPlaying = false;
     }
 
-    public enum WrapMode { Default, Once, Loop }
+    public enum WrapMode { Default, Once }
 
     public class AnimationState
     {
@@ -94,7 +94,7 @@ namespace UnityEngine
         internal readonly List<AnimationState> states = new List<AnimationState>();
         public WrapMode wrapMode;
         public bool playAutomatically = true;
-        public bool isPlaying { get; private set; }
+        bool isPlaying;
         public void AddClip(string name, float length) => states.Add(new AnimationState { name = name, length = length });
         public IEnumerator GetEnumerator() => states.GetEnumerator();
         public bool Play() => isPlaying = states.Count > 0;
@@ -103,7 +103,7 @@ namespace UnityEngine
         {
             if (!isPlaying || !enabled) return;
             foreach (var s in states)
-                s.time = wrapMode == WrapMode.Loop ? (s.time + s.speed * dt) % s.length : Mathf.Min(s.time + s.speed * dt, s.length);
+                s.time = Mathf.Min(s.time + s.speed * dt, s.length);
         }
     }
 

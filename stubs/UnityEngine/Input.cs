@@ -16,9 +16,9 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        None, Escape = 27,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        RightShift = 303, LeftShift = 304, Menu = 319
+        RightShift = 303, LeftShift = 304
     }
 
     public static class Input

@@ -54,11 +54,9 @@ namespace UnityEngine
         }
         public GameObject() : this("New Game Object") { }
 
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => active = value;
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type);
@@ -124,16 +122,9 @@ namespace UnityEngine
         public new string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public Component GetComponent(string type) => gameObject.GetComponent(type);
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
         public Renderer renderer => gameObject.renderer;
-        public Camera camera => gameObject.camera;
-        public Light light => gameObject.light;
-        public AudioSource audio => gameObject.audio;
         public GUITexture guiTexture => gameObject.guiTexture;
         public GUIText guiText => gameObject.guiText;
-        public Animation animation => gameObject.animation;
-        public Collider collider => gameObject.collider;
     }
 
     public class Behaviour : Component
@@ -146,7 +137,6 @@ namespace UnityEngine
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Start(this, routine);
         public Coroutine StartCoroutine_Auto(IEnumerator routine) => Engine.Start(this, routine);
-        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
     }
 
     public sealed class Transform : Component, IEnumerable
@@ -173,7 +163,6 @@ namespace UnityEngine
         }
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count(c => !c.gameObject.destroyed);
-        public Transform GetChild(int i) => children.Where(c => !c.gameObject.destroyed).ElementAt(i);
         public IEnumerator GetEnumerator() => children.Where(c => !c.gameObject.destroyed).ToList().GetEnumerator();
         public Transform Find(string path)
         {
@@ -195,6 +184,5 @@ namespace UnityEngine
             set => localPosition = parentT == null ? value : Vector3.Unscale(Quaternion.Inverse(parentT.rotation) * (value - parentT.position), parentT.lossyScale);
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
-        public Vector3 forward => rotation * Vector3.forward;
     }
 }
