@@ -41,15 +41,12 @@ namespace UnityEngine
         internal static bool HasLevel(int i) => i >= 0 && i < levels.Count;
 
         /// Builds a level now, as the engine does when it starts: every object first, then Awake.
-        public static void LoadFirstLevel(int index)
-        {
-            Build(index, false);
-        }
+        public static void LoadFirstLevel(int index) => Build(index, false);
 
         static void Build(int index, bool additive)
         {
             if (!additive)
-                foreach (var g in objects.Where(g => g.transform.root.gameObject.persistent == false).ToList())
+                foreach (var g in objects.Where(g => !g.transform.root.gameObject.persistent).ToList())
                     Kill(g);
             building = true;
             try { levels[index].build(); }
