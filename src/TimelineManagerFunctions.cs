@@ -79,8 +79,8 @@ public class TimelineManagerFunctions : MonoBehaviour
 			
 			Hashtable hidden = new Hashtable();
 			foreach( string id in keyframe.hidden )
-				if( xmlFunctionsReference.gameobjectIDHash[id] != null )
-					hidden[( (GameObject) xmlFunctionsReference.gameobjectIDHash[id] ).transform.GetInstanceID()] = 1;
+				if( part( id ) != null )
+					hidden[part( id ).transform.GetInstanceID()] = 1;
 			disabledObjects.Add( hidden );
 		}
 		
@@ -173,16 +173,23 @@ public class TimelineManagerFunctions : MonoBehaviour
 			executeKeyframeCamera( index );
 		guiFunctionsReference.showAll( String.Empty );
 		foreach( string id in keyframe.faded )
-			if( xmlFunctionsReference.gameobjectIDHash[id] != null )
-				visibilityFunctionsReference.transparentObjectByID( String.Empty + ( (GameObject) xmlFunctionsReference.gameobjectIDHash[id] ).transform.GetInstanceID() );
+			if( part( id ) != null )
+				visibilityFunctionsReference.transparentObjectByID( String.Empty + part( id ).transform.GetInstanceID() );
 		selectionFunctionsReference.deselectAll( "placeholder" );
 		foreach( string id in keyframe.selected )
-			if( xmlFunctionsReference.gameobjectIDHash[id] != null )
+			if( part( id ) != null )
 			{
-				GameObject part = (GameObject) xmlFunctionsReference.gameobjectIDHash[id];
-				selectionFunctionsReference.selectObject( part );
-				selectionHash[part.transform.GetInstanceID()] = 1;
+				selectionFunctionsReference.selectObject( part( id ) );
+				selectionHash[part( id ).transform.GetInstanceID()] = 1;
 			}
+	}
+	
+	/// <summary>
+	/// The part with this structure ID in the loaded model, or null.
+	/// </summary>
+	private GameObject part( string id )
+	{
+		return (GameObject) xmlFunctionsReference.gameobjectIDHash[id];
 	}
 	
 	private int keyframeAt( float time )

@@ -6,9 +6,9 @@ public class QuizTests
 {
     static QuizManager Quizzes => GameObject.Find("QuizMan").GetComponent<QuizManager>();
 
-    static void TakeFromList(string quiz, string dataDir = null)
+    static void TakeFromList(string quiz)
     {
-        App.Home(dataDir);
+        App.Home();
         App.Run("press TakeQuiz", "frames 2", "press " + quiz, "frames 1", "press Take Quiz", "frames 5");
     }
 
@@ -29,8 +29,7 @@ public class QuizTests
     [Fact]
     public void AMultipleChoiceQuizIsGradedRecordedAndRemembered()
     {
-        var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "anatomy-tests", System.Guid.NewGuid().ToString("N"));
-        TakeFromList("1.b Respiratory Review", dir);
+        TakeFromList("1.b Respiratory Review");
         Assert.Equal(new[] { "The left lung", "The right lung", "Both lungs" }, Quizzes.chosenQuiz.questions[0].answers);
         App.Run("press The right lung", "frames 1");
         Assert.NotNull(App.Drawn("That is correct."));
@@ -48,7 +47,7 @@ public class QuizTests
         Program.Frames(1);
         PlayerPrefs.Save();
 
-        App.Home(dir);
+        App.Home(App.DataDir);
         App.Run("press TakeQuiz", "frames 2");
         Assert.NotNull(App.Drawn("2 out of 3 correct \n(66%)"));
         App.Run("press 1.b Respiratory Review", "frames 1", "press Retake Quiz", "frames 2");
