@@ -17,11 +17,13 @@ public class ReviewTests
         Assert.Equal("SystemTitleTextSelected", App.Drawn("Cells").style);
         Assert.NotNull(App.Drawn("Course Topics"));
         App.Run("press SelectUnitBtn", "frames 1");
-        var circulatory = GUI.Drawn.First(d => d.text == "Circulatory" && d.style == "SystemsBoxBtn").rect;
-        App.Run("click " + (circulatory.x + 10) + " " + (circulatory.y + 10), "frames 1");
-        Assert.NotNull(App.Drawn("2.The Heart"));
+        // The systems box lies above the thumbnails: a click on a system over one opens nothing.
+        var nervous = GUI.Drawn.First(d => d.text == "Nervous" && d.style == "SystemsBoxBtn").rect;
+        Assert.True(App.Drawn("10.2 Mitosis").rect.Contains(new Vector2(250, nervous.y + 10)));
+        App.Run("click 250 " + (nervous.y + 10), "frames 2");
+        Assert.NotNull(App.Drawn("9.The Nervous System"));
         Assert.NotNull(App.Drawn("LockedView"));
-        App.Run("press 2.1 The Heart", "frames 1");
+        App.Run("press 9.1 The Brain", "frames 1");
         Assert.NotNull(App.Drawn("BUY"));
 
         App.Run("click 1001 23", "frames 1", "press Respiratory", "frames 1");
@@ -95,6 +97,8 @@ public class ReviewTests
         var results = search.getLatestResults().Cast<ResultObject>().Select(r => r.origStr).ToArray();
         Assert.Equal(new[] { "Lung, L", "Lung, R" }, results.Take(2).OrderBy(r => r));
         Assert.DoesNotContain("Bladder", results);
+        App.Run("send Body~search~stomach", "frames 2");
+        Assert.Equal("Stomach", search.getLatestResults().Cast<ResultObject>().First().origStr);
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.dll): immediate-mode GUI. Every control drawn in a
-// frame is recorded for the start to print; a button or toggle is clicked when the frame's mouse
-// release falls inside it and inside every group, scroll view and window around it. Windows run
-// after the scripts' OnGUI; while a modal window shows, only modal windows take the click.
+// frame is recorded for the start to print; a button or toggle is clicked when the mouse's press
+// and its release both fall inside it and inside every group, scroll view and window around it.
+// Windows run after the scripts' OnGUI but lie above them: a press inside a window shown in the
+// frame before goes to windows only; while a modal window shows, only modal windows take it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,17 +86,23 @@ namespace UnityEngine
         static Vector2 offset;
         static Rect clip;
         static readonly Stack<(Vector2, Rect)> stack = new Stack<(Vector2, Rect)>();
-        static Vector2? click;
-        static bool used, modalShown, inModal;
+        static Vector2? click, press;
+        static bool used, modalShown, inModal, inWindow, pressInWindow;
+        static List<Rect> shownWindows = new List<Rect>();
         static readonly List<(int id, Rect rect, WindowFunction f, bool modal, GUISkin skin, bool enabled, Color color)> windows = new List<(int, Rect, WindowFunction, bool, GUISkin, bool, Color)>();
 
-        internal static void Reset() { Drawn = new List<Control>(); modalShown = false; windows.Clear(); }
+        internal static void Reset() { Drawn = new List<Control>(); modalShown = false; windows.Clear(); shownWindows.Clear(); press = null; }
 
         internal static void Begin()
         {
             drawing = new List<Control>();
             windows.Clear();
             used = false;
+            if (Input.GetMouseButtonDown(0))
+            {
+                press = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+                pressInWindow = shownWindows.Any(w => w.Contains(press.Value));
+            }
             click = Input.GetMouseButtonUp(0) ? new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) : (Vector2?)null;
         }
 
@@ -117,10 +124,12 @@ namespace UnityEngine
             {
                 var w = windows[i];
                 inModal = w.modal;
+                inWindow = true;
                 Engine.Guard(() => Script(() => w.f(w.id), w.skin, w.enabled, w.color, w.rect));
             }
-            inModal = false;
+            inModal = inWindow = false;
             modalShown = windows.Any(w => w.modal);
+            shownWindows = windows.Select(w => w.rect).ToList();
             Drawn = drawing;
         }
 
@@ -130,9 +139,9 @@ namespace UnityEngine
         static bool Hit(Rect r)
         {
             var s = Screenward(r);
-            if (!enabled || used || click == null || (modalShown && !inModal)) return false;
-            var p = click.Value;
-            return used = s.Contains(p) && clip.Contains(p);
+            if (!enabled || used || click == null || press == null || (modalShown && !inModal) || (pressInWindow && !inWindow)) return false;
+            Vector2 p = click.Value, q = press.Value;
+            return used = s.Contains(p) && clip.Contains(p) && s.Contains(q) && clip.Contains(q);
         }
         static string Name(Texture t) => t == null ? "" : "<" + t.name + ">";
 
