@@ -103,8 +103,10 @@ public static class Program
                 Frames(1);
                 break;
             case "pref":
+                // The host app's command channel writes the content to load and nothing else.
                 var kv = arg.Split(' ', 2);
-                if (int.TryParse(kv[1], out var iv)) PlayerPrefs.SetInt(kv[0], iv); else PlayerPrefs.SetString(kv[0], kv[1]);
+                if (kv[0] != "_load_content" || kv.Length < 2 || !int.TryParse(kv[1], out var iv)) Console.WriteLine("the host app writes only _load_content N");
+                else PlayerPrefs.SetInt(kv[0], iv);
                 break;
             case "type":
                 if (TouchScreenKeyboard.current == null || !TouchScreenKeyboard.current.active) Console.WriteLine("no keyboard is open");
@@ -131,7 +133,8 @@ public static class Program
                 break;
             case "scene":
                 var cam = GameObject.Find("Main Camera");
-                Console.WriteLine("camera position " + cam.transform.position + " rotation " + cam.transform.eulerAngles + " cullingMask " + cam.camera.cullingMask);
+                if (cam == null) Console.WriteLine("no main camera");
+                else Console.WriteLine("camera position " + cam.transform.position + " rotation " + cam.transform.eulerAngles + " cullingMask " + cam.camera.cullingMask);
                 var anatomy = GameObject.Find("Anatomy");
                 if (anatomy != null) foreach (Transform t in anatomy.transform) Print(t, 0);
                 break;

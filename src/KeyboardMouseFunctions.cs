@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// The desktop input on the 3D view: a press picks the part drawn under the pointer, a drag turns
@@ -16,6 +17,7 @@ public class KeyboardMouseFunctions : MonoBehaviour
 	public float zoomSpeed = 10;
 	
 	private Main_VB mainScriptReference;
+	private XMLFunctions xmlFunctionsReference;
 	private GUIFunctions guiFunctionsReference;
 	private SelectionFunctions selectionFunctionsReference;
 	private TimelineManagerFunctions timelineManagerFunctionsReference;
@@ -28,6 +30,7 @@ public class KeyboardMouseFunctions : MonoBehaviour
 	public virtual void Awake()
 	{
 		mainScriptReference = (Main_VB) GetComponent( "Main_VB" );
+		xmlFunctionsReference = (XMLFunctions) GetComponent( "XMLFunctions" );
 		guiFunctionsReference = (GUIFunctions) GetComponent( "GUIFunctions" );
 		selectionFunctionsReference = (SelectionFunctions) GetComponent( "SelectionFunctions" );
 		timelineManagerFunctionsReference = (TimelineManagerFunctions) GetComponent( "TimelineManagerFunctions" );
@@ -102,12 +105,29 @@ public class KeyboardMouseFunctions : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Reads the picking colour drawn under the pointer.
+	/// Draws the model in its picking colours (the _SecretColor that initColors gives each part
+	/// under revealSecretShader), reads the colour under the pointer from that drawing and gives
+	/// each material its own shader back.
 	/// </summary>
 	private Vector3 pickingColour( Vector3 mouse )
 	{
+		List<Renderer> all = new List<Renderer>( mainScriptReference.allRenderers );
+		if( xmlFunctionsReference.extraRenderers != null )
+			all.AddRange( xmlFunctionsReference.extraRenderers );
+		List<Material> materials = new List<Material>();
+		List<Shader> shaders = new List<Shader>();
+		foreach( Renderer r in all )
+			foreach( Material mat in r.materials )
+			{
+				materials.Add( mat );
+				shaders.Add( mat.shader );
+				mat.shader = mainScriptReference.revealSecretShader;
+			}
+		mainScriptReference.mainCamera.camera.Render();
 		Texture2D pixel = new Texture2D( 1, 1, TextureFormat.RGB24, false );
 		pixel.ReadPixels( new Rect( mouse.x, mouse.y, 1, 1 ), 0, 0 );
+		for( int i = 0; i < materials.Count; i++ )
+			materials[i].shader = shaders[i];
 		Color c = pixel.GetPixel( 0, 0 );
 		return new Vector3( Mathf.Round( c.r * 255 ), Mathf.Round( c.g * 255 ), Mathf.Round( c.b * 255 ) );
 	}

@@ -34,6 +34,14 @@ public class ObjectInspectionCamera : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// The camera follows pivot, angles and distance as its callers left them this frame.
+	/// </summary>
+	public virtual void LateUpdate()
+	{
+		updateCamera();
+	}
+	
+	/// <summary>
 	/// Turns the camera by the given angles and adds them to the gesture's totals.
 	/// </summary>
 	public virtual void rotate( float xChange, float yChange )

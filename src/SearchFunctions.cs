@@ -842,8 +842,9 @@ public class SearchFunctions : MonoBehaviour
         if (num != 0)
             val.similarity = (val.similarity + num2) / 2;
         // Keeps results scoring up to tolerance (1). The string comparison also lets values that
-        // print the same as 1 pass. An entry is kept only when at least one word matched.
-        if (val.similarity <= tolerance || val.similarity.ToString() == tolerance.ToString())
+        // print the same as 1 at seven significant digits pass. An entry is kept only when at
+        // least one word matched.
+        if (val.similarity <= tolerance || val.similarity.ToString("G7") == tolerance.ToString("G7"))
             if (!(num <= 0))
             {
                 // Circulatory entries get +10, so the descending sort in Update always ranks them

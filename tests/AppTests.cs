@@ -19,7 +19,7 @@ public class AppTests
         Assert.NotNull(App.Drawn("Your purchase could not be completed."));
         App.Run("press appCloseButton", "frames 1", "press 2.1 The Heart", "frames 5", "click 30 20", "frames 4");
         Assert.Contains(GUI.Drawn, d => d.text.StartsWith("Cannot Restore Purchase"));
-        App.Run("press appCloseButton", "frames 1");
+        App.Run("press appCloseButton", "frames 1", "pref _allSystemsPurchased 1", "frames 1");
         Assert.Null(App.Drawn("appCloseButton"));
         Assert.False(GameObject.Find("FreeMan").GetComponent<FreemiumController>().isPurchased());
         Assert.NotNull(App.Drawn("LockedView"));
@@ -44,6 +44,9 @@ public class AppTests
     public void TheHomeScreenOpensItsBannerAndPages()
     {
         App.Home();
+        // A press on one button released on another clicks neither.
+        App.Run("drag 140 650 400 650");
+        Assert.NotNull(App.Drawn("CourseReview"));
         // The banner's download fails in real time; the built-in banner takes its place.
         for (int i = 0; i < 500 && App.Drawn("<ad_home_sd>") == null; i++) { System.Threading.Thread.Sleep(10); Engine.Frame(); }
         App.Run("press <ad_home_sd>", "press ContactUs", "press AccessHelp");
@@ -95,5 +98,6 @@ public class AppTests
         Assert.Null(GameObject.Find("Body"));
         Assert.Null(GameObject.Find("Main Camera"));
         Assert.Empty(GUI.Drawn);
+        App.Run("scene");
     }
 }

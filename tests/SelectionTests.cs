@@ -98,9 +98,9 @@ public class SelectionTests
         App.Run("tap2 600 400");
         Assert.False(App.Part("100053").renderer.enabled);
 
-        var distance = App.Camera.distance;
+        var distance = App.View().z;
         App.Run("pinch 600 400 100 300");
-        Assert.True(App.Camera.distance < distance);
+        Assert.True(App.View().z < distance);
         App.NoErrors();
     }
 

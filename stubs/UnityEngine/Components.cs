@@ -50,6 +50,8 @@ namespace UnityEngine
         Vector2 Centre => new Vector2((rect.x + rect.width / 2) * Screen.width, (rect.y + rect.height / 2) * Screen.height);
         float Scale => rect.height * Screen.height / 2;
         Vector3 Local(Vector3 screen) => new Vector3((screen.x - Centre.x) / Scale * Half, (screen.y - Centre.y) / Scale * Half, 1);
+        /// Draws the camera's view now; nothing is rendered here.
+        public void Render() { }
         public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + transform.rotation * (Local(p) * p.z);
         public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.rotation * Local(p));
         public Vector3 WorldToScreenPoint(Vector3 p)
