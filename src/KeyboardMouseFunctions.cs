@@ -111,12 +111,9 @@ public class KeyboardMouseFunctions : MonoBehaviour
 	/// </summary>
 	private Vector3 pickingColour( Vector3 mouse )
 	{
-		List<Renderer> all = new List<Renderer>( mainScriptReference.allRenderers );
-		if( xmlFunctionsReference.extraRenderers != null )
-			all.AddRange( xmlFunctionsReference.extraRenderers );
 		List<Material> materials = new List<Material>();
 		List<Shader> shaders = new List<Shader>();
-		foreach( Renderer r in all )
+		foreach( Renderer r in xmlFunctionsReference.modelRenderers() )
 			foreach( Material mat in r.materials )
 			{
 				materials.Add( mat );

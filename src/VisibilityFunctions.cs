@@ -48,10 +48,7 @@ public class VisibilityFunctions : MonoBehaviour
 	
 	public virtual void transparentAllVisible()
 	{
-		List<Renderer> all = new List<Renderer>( mainScriptReference.allRenderers );
-		if( xmlFunctionsReference.extraRenderers != null )
-			all.AddRange( xmlFunctionsReference.extraRenderers );
-		foreach( Renderer r in all )
+		foreach( Renderer r in xmlFunctionsReference.modelRenderers() )
 			if( r.enabled )
 				makeTransparent( r );
 	}

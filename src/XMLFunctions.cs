@@ -44,6 +44,17 @@ public class XMLFunctions : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// The renderers of the model and of the extra scenes' objects.
+	/// </summary>
+	public virtual List<Renderer> modelRenderers()
+	{
+		List<Renderer> all = new List<Renderer>( mainScriptReference.allRenderers );
+		if( extraRenderers != null )
+			all.AddRange( extraRenderers );
+		return all;
+	}
+	
+	/// <summary>
 	/// Registers everything under root, then colours the parts for picking. The search index is
 	/// rebuilt from the parts' names.
 	/// </summary>

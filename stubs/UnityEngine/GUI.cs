@@ -98,12 +98,13 @@ namespace UnityEngine
             drawing = new List<Control>();
             windows.Clear();
             used = false;
+            var pointer = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
             if (Input.GetMouseButtonDown(0))
             {
-                press = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-                pressInWindow = shownWindows.Any(w => w.Contains(press.Value));
+                press = pointer;
+                pressInWindow = shownWindows.Any(w => w.Contains(pointer));
             }
-            click = Input.GetMouseButtonUp(0) ? new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) : (Vector2?)null;
+            click = Input.GetMouseButtonUp(0) ? pointer : (Vector2?)null;
         }
 
         /// Each script's OnGUI starts from the engine's defaults.
