@@ -27,6 +27,14 @@ static class App
         Until(() => Drawn("CourseReview") != null);
     }
 
+    /// Ends the run as the player does, saving PlayerPrefs, and starts again on the same data folder.
+    public static void Restart()
+    {
+        Program.Frames(1);
+        PlayerPrefs.Save();
+        Home(DataDir);
+    }
+
     public static void Until(Func<bool> done, int frames = 400)
     {
         for (int i = 0; i < frames && !done(); i++) Engine.Frame();

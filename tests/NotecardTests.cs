@@ -108,10 +108,8 @@ public class NotecardTests
         Assert.NotNull(App.Drawn("First 2"));
         App.Run("press MinusButton", "frames 2");
         Assert.Null(App.Drawn("First 2"));
-        Program.Frames(1);
-        PlayerPrefs.Save();
 
-        App.Home(App.DataDir);
+        App.Restart();
         App.Run("press CourseReview", "frames 2", "press MyNotecardsBtn", "frames 2");
         Assert.Equal(new[] { "First" }, GUI.Drawn.Where(d => d.style == "QuickviewsThumb").Select(d => d.text));
         App.NoErrors();

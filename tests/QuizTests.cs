@@ -44,10 +44,8 @@ public class QuizTests
         Assert.NotNull(App.Drawn("Correct answer: In the alveoli\n"));
         App.Run("press View Quiz Record", "frames 2");
         Assert.NotNull(App.Drawn("Quizzes"));
-        Program.Frames(1);
-        PlayerPrefs.Save();
 
-        App.Home(App.DataDir);
+        App.Restart();
         App.Run("press TakeQuiz", "frames 2");
         Assert.NotNull(App.Drawn("2 out of 3 correct \n(66%)"));
         App.Run("press 1.b Respiratory Review", "frames 1", "press Retake Quiz", "frames 2");
