@@ -184,7 +184,7 @@ public partial class guiMenu : MonoBehaviour {
 				
 				// As with the labels, a thumbnail under the swipe stop point, or any thumbnail
 				// while the checklist is open, is disabled for this frame.
-				if(checklistOpen || isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[sectionIndex].x + localX - systemScrollPos[sectionIndex].x,verticalScrollRect.y + systemScrollRect[sectionIndex].y,thumbWidth,thumbHeight + thumbHH))){
+				if(checklistOpen || isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[sectionIndex].x + localX - systemScrollPos[sectionIndex].x,verticalScrollRect.y + systemScrollRect[sectionIndex].y - verticalScrollPos.y,thumbWidth,thumbHeight + thumbHH))){
 					GUI.enabled = false;
 					GUI.color = new Color(1,1,1,2);
 				}
@@ -289,7 +289,7 @@ public partial class guiMenu : MonoBehaviour {
 						}
 					}else openInAppPurchase(systems[i].dlc);
 				}
-				if(checklistOpen || isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[sectionIndex].x + localX - systemScrollPos[sectionIndex].x,verticalScrollRect.y + systemScrollRect[sectionIndex].y,thumbWidth,thumbHeight + thumbHH))){
+				if(checklistOpen || isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[sectionIndex].x + localX - systemScrollPos[sectionIndex].x,verticalScrollRect.y + systemScrollRect[sectionIndex].y - verticalScrollPos.y,thumbWidth,thumbHeight + thumbHH))){
 					GUI.enabled = true;
 					GUI.color = new Color(1,1,1,1);
 				}
@@ -400,7 +400,7 @@ public partial class guiMenu : MonoBehaviour {
 				
 				var origSkin	=	GUI.skin;
 				GUI.skin = vbSkin;
-				if(isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[vertScroller].x + localX - systemScrollPos[vertScroller].x,verticalScrollRect.y + systemScrollRect[vertScroller].y,thumbWidth,thumbHeight + thumbHH))){
+				if(isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[vertScroller].x + localX - systemScrollPos[vertScroller].x,verticalScrollRect.y + systemScrollRect[vertScroller].y - verticalScrollPos.y,thumbWidth,thumbHeight + thumbHH))){
 					GUI.enabled = false;
 					GUI.color = new Color(1,1,1,2);
 				}
@@ -410,7 +410,7 @@ public partial class guiMenu : MonoBehaviour {
 						setDisplayFromIndexedObject(currObj);
 					else openInAppPurchase(currObj.dlc);
 				}
-				if(isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[vertScroller].x + localX - systemScrollPos[vertScroller].x,verticalScrollRect.y + systemScrollRect[vertScroller].y,thumbWidth,thumbHeight + thumbHH))){
+				if(isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[vertScroller].x + localX - systemScrollPos[vertScroller].x,verticalScrollRect.y + systemScrollRect[vertScroller].y - verticalScrollPos.y,thumbWidth,thumbHeight + thumbHH))){
 					GUI.enabled = true;
 					GUI.color = new Color(1,1,1,1);
 				}
@@ -529,7 +529,7 @@ public partial class guiMenu : MonoBehaviour {
 						
 						var origSkin	=	GUI.skin;
 						GUI.skin = vbSkin;
-						if(isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[yi].x + localX - systemScrollPos[yi].x,verticalScrollRect.y + systemScrollRect[yi].y + labelSW/2,thumbWidth,thumbHeight + thumbHH))){
+						if(isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[yi].x + localX - systemScrollPos[yi].x,verticalScrollRect.y + systemScrollRect[yi].y + labelSW/2 - verticalScrollPos.y,thumbWidth,thumbHeight + thumbHH))){
 							GUI.enabled = false;
 							GUI.color = new Color(1,1,1,2);
 						}
@@ -566,7 +566,7 @@ public partial class guiMenu : MonoBehaviour {
 								referenceManager.notecardSaver().unloadNotecardThumbs();
 							}
 						}
-						if(isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[yi].x + localX - systemScrollPos[yi].x,verticalScrollRect.y + systemScrollRect[yi].y + labelSW/2,thumbWidth,thumbHeight + thumbHH))){
+						if(isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(),new Rect(verticalScrollRect.x + systemScrollRect[yi].x + localX - systemScrollPos[yi].x,verticalScrollRect.y + systemScrollRect[yi].y + labelSW/2 - verticalScrollPos.y,thumbWidth,thumbHeight + thumbHH))){
 							GUI.enabled = true;
 							GUI.color = new Color(1,1,1,1);
 						}

@@ -297,7 +297,7 @@ public partial class guiMenu : MonoBehaviour
                 }
 
                 //Disable overlay
-                if (isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(), new Rect(verticalScrollRect.x + systemScrollRect[i].x + x - systemScrollPos[i].x, verticalScrollRect.y + systemScrollRect[i].y, viewWidth, viewHeight + labelHeight)))
+                if (isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(), new Rect(verticalScrollRect.x + systemScrollRect[i].x + x - systemScrollPos[i].x, verticalScrollRect.y + systemScrollRect[i].y - verticalScrollPos.y, viewWidth, viewHeight + labelHeight)))
                 {
                     GUI.enabled = false;
                     GUI.color = new Color(1, 1, 1, 2);
@@ -325,7 +325,7 @@ public partial class guiMenu : MonoBehaviour
 
                 // Must use the same rect as the disable check above, so that GUI.enabled and
                 // GUI.color are restored for the next thumbnail.
-                if (isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(), new Rect(verticalScrollRect.x + systemScrollRect[i].x + x - systemScrollPos[i].x, verticalScrollRect.y + systemScrollRect[i].y, viewWidth, viewHeight + labelHeight)))
+                if (isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(), new Rect(verticalScrollRect.x + systemScrollRect[i].x + x - systemScrollPos[i].x, verticalScrollRect.y + systemScrollRect[i].y - verticalScrollPos.y, viewWidth, viewHeight + labelHeight)))
                 {
                     GUI.enabled = true;
                     GUI.color = new Color(1, 1, 1, 1);

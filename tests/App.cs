@@ -12,18 +12,18 @@ static class App
     public static StringWriter Log;
     public static string DataDir;
 
-    public static void Start(string dataDir = null)
+    public static void Start(string dataDir = null, int height = 768)
     {
         DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "anatomy-tests", Guid.NewGuid().ToString("N"));
         WWW.proxy = "http://127.0.0.1:9";
         Engine.Out = Log = new StringWriter();
-        Scenes.Start(DataDir);
+        Scenes.Start(DataDir, 1024, height);
     }
 
     /// Starts the app and runs it until the first load has finished and the home screen shows.
-    public static void Home(string dataDir = null)
+    public static void Home(string dataDir = null, int height = 768)
     {
-        Start(dataDir);
+        Start(dataDir, height);
         Until(() => Drawn("CourseReview") != null);
     }
 

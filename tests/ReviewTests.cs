@@ -111,5 +111,16 @@ public class ReviewTests
         Assert.True(App.Drawn("1.4 Alveoli").rect.x < first + 3 * 185 - 300);
         Assert.False(App.Drawn("1.4 Alveoli").enabled);
         Assert.NotNull(App.Drawn("Course Topics"));
+
+        // Up a scrolled list: the release lands on a thumbnail that has moved under it.
+        App.Home(height: 480);
+        App.Run("press CourseReview", "frames 2", "press Circulatory", "frames 1");
+        var top = App.Drawn("3.Blood Vessels").rect.y;
+        var thumb = App.Drawn("3.2 Circulation").rect;
+        var x = thumb.x + thumb.width / 2;
+        App.Run("drag " + x + " " + (thumb.y + 1) + " " + x + " " + (thumb.y - 113), "frames 1");
+        Assert.True(App.Drawn("3.Blood Vessels").rect.y < top - 100);
+        Assert.Null(App.Drawn("BUY"));
+        Assert.NotNull(App.Drawn("Course Topics"));
     }
 }
