@@ -4,9 +4,9 @@ using Xunit;
 
 public class ReviewTests
 {
-    static void Index()
+    static void Index(int height = 768)
     {
-        App.Home();
+        App.Home(height: height);
         App.Run("press CourseReview", "frames 2");
     }
 
@@ -113,8 +113,8 @@ public class ReviewTests
         Assert.NotNull(App.Drawn("Course Topics"));
 
         // Up a scrolled list: the release lands on a thumbnail that has moved under it.
-        App.Home(height: 480);
-        App.Run("press CourseReview", "frames 2", "press Circulatory", "frames 1");
+        Index(480);
+        App.Run("press Circulatory", "frames 1");
         var top = App.Drawn("3.Blood Vessels").rect.y;
         var thumb = App.Drawn("3.2 Circulation").rect;
         var x = thumb.x + thumb.width / 2;
