@@ -33,7 +33,8 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
         // Index 0 is used by shootViews and index 1 by shootQuizzes.
         namesArray = new string[]{"screenshots/", "screenshots/quizzes/"};
         viewsArray = new object[]{guiMenuReference.viewsHash["Nervous"]};
-        StartCoroutine(shootQuizzes());
+        shoot = true;
+        StartCoroutine(shootViews());
     }
     public virtual IEnumerator shootViews() {
         bool g = true;
@@ -98,6 +99,7 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
                 // One frame passes between reading the pixels and encoding them.
                 yield return null;
                 bytes = tex.EncodeToPNG();
+                Destroy(tex);
                 // The path is built relative to the folder above the data folder.
                 path = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Application.dataPath, "/../"), imagePath);
                 Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("Saving screenshot: ", path));
@@ -259,6 +261,7 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
                     tex.ReadPixels(new Rect(xPos, yPos, size, size), 0, 0);
                     yield return null;
                     bytes = tex.EncodeToPNG();
+                    Destroy(tex);
                     path = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Application.dataPath, "/../"), imagePath);
                     Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("Saving screenshot: ", path));
                     fs = new FileStream(path, FileMode.Create);
@@ -269,12 +272,12 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
                 }
             }
         }
+        shoot = false;
     }
     public virtual void Update() {
         bool isRunning = true;
-        // Pressing q starts a full run. A second press while a run is active starts another
-        // coroutine next to it.
-        if (isEnabled == isRunning && Input.GetKeyDown("q")) {
+        // Pressing q starts a full run. A press while a run is active is ignored.
+        if (isEnabled == isRunning && !shoot && Input.GetKeyDown("q")) {
             takeShots();
         }
     }

@@ -162,7 +162,7 @@ public class CameraManager : MonoBehaviour
 			}
 			Vector3 focusPoint = new Vector3(xx, y, x);
 			float distance = (cameraPosition - focusPoint).magnitude;
-			cameraFunctionsReference.cameraMove(xx + "," + (y - 1.5f) + "," + x + "," + cameraRotation.y + "," + (180 + cameraRotation.x) + "," + distance + ",0");
+			cameraFunctionsReference.cameraMove(xx + "," + (y - 1.5f) + "," + x + "," + (180 + cameraRotation.y) + "," + cameraRotation.x + "," + distance + ",0");
 		}
 	}
 }

@@ -117,7 +117,7 @@ public class CannedAnimationFunctions : MonoBehaviour
 		}
 		if (cameraAnimation)
 		{
-			foreach (AnimationState state in myAnimation)
+			foreach (AnimationState state in cameraAnimation)
 			{
 				state.normalizedTime = 0;
 			}

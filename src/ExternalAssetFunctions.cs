@@ -46,7 +46,7 @@ public class ExternalAssetFunctions : MonoBehaviour {
 		else resolution_folder = "standard";
 		
 		WWW wwwadForAtlasTextureLandscape = new WWW("http://www.spotlight-content.example/" + store_folder + "/images/" + resolution_folder + "/adForAtlasTextureLandscapeWithX.png?" + UnityEngine.Random.Range(5,9000));
-		while(!wwwadForAtlasTextureLandscape.isDone && Time.time < maxTime) yield return wwwadForAtlasTextureLandscape;
+		while(!wwwadForAtlasTextureLandscape.isDone && Time.time < maxTime) yield return null;
 		if (!(Time.time < maxTime)) timeExpired = true;
 		if (timeExpired) {
 			adForAtlasTextureLandscape = null;

@@ -1130,8 +1130,8 @@ public class GUIFunctions : MonoBehaviour
 	/// <summary>
 	/// Pans the inspection pivot by a screen-space drag. Both points are projected onto the near
 	/// clip plane and subtracted, so the result is the world-space size of the drag there. It is
-	/// then scaled by its distance to the projected screen origin divided by nearClipPlane, and the
-	/// camera is updated.
+	/// then scaled by the camera's distance to the pivot divided by nearClipPlane, and the camera is
+	/// updated.
 	/// </summary>
 	public virtual void dragBody(float xChange, float yChange)
 	{
@@ -1143,7 +1143,7 @@ public class GUIFunctions : MonoBehaviour
 		offset -= origin;
 		// The pivot is moved before updateCamera, so the camera recomputes from the new pivot in
 		// the same call.
-		this.objectInspectionScript.pivotPosition = this.objectInspectionScript.pivotPosition + offset * Vector3.Distance(offset, origin) / this.mainScriptReference.mainCamera.camera.nearClipPlane;
+		this.objectInspectionScript.pivotPosition = this.objectInspectionScript.pivotPosition + offset * this.objectInspectionScript.distance / this.mainScriptReference.mainCamera.camera.nearClipPlane;
 		this.objectInspectionScript.updateCamera();
 	}
 

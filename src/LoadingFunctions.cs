@@ -768,12 +768,14 @@ public class LoadingFunctions : MonoBehaviour
 
 
             // The animation is taken from the component itself when it has one, otherwise from its
-            // "animation" child. Either way, the length comes from the camera rail.
+            // "animation" child. Either way, the length comes from the camera rail, if there is
+            // one.
             if (obj.animation != null)
             {
                 cannedAnimationFunctionsReference.myAnimation = obj.animation;
                 // This loop keeps only the length of the last state it visits. With one clip on
                 // the rail, that is that clip's length.
+                if (GameObject.Find("component/cameraRail") != null)
                 foreach (AnimationState anims in (GameObject.Find("component/cameraRail").animation))
                 {
                     cannedAnimationFunctionsReference.myAnimationLength = anims.length;
@@ -793,6 +795,7 @@ public class LoadingFunctions : MonoBehaviour
                 if (aObj != null && aObj.animation != null)
                 {
                     cannedAnimationFunctionsReference.myAnimation = aObj.animation;
+                    if (GameObject.Find("component/cameraRail") != null)
                     foreach (AnimationState anims in (GameObject.Find("component/cameraRail").animation))
                     {
                         cannedAnimationFunctionsReference.myAnimationLength = anims.length;

@@ -750,10 +750,8 @@ public class SelectionFunctions : MonoBehaviour
                     if (this.mainScriptReference.pDown && highestParent == thisKeyObj)
                     {
                         // Picks the grandparent of the parent only when the great-grandparent is
-                        // named "Body"; this assumes the clicked part sits at least three levels
-                        // deep, because a shallower part makes the parent chain hit null before
-                        // the name check.
-                        if (obj.transform.parent.parent.parent.name == "Body")
+                        // named "Body"; a shallower part picks its parent.
+                        if (obj.transform.parent.parent && obj.transform.parent.parent.parent && obj.transform.parent.parent.parent.name == "Body")
                             this.selectParent(obj.transform.parent.parent);
                         else
                         this.selectParent(obj.transform.parent);

@@ -60,9 +60,9 @@ public class reviewObject
 						// if this object is bigger, and the target positions don't differ
 						if( minRange == indexCheck )
 						{
-							// moving up one will not help, so just insert it in
-							buttonsClone.Insert( indexCheck + 1, tempClonedButton );
-							break;
+							// the upper item of the pair is checked next
+							minRange = maxRange;
+							continue;
 						}
 						
 						minRange = indexCheck;

@@ -45,8 +45,8 @@ public class reviewSection
 					
 					if( String.CompareOrdinal( tempClonedObj.name, nodesClone[indexCheck].name ) > 0 )
 					{
-						// When the range is one item or the midpoint is already the lower bound,
-						// the larger item goes right after the midpoint.
+						// When the range is one item, the larger item goes right after the
+						// midpoint.
 						if( currentRange == 0 )
 						{
 							nodesClone.Insert( indexCheck + 1, tempClonedObj );
@@ -55,9 +55,9 @@ public class reviewSection
 						// if this object is bigger, and the target positions don't differ
 						if( minRange == indexCheck )
 						{
-							// moving up one will not help, so just insert it in
-							nodesClone.Insert( indexCheck + 1, tempClonedObj );
-							break;
+							// the upper item of the pair is checked next
+							minRange = maxRange;
+							continue;
 						}
 						
 						minRange = indexCheck;

@@ -57,6 +57,14 @@ public class AppTests
         var banner = App.Drawn("<ad_home_sd>").rect;
         App.Run("click 1000 110", "frames 1");
         Assert.True(App.Drawn("<ad_home_sd>").rect.x > banner.x);
+
+        // A download that doesn't answer is given up after three seconds.
+        using var silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        silent.Start();
+        WWW.proxy = "http://" + silent.LocalEndpoint;
+        App.Log.GetStringBuilder().Clear();
+        App.Run("press CourseReview", "frames 2", "press HomeBtn", "frames 70");
+        Assert.Contains("TIME EXPIRED!", App.Log.ToString());
     }
 
     [Fact]

@@ -116,10 +116,12 @@ public class NotecardTests
     }
 
     [Fact]
-    public void KeyQShootsEverySelectQuiz()
+    public void KeyQShootsTheViewsAndEverySelectQuizOnce()
     {
         App.Home();
-        App.Run("key q", "frames 100");
+        App.Run("key q", "frames 20", "key q", "frames 200");
+        Assert.True(File.Exists(Path.Combine(App.DataDir, "screenshots", "Brain.png")));
         Assert.True(File.Exists(Path.Combine(App.DataDir, "screenshots", "quizzes", "resp_select_quiz.png")));
+        Assert.Single(App.Log.ToString().Split('\n'), l => l.Contains("Saving screenshot") && l.Contains("_quiz"));
     }
 }
