@@ -345,6 +345,7 @@ public partial class guiMenu : MonoBehaviour
     var CUR_BYTES = CUR_TEXTURE_2D.EncodeToPNG();
     var CUR_STRING_3 = CUR_STRING_2 + "/Screen_Shot_" + CUR_DATE_STRING + ".png";
     Debug.Log("Saving screenshot: " + CUR_STRING_3 + "; " + CUR_TEXTURE_2D.format + ", " + CUR_TEXTURE_2D.width + ", " + CUR_TEXTURE_2D.height);
+    UnityEngine.Object.Destroy(CUR_TEXTURE_2D);
     var CUR_FILESTREAM = new FileStream(CUR_STRING_3, FileMode.Create);
     var CUR_BINARYWRITER = new BinaryWriter(CUR_FILESTREAM);
     CUR_BINARYWRITER.Write(CUR_BYTES);

@@ -84,7 +84,7 @@ public partial class guiMenu : MonoBehaviour {
 				for(var yss = 0; yss < systemScrollPos.Length; yss++){
 					systemScrollPos[yss] = Vector2.zero;
 				}
-				systemNameScrollPos.x	=	Mathf.Max(0,localX - Screen.width/2 + width2 + guiModifier()/2);
+				systemNameScrollPos.x	=	Mathf.Max(0,localX - Screen.width/2 + (width2 + guiModifier())/2);
 				recalculateChecks();
 			}
 			// This mirrors the test above so that GUI.enabled and GUI.color return to normal
@@ -176,7 +176,7 @@ public partial class guiMenu : MonoBehaviour {
 				// and target for its picture. Plain quiz nodes add "_quiz" to the resource name.
 				if(node.name.Contains("Multiple Choice Quiz")){
 					currType	=	section.nodes[0].type;
-					currTarget	=	section.nodes[0].target;
+					currTarget	=	section.nodes[0].target.Replace("AAAAA","");
 				}else if(currType == "quizzes")currEnd = "_quiz";
 				
 				var origSkin	=	GUI.skin;

@@ -14,12 +14,12 @@ public partial class guiMenu : MonoBehaviour
 		//	Image
 		var imgRect = new Rect((Screen.width - currNotecard.fileWidth) / 2, (Screen.height - currNotecard.fileHeight) / 2, currNotecard.fileWidth, currNotecard.fileHeight);
 		// The image is drawn at its own size unless it is larger than the screen. When both sides
-		// overflow, the longer side is snapped to the screen so the aspect ratio is kept.
+		// overflow, the side that overflows more is snapped to the screen so the aspect ratio is
+		// kept.
 		if(currNotecard.fileWidth > Screen.width && currNotecard.fileHeight > Screen.height)
 		{
-			// When width equals height, this takes the vertical branch. On a wide screen the width
-			// can then end up larger than the screen.
-			if(currNotecard.fileWidth > currNotecard.fileHeight)
+			// The card is wider in proportion than the screen, so its width is snapped.
+			if(currNotecard.fileWidth * Screen.height > currNotecard.fileHeight * Screen.width)
 			{
 				//	Snap hor
 				imgRect.x = 0;

@@ -161,7 +161,7 @@ public partial class guiMenu : MonoBehaviour
 				{
 					sectionScrollPos.x = sectionScrollPos.x - distance;
 					
-					if( sectionScrollPos.x < 0 || sectionScrollPos.x > sectionScrollMax )
+					if( sectionScrollPos.x < 0 || sectionScrollPos.x > sectionScrollMax - (Screen.width - sideWidth) )
 						referenceManager.menuSwipeController().stopSwipe();
 					
 					sectionScrollFadeTime = Time.time;

@@ -85,11 +85,10 @@ public partial class guiMenu : MonoBehaviour
 					if(systemName != null)
 					{
 						systemObject systemObj = new systemObject(systemName);
-						List<reviewSection> reviewViews = null;
-						// Systems without a target file keep sections as null.
+						List<reviewSection> reviewViews = new List<reviewSection>();
+						// Systems without a target file get no sections.
 						if(systemReader.GetAttribute("target") != null && systemReader.GetAttribute("target")!=string.Empty)
 						{
-							reviewViews = new List<reviewSection>();
 							readReviewSections(systemReader.GetAttribute("target"),reviewViews);
 						}
 						
@@ -174,7 +173,7 @@ public partial class guiMenu : MonoBehaviour
 								// An empty or missing time leaves the node time at 0; any other
 								// value must parse as a float.
 								if(subReader.GetAttribute("time")!= null && subReader.GetAttribute("time")!=string.Empty)
-									tempTime = float.Parse(subReader.GetAttribute("time"));
+									tempTime = float.Parse(subReader.GetAttribute("time"), System.Globalization.CultureInfo.InvariantCulture);
 								
 								reviewObject rObject = new reviewObject(subReader.GetAttribute("name"),
 					                         					 		subReader.GetAttribute("type"),
@@ -571,7 +570,7 @@ public partial class guiMenu : MonoBehaviour
 							list.Add(new quickviewsObject(connector,
 													      viewName1,
 													      viewName2,
-													      float.Parse(viewSize),
+													      float.Parse(viewSize, System.Globalization.CultureInfo.InvariantCulture),
 												          viewGender));
 						}
 					}

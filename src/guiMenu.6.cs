@@ -85,7 +85,7 @@ public partial class guiMenu : MonoBehaviour
 	public virtual void checklistLink(string section, string target)
 	{
 		int chapterIndex = 0;
-		for(chapterIndex = 0; chapterIndex < systems[selectedSystemIndex].sections.Count; chapterIndex++)
+		for(chapterIndex = 0; chapterIndex < systems[lastSelectedSystemIndex != -1 ? lastSelectedSystemIndex : selectedSystemIndex].sections.Count; chapterIndex++)
 		{
 			reviewSection chapter = systems[lastSelectedSystemIndex != -1 ? lastSelectedSystemIndex : selectedSystemIndex].sections[chapterIndex];
 			// find the state that the checklist bullet is in
@@ -228,7 +228,7 @@ public partial class guiMenu : MonoBehaviour
 
 				for(int phraseIndex = 0; phraseIndex < bullet.phrases.Count; phraseIndex++) {
 					bulletPhrase phrase = bullet.phrases[phraseIndex];
-					Vector2 boldSize = Vector2.zero;
+					Vector2 boldSize = GUI.skin.GetStyle("LabelChecklistBulletBold").CalcSize(new GUIContent(phrase.boldText));
 					if(phrase.boldText == "") {
 						// A phrase without bold text only gets a small indent.
 						lineX += 10;

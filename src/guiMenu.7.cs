@@ -297,6 +297,8 @@ public partial class guiMenu : MonoBehaviour
                 }
 
                 //Disable overlay
+                var thumbEnabled = GUI.enabled;
+                var thumbColor = GUI.color;
                 if (isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(), new Rect(verticalScrollRect.x + systemScrollRect[i].x + x - systemScrollPos[i].x, verticalScrollRect.y + systemScrollRect[i].y - verticalScrollPos.y, viewWidth, viewHeight + labelHeight)))
                 {
                     GUI.enabled = false;
@@ -327,8 +329,8 @@ public partial class guiMenu : MonoBehaviour
                 // GUI.color are restored for the next thumbnail.
                 if (isInsideRect(referenceManager.menuSwipeController().getSwipeStopPos(), new Rect(verticalScrollRect.x + systemScrollRect[i].x + x - systemScrollPos[i].x, verticalScrollRect.y + systemScrollRect[i].y - verticalScrollPos.y, viewWidth, viewHeight + labelHeight)))
                 {
-                    GUI.enabled = true;
-                    GUI.color = new Color(1, 1, 1, 1);
+                    GUI.enabled = thumbEnabled;
+                    GUI.color = thumbColor;
                 }
 
                 var mediaFrame2 = Resources.Load("ipad/grey_border") as Texture2D;

@@ -359,7 +359,7 @@ public partial class guiMenu : MonoBehaviour {
 		GUI.skin = quizSkin;
 		// go through to get the total height of objects
 		foreach (QuestionRecord record in (!answersInMenu) ? referenceManager.quizManager().questionRecords : targetRecords) {
-			if (mockup_reviewPageMode.IndexOf("mc_quiz") >= 0) {
+			if (sourceQuiz.type == "MC") {
 				var question = record.question;
 				// MC questions carry a number prefix that ends in ". ". Everything up to it is
 				// stripped. A question without ". " would loop until Remove throws on an empty
@@ -404,7 +404,7 @@ public partial class guiMenu : MonoBehaviour {
 		foreach (QuestionRecord record in (!answersInMenu) ? referenceManager.quizManager().questionRecords : targetRecords) {
 			var digit = 0.0F;
 			padding = 0;
-			if (mockup_reviewPageMode.IndexOf("mc_quiz") >= 0) {
+			if (sourceQuiz.type == "MC") {
 				var question = record.question+"\n";
 				var pre = "";
 				// The drawing pass keeps the stripped prefix, plus the "." from index 0, as the

@@ -180,10 +180,9 @@ public partial class guiMenu : MonoBehaviour {
                     if (selectedSystemIndex + 1 == systems.Count && selectedChapterIndex + 1 == systems[selectedSystemIndex].sections.Count)
                         GUI.enabled = false;
                     if (GUI.Button(new Rect(btn_x, btn_y + (add_y * 2), btn_w, btn_h), "Next Chapter", "GenericBlueBtn")) {
-                        // The saved last-selected indices take priority over the current ones when
-                        // they are set, meaning not -1. The branch checks whether another chapter
-                        // exists in the same system.
-                        if (systems[((((lastSelectedSystemIndex != -1)) ? (lastSelectedSystemIndex) : (selectedSystemIndex)))].sections.Count > ((((lastSelectedChapterIndex != -1)) ? (lastSelectedChapterIndex) : (selectedChapterIndex))) + 1) {
+                        // The branch checks whether another chapter exists in the current system,
+                        // the one it then steps through.
+                        if (systems[selectedSystemIndex].sections.Count > selectedChapterIndex + 1) {
                             referenceManager.quizManager().endQuiz();
 			                quizFlag = false;
                             mockup_reviewPageMode = "index";
@@ -406,20 +405,21 @@ public partial class guiMenu : MonoBehaviour {
         // column gets the extra one. For example, 7 systems gives 3 on the left and 4 on the
         // right.
         int colCount = systemCount / 2;
+        int rowCount = systemCount - colCount;
         float buttonWidth = (Screen.width - (200 * guiModifier())) / 2;
         float buttonHeight = 92 * guiModifier();
         float thumbWidth = 82 * guiModifier(), thumbHeight = 70 * guiModifier();
         float bottomOffset = 51 * guiModifier();
         float bottomSpace = bottomBarHeight + bottomOffset;
-        // If the column does not fit between the bars, the button height is shrunk so colCount
-        // buttons plus the 4-pixel gaps fill the available height exactly.
-        if((buttonHeight * colCount + (4 * colCount) + bottomSpace + topBarHeight) > Screen.height)
-            buttonHeight = (Screen.height - topBarHeight - bottomSpace - (4*colCount)) / colCount;
+        // If the longer column does not fit between the bars, the button height is shrunk so
+        // rowCount buttons plus the 4-pixel gaps fill the available height exactly.
+        if((buttonHeight * rowCount + (4 * rowCount) + bottomSpace + topBarHeight) > Screen.height)
+            buttonHeight = (Screen.height - topBarHeight - bottomSpace - (4*rowCount)) / rowCount;
 
         // x is one third of the space left in each half after the button, and is used as both the
         // outer and inner margin.
         float x = (Screen.width / 2.0f - buttonWidth) / 3;
-        float y = (Screen.height - topBarHeight - bottomSpace - (buttonHeight * colCount) - 4 * (colCount - 1) * guiModifier()) / 2;
+        float y = (Screen.height - topBarHeight - bottomSpace - (buttonHeight * rowCount) - 4 * (rowCount - 1) * guiModifier()) / 2;
         float hSep = x;
         float yStart = y + topBarHeight;
         for(int i = 0; i < systemCount; i++) { 

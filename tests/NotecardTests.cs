@@ -99,6 +99,12 @@ public class NotecardTests
         Assert.NotNull(App.Drawn("First"));
         App.Run("press First", "frames 2");
         Assert.NotNull(App.Drawn("Notecard Viewer Mode"));
+        // On a smaller, wider screen the card is fitted by its height.
+        (Screen.width, Screen.height) = (800, 400);
+        App.Run("frames 1");
+        Assert.Equal(new Rect(133.33333f, 0, 533.3333f, 400).ToString(), GUI.Drawn.Single(d => d.text == "<>").rect.ToString());
+        (Screen.width, Screen.height) = (1024, 768);
+        App.Run("frames 1");
         App.Run("press NotecardScreenNext", "frames 1");
         Assert.Equal("Second", App.Drawn("NotecardScreenInfo").text);
         App.Run("press NotecardScreenCloseSmall", "frames 1", "press EditBtn", "frames 1");

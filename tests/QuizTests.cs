@@ -22,7 +22,11 @@ public class QuizTests
         Assert.NotNull(App.Drawn("1.a Respiratory Structures"));
         Assert.NotNull(App.Drawn("1.b Respiratory Review"));
         Assert.NotNull(App.Drawn("LockedView"));
-        App.Run("press 2.a Heart Review", "frames 1");
+        // A drag behind the take-quiz popup that ends on a thumbnail leaves the list disabled.
+        App.Run("press 1.a Respiratory Structures", "frames 1", "drag 400 450 150 170", "frames 1");
+        Assert.NotNull(App.Drawn("Take Quiz"));
+        Assert.False(App.Drawn("Digestive System").enabled);
+        App.Run("click 500 100", "frames 1", "press 2.a Heart Review", "frames 1");
         Assert.NotNull(App.Drawn("BUY"));
     }
 
@@ -48,7 +52,9 @@ public class QuizTests
         App.Restart();
         App.Run("press TakeQuiz", "frames 2");
         Assert.NotNull(App.Drawn("2 out of 3 correct \n(66%)"));
-        App.Run("press 1.b Respiratory Review", "frames 1", "press Retake Quiz", "frames 2");
+        App.Run("press 1.b Respiratory Review", "frames 1", "press See Results", "frames 1");
+        Assert.NotNull(App.Drawn("Correct answer: In the alveoli\n"));
+        App.Run("press View Quiz Record", "frames 1", "press 1.b Respiratory Review", "frames 1", "press Retake Quiz", "frames 2");
         Assert.NotNull(App.Drawn("1. Which lung has three lobes?"));
         App.NoErrors();
     }
