@@ -16,16 +16,16 @@ public partial class guiMenu : MonoBehaviour
     public virtual void drawTopBar()
     {
         GUI.skin = this.topAreaSkin;
-        GUI.Box(new Rect(0f, 0f, (float) Screen.width, (float) this.topBarHeight), string.Empty, "BarBackground");
-        float width = 179f * this.guiModifier();
-        float num2 = 32f * this.guiModifier();
+        GUI.Box(new Rect(0f, 0f, Screen.width, this.topBarHeight), string.Empty, "BarBackground");
+        float boxWidth = 179f * this.guiModifier();
+        float boxHeight = 32f * this.guiModifier();
         // Keeps the box 10 units from the right edge and centres it vertically. At guiModifier 1
         // on a 1024-wide screen it starts at x = 1024 - 10 - 179 = 835.
-        GUI.Box(new Rect((((float) Screen.width) - (10f * this.guiModifier())) - width, (((float) this.topBarHeight) - num2) / 2f, width, num2), string.Empty, "VB");
+        GUI.Box(new Rect((Screen.width - (10f * this.guiModifier())) - boxWidth, (this.topBarHeight - boxHeight) / 2f, boxWidth, boxHeight), string.Empty, "VB");
         // The title is measured so the mode button starts 20 units after its end, whatever the
         // title length.
-        float x = GUI.skin.GetStyle("Label").CalcSize(new GUIContent(this.titleString)).x;
-        GUI.Label(new Rect(10f * this.guiModifier(), 0f, x, (float) this.topBarHeight), this.titleString);
+        float titleWidth = GUI.skin.GetStyle("Label").CalcSize(new GUIContent(this.titleString)).x;
+        GUI.Label(new Rect(10f * this.guiModifier(), 0f, titleWidth, this.topBarHeight), this.titleString);
         if (this.mockup_reviewPageMode == "index")
         {
             if (this.checklistOpen)
@@ -36,7 +36,7 @@ public partial class guiMenu : MonoBehaviour
                 GUI.enabled = false;
                 GUI.color = new Color(1f, 1f, 1f, 2f);
             }
-            if (GUI.Button(new Rect((20f * this.guiModifier()) + x, (((float) this.topBarHeight) - (23f * this.guiModifier())) / 2f, 100f * this.guiModifier(), 23f * this.guiModifier()), string.Empty, "SelectUnitBtn"))
+            if (GUI.Button(new Rect((20f * this.guiModifier()) + titleWidth, (this.topBarHeight - (23f * this.guiModifier())) / 2f, 100f * this.guiModifier(), 23f * this.guiModifier()), string.Empty, "SelectUnitBtn"))
             {
                 this.showSystemsBox = !this.showSystemsBox;
             }
@@ -50,7 +50,7 @@ public partial class guiMenu : MonoBehaviour
         {
             // Edit/Done only toggles when there is no keyboard or it is inactive. This keeps the
             // edit state from flipping while text is being typed.
-            if (GUI.Button(new Rect((20f * this.guiModifier()) + x, (((float) this.topBarHeight) - (23f * this.guiModifier())) / 2f, 54f * this.guiModifier(), 23f * this.guiModifier()), string.Empty, !this.editingNotecards ? "EditBtn" : "DoneBtn") && (RuntimeServices.EqualityOperator(this.keyboard, null) || !this.keyboard.active))
+            if (GUI.Button(new Rect((20f * this.guiModifier()) + titleWidth, (this.topBarHeight - (23f * this.guiModifier())) / 2f, 54f * this.guiModifier(), 23f * this.guiModifier()), string.Empty, !this.editingNotecards ? "EditBtn" : "DoneBtn") && (RuntimeServices.EqualityOperator(this.keyboard, null) || !this.keyboard.active))
             {
                 this.editingNotecards = !this.editingNotecards;
             }
@@ -65,11 +65,11 @@ public partial class guiMenu : MonoBehaviour
     /// </summary>
     public virtual void joyToolsExplore()
     {
-        // num is the running vertical offset inside the group. It grows by one row (num2) after
-        // each button.
-        int num = 0;
-        float num2 = 32f * this.guiModifier();
-        float y = 55f * this.guiModifier();
+        // rowOffset is the running vertical offset inside the group. It grows by one row
+        // (rowHeight) after each button.
+        int rowOffset = 0;
+        float rowHeight = 32f * this.guiModifier();
+        float topOffset = 55f * this.guiModifier();
         if (this.mockup_reviewPageMode.Contains("quiz"))
         {
             this.joyToolsRect.x = 30f * this.guiModifier();
@@ -82,27 +82,27 @@ public partial class guiMenu : MonoBehaviour
         this.joyToolsRect.width = 130f * this.guiModifier();
         // The base height is the top offset plus one row for Refresh View. At guiModifier 1 in a
         // normal scene, outside a quiz, in single-select mode: 55 + 32 + 96 + 32 + 64 = 279.
-        this.joyToolsRect.height = y + num2;
+        this.joyToolsRect.height = topOffset + rowHeight;
         if (!this.endOfScene && (this.selectionFunctionsReference.lastSelectedObject != null))
         {
             if (this.isNormalScene())
             {
-                this.joyToolsRect.height += num2 * 3f;
+                this.joyToolsRect.height += rowHeight * 3f;
             }
             if (!this.quizFlag)
             {
                 if (!this.mainScriptReference.shiftDown)
                 {
-                    this.joyToolsRect.height += num2;
+                    this.joyToolsRect.height += rowHeight;
                 }
                 else
                 {
-                    this.joyToolsRect.height += num2 * 2f;
+                    this.joyToolsRect.height += rowHeight * 2f;
                 }
             }
             if (this.isNormalScene())
             {
-                this.joyToolsRect.height += num2 * 2f;
+                this.joyToolsRect.height += rowHeight * 2f;
             }
         }
         // Touch tests this same rect, so it must be assigned before it is used there.
@@ -111,77 +111,76 @@ public partial class guiMenu : MonoBehaviour
         float width = 108f * this.guiModifier();
         float height = 18f * this.guiModifier();
         float x = 11f * this.guiModifier();
-        Rect position = new Rect(0f, 0f, 1f, 1f);
-        if (GUI.Button(new Rect(x, y + num, width, height), "Refresh View"))
+        if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Refresh View"))
         {
-            base.StartCoroutine(this.timelineManagerFunctionsReference.initTimeline(this.quickviewsTimeline));
+            this.StartCoroutine(this.timelineManagerFunctionsReference.initTimeline(this.quickviewsTimeline));
             this.toolsFlag = false;
         }
         // The row step is truncated to int. With a fractional guiModifier the rows can drift
         // slightly against the float height computed above.
-        num += (int) num2;
+        rowOffset += (int) rowHeight;
         if (!this.endOfScene && (this.selectionFunctionsReference.lastSelectedObject != null))
         {
             if (this.isNormalScene())
             {
-                if (GUI.Button(new Rect(x, y + num, width, height), "Show"))
+                if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Show"))
                 {
                     this.guiFunctionsReference.solidSelectedObjects();
                     this.guiFunctionsReference.showSelectedObjects();
                 }
-                num += (int) num2;
-                if (GUI.Button(new Rect(x, y + num, width, height), "Fade"))
+                rowOffset += (int) rowHeight;
+                if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Fade"))
                 {
                     this.guiFunctionsReference.showSelectedObjects();
                     this.guiFunctionsReference.transparentSelectedObjects();
                 }
-                num += (int) num2;
-                if (GUI.Button(new Rect(x, y + num, width, height), "Hide"))
+                rowOffset += (int) rowHeight;
+                if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Hide"))
                 {
                     this.guiFunctionsReference.hideSelectedObjects();
                 }
-                num += (int) num2;
+                rowOffset += (int) rowHeight;
             }
             if (!this.quizFlag)
             {
                 if (!this.mainScriptReference.shiftDown)
                 {
-                    if (GUI.Button(new Rect(x, y + num, width, height), "Multiple Select"))
+                    if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Multiple Select"))
                     {
                         this.mainScriptReference.shiftDown = true;
                         this.toolsFlag = false;
                     }
-                    num += (int) num2;
+                    rowOffset += (int) rowHeight;
                 }
                 else
                 {
-                    if (GUI.Button(new Rect(x, y + num, width, height), "Single Select"))
+                    if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Single Select"))
                     {
                         this.mainScriptReference.shiftDown = false;
                         this.toolsFlag = false;
                     }
-                    num += (int) num2;
-                    if (GUI.Button(new Rect(x, y + num, width, height), "Deselect All"))
+                    rowOffset += (int) rowHeight;
+                    if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Deselect All"))
                     {
                         this.selectionFunctionsReference.deselectAll(string.Empty);
                     }
-                    num += (int) num2;
+                    rowOffset += (int) rowHeight;
                 }
             }
             if (this.isNormalScene())
             {
-                if (GUI.Button(new Rect(x, y + num, width, height), "Fade Others"))
+                if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Fade Others"))
                 {
                     this.guiFunctionsReference.transparentOthers("unity");
                     this.toolsFlag = false;
                 }
-                num += (int) num2;
-                if (GUI.Button(new Rect(x, y + num, width, height), "Hide Others"))
+                rowOffset += (int) rowHeight;
+                if (GUI.Button(new Rect(x, topOffset + rowOffset, width, height), "Hide Others"))
                 {
                     this.guiFunctionsReference.hideOthers("unity");
                     this.toolsFlag = false;
                 }
-                num += (int) num2;
+                rowOffset += (int) rowHeight;
             }
         }
         GUI.EndGroup();
@@ -195,23 +194,23 @@ public partial class guiMenu : MonoBehaviour
     /// </summary>
     public virtual bool isNormalScene()
     {
-        string text = string.Empty;
+        string target = string.Empty;
         if (this.quizFlag)
         {
-            text = this.referenceManager.quizManager().chosenQuiz.shortName;
+            target = this.referenceManager.quizManager().chosenQuiz.shortName;
         }
         else if ((this.selectedChapterIndex >= 0) && (this.selectedSectionIndex >= 0))
         {
             // lastSelectedChapterIndex takes precedence whenever it is not -1.
-            text = this.selectedSystem.sections[(this.lastSelectedChapterIndex != -1) ? this.lastSelectedChapterIndex : this.selectedChapterIndex].nodes[this.selectedSectionIndex].target;
+            target = this.selectedSystem.sections[(this.lastSelectedChapterIndex != -1) ? this.lastSelectedChapterIndex : this.selectedChapterIndex].nodes[this.selectedSectionIndex].target;
         }
         return !((this.selectedSystem.name != "Digestive") && (this.selectedSystem.name != "Muscular") &&
-            ((text == "Integumentary System Dissection") || (text == "Hair Structure") || (text == "Sudoriferous Glands") ||
-             (text == "Sebaceous Glands") || (text == "Dermis Layers") || (text == "Epidermis Cells") ||
-             (text == "Epidermis Layers") || (text == "Skin Layers") || (text == "Papillae Dissection") ||
-             (text == "Tongue Dissection") || (text == "Cochlea Dissection") || (text == "Tongue Nervous") ||
-             (text == "Papillae") || (text == "Cochlea Cross Section") || (text == "Organ of Corti") ||
-             (text == "Touch Receptors") || (text == "Skin Cross-Section")));
+            ((target == "Integumentary System Dissection") || (target == "Hair Structure") || (target == "Sudoriferous Glands") ||
+             (target == "Sebaceous Glands") || (target == "Dermis Layers") || (target == "Epidermis Cells") ||
+             (target == "Epidermis Layers") || (target == "Skin Layers") || (target == "Papillae Dissection") ||
+             (target == "Tongue Dissection") || (target == "Cochlea Dissection") || (target == "Tongue Nervous") ||
+             (target == "Papillae") || (target == "Cochlea Cross Section") || (target == "Organ of Corti") ||
+             (target == "Touch Receptors") || (target == "Skin Cross-Section")));
     }
 
     /// <summary>
@@ -219,7 +218,7 @@ public partial class guiMenu : MonoBehaviour
     /// </summary>
     public virtual void openSubview(string target)
     {
-        bool flag = false;
+        bool alreadyPressed = false;
         // A target is added only once. readyForLastQV is set when the number of distinct targets
         // reaches the number of qvButtons.
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.buttonsPressed);
@@ -229,11 +228,11 @@ public partial class guiMenu : MonoBehaviour
             string str = (string) RuntimeServices.Coerce(current, typeof(string));
             if (str == target)
             {
-                flag = true;
+                alreadyPressed = true;
                 break;
             }
         }
-        if (!flag)
+        if (!alreadyPressed)
         {
             this.buttonsPressed.Add(target);
             if (this.buttonsPressed.Count == this.qvButtons.Count)
@@ -244,21 +243,21 @@ public partial class guiMenu : MonoBehaviour
         int index = 0;
         // The views list comes from the last selected system when that index is set, otherwise
         // from the current one.
-        object obj3 = this.viewsHash[(this.lastSelectedSystemIndex != -1) ? this.systems[this.lastSelectedSystemIndex].name : this.systems[this.selectedSystemIndex].name];
-        List<quickviewsObject> list = (List<quickviewsObject>) RuntimeServices.Coerce(obj3, typeof(List<quickviewsObject>));
-        // The loop leaves index at the first entry whose shortName matches target. The list[index]
-        // reads below rely on target being present.
-        for (index = 0; index < list.Count; index++)
+        object views = this.viewsHash[(this.lastSelectedSystemIndex != -1) ? this.systems[this.lastSelectedSystemIndex].name : this.systems[this.selectedSystemIndex].name];
+        List<quickviewsObject> systemViews = (List<quickviewsObject>) RuntimeServices.Coerce(views, typeof(List<quickviewsObject>));
+        // The loop leaves index at the first entry whose shortName matches target. The
+        // systemViews[index] reads below rely on target being present.
+        for (index = 0; index < systemViews.Count; index++)
         {
-            if (list[index].shortName == target)
+            if (systemViews[index].shortName == target)
             {
                 break;
             }
         }
         // Below the threshold, any loaded component is removed and the joystick and wheel are
-        // hidden. The stored value is then raised to 0x19, so this block does not run again until
+        // hidden. The stored value is then raised to 25, so this block does not run again until
         // the value is lowered elsewhere.
-        if (PlayerPrefs.GetInt("_load_content") < 0x16)
+        if (PlayerPrefs.GetInt("_load_content") < 22)
         {
             if (GameObject.Find("component") != null)
             {
@@ -268,25 +267,25 @@ public partial class guiMenu : MonoBehaviour
             this.mainScriptReference.joystick.renderer.enabled = false;
             this.mainScriptReference.wheel.guiTexture.enabled = false;
             this.loadedCurrentScene = false;
-            PlayerPrefs.SetInt("_load_content", 0x19);
+            PlayerPrefs.SetInt("_load_content", 25);
         }
         this.endOfScene = false;
         if (!this.loadedCurrentScene)
         {
             this.setSpinnerImages();
         }
-        this.quickviewsScale = list[index].originalSize * this.guiModifier();
+        this.quickviewsScale = systemViews[index].originalSize * this.guiModifier();
         // The parent timeline is captured only the first time, while it is still empty. Repeated
         // subviews therefore keep pointing back to the original timeline.
         if (this.parentQuickviewsTimeline == string.Empty)
         {
             this.parentQuickviewsTimeline = this.quickviewsTimeline;
         }
-        this.quickviewsTimeline = list[index].timeline;
+        this.quickviewsTimeline = systemViews[index].timeline;
         // The timeline is not started here. The flag defers initTimeline to the next update.
         this.callInitTimelineOnNextUpdate = true;
         this.lastQuickviewsSelection = this.quickviewsSelection;
-        this.quickviewsFullName = list[index].fullName;
+        this.quickviewsFullName = systemViews[index].fullName;
         this.quickviewsSelection = string.Empty;
     }
 
@@ -296,18 +295,17 @@ public partial class guiMenu : MonoBehaviour
     /// </summary>
     public virtual void establishBreadcrumbTrail(GameObject obj, bool soundExists)
     {
-        int num;
-        int num2;
-        int num3 = 0;
-        float breadcrumbHeight = 0f;
-        float num5 = 2f * this.guiModifier();
-        float num6 = 0f;
-        float num7 = 16f * this.guiModifier();
-        float num8 = 45f * this.guiModifier();
-        GameObject obj2 = null;
+        int entryWidth;
+        int extraRows;
+        float rowX = 0f;
+        float leftPadding = 2f * this.guiModifier();
+        float rowY = 0f;
+        float entryGap = 16f * this.guiModifier();
+        float laterRowIndent = 45f * this.guiModifier();
+        GameObject ancestor = null;
         if (obj != null)
         {
-            obj2 = obj;
+            ancestor = obj;
             // The ancestor chain is rebuilt only when the object changes. Layout is still
             // recomputed on every call.
             if (obj != this.lastBreadcrumbObj)
@@ -315,16 +313,16 @@ public partial class guiMenu : MonoBehaviour
                 this.ancestorList = new UnityScript.Lang.Array();
                 // obj must sit below an object named "Anatomy". The walk stops at the direct child
                 // of "Anatomy", which becomes the last entry.
-                while (obj2.transform.parent.name != "Anatomy")
+                while (ancestor.transform.parent.name != "Anatomy")
                 {
-                    this.ancestorList[this.ancestorList.length] = obj2;
-                    obj2 = obj2.transform.parent.gameObject;
+                    this.ancestorList[this.ancestorList.length] = ancestor;
+                    ancestor = ancestor.transform.parent.gameObject;
                 }
                 this.lastBreadcrumbObj = obj;
             }
-            breadcrumbHeight = 0f;
-            num6 = this.topBarHeight;
-            num2 = 0;
+            rowX = 0f;
+            rowY = this.topBarHeight;
+            extraRows = 0;
             this.bcRect = new Rect[this.ancestorList.length];
             this.bcText = new string[this.ancestorList.length];
             // Iterates from the outermost ancestor to the selected object, so entries are laid out
@@ -344,11 +342,11 @@ public partial class guiMenu : MonoBehaviour
                 {
                     // The selected object (index 0) is measured in the bold style, matching how it
                     // is drawn.
-                    num = (int) GUI.skin.GetStyle("BarTextBold").CalcSize(new GUIContent(name)).x;
+                    entryWidth = (int) GUI.skin.GetStyle("BarTextBold").CalcSize(new GUIContent(name)).x;
                 }
                 else
                 {
-                    num = (int) GUI.skin.GetStyle("BarText").CalcSize(new GUIContent(name)).x;
+                    entryWidth = (int) GUI.skin.GetStyle("BarText").CalcSize(new GUIContent(name)).x;
                 }
                 // The selected entry reserves 32 units for the definition button, plus another 32
                 // when a sound button is shown.
@@ -356,32 +354,31 @@ public partial class guiMenu : MonoBehaviour
                 {
                     if (soundExists)
                     {
-                        num += (int) (32f * this.guiModifier());
+                        entryWidth += (int) (32f * this.guiModifier());
                     }
                 }
                 if (i == 0)
                 {
-                    num += (int) (32f * this.guiModifier());
+                    entryWidth += (int) (32f * this.guiModifier());
                 }
                 // Wraps to a new row when the next entry plus the 16-unit gap would pass the right
                 // edge. Rows after the first lose a further 45 units. At modifier 1, width 1024
                 // and sideWidth 200, the first row's limit is 822 and later rows' limit is 777.
-                if (((breadcrumbHeight + num) + num7) > (((Screen.width - this.sideWidth) - num5) - ((num6 != this.topBarHeight) ? num8 : 0f)))
+                if (((rowX + entryWidth) + entryGap) > (((Screen.width - this.sideWidth) - leftPadding) - ((rowY != this.topBarHeight) ? laterRowIndent : 0f)))
                 {
-                    num2++;
-                    breadcrumbHeight = 0f;
-                    num6 += this.breadcrumbHeight;
+                    extraRows++;
+                    rowX = 0f;
+                    rowY += this.breadcrumbHeight;
                 }
-                // The local named breadcrumbHeight holds the running x offset within the current
-                // row, and num6 holds the row's y.
-                Rect rect = new Rect((breadcrumbHeight + this.sideWidth) + num5, num6, (float) num, (float) this.breadcrumbHeight);
+                // rowX holds the running x offset within the current row, and rowY the row's y.
+                Rect rect = new Rect((rowX + this.sideWidth) + leftPadding, rowY, entryWidth, this.breadcrumbHeight);
                 this.bcRect[i] = rect;
                 this.bcText[i] = name;
-                breadcrumbHeight += (float) (num + num7);
+                rowX += entryWidth + entryGap;
             }
             // breadcrumbRows counts extra rows only, so the drawn height is breadcrumbHeight *
             // (breadcrumbRows + 1).
-            this.breadcrumbRows = num2;
+            this.breadcrumbRows = extraRows;
         }
     }
 
@@ -443,18 +440,17 @@ public partial class guiMenu : MonoBehaviour
     public virtual void displayBreadcrumb(GameObject obj)
     {
         GUI.skin = this.topAreaSkin;
-        float x = 0f;
-        bool flag = false;
-        float num2 = 45f * this.guiModifier();
+        bool soundExists = false;
+        float rightMargin = 45f * this.guiModifier();
         if (obj != null)
         {
-            flag = this.referenceManager.proMan().doesSoundExistForObject(obj.name);
+            soundExists = this.referenceManager.proMan().doesSoundExistForObject(obj.name);
             // The trail is re-laid out when the object changes or the stored width differs from
             // the available width.
-            if ((obj != this.lastBreadcrumbObj) || (this.lastBreadcrumbWidth != (Screen.width - this.sideWidth) - num2))
+            if ((obj != this.lastBreadcrumbObj) || (this.lastBreadcrumbWidth != (Screen.width - this.sideWidth) - rightMargin))
             {
                 this.lastBreadcrumbWidth = Screen.width;
-                this.establishBreadcrumbTrail(obj, flag);
+                this.establishBreadcrumbTrail(obj, soundExists);
             }
             // A null layout clears lastBreadcrumbObj, forcing a rebuild on the next call.
             if (this.bcRect == null)
@@ -463,7 +459,7 @@ public partial class guiMenu : MonoBehaviour
             }
             else
             {
-                GUI.Box(new Rect((float) this.sideWidth, (float) this.topBarHeight, (float) ((Screen.width - this.sideWidth) - num2), (float) (this.breadcrumbHeight * (this.breadcrumbRows + 1))), string.Empty, "BreadcrumbBackground");
+                GUI.Box(new Rect(this.sideWidth, this.topBarHeight, (Screen.width - this.sideWidth) - rightMargin, this.breadcrumbHeight * (this.breadcrumbRows + 1)), string.Empty, "BreadcrumbBackground");
                 // The last entry is the top-level system under "Anatomy", so purchase state is
                 // decided by the system name.
                 int num3 = this.getSystemDLC(this.bcText[this.bcRect.Length - 1]);
@@ -501,19 +497,19 @@ public partial class guiMenu : MonoBehaviour
                         }
                     }
                     // Puts a '>' separator 4 units after each ancestor.
-                    GUI.Label(new Rect((this.bcRect[i].x + this.bcRect[i].width) + 4f, this.bcRect[i].y - 2f, 8f, (float) this.breadcrumbHeight), ">", "BarTextArrow");
+                    GUI.Label(new Rect((this.bcRect[i].x + this.bcRect[i].width) + 4f, this.bcRect[i].y - 2f, 8f, this.breadcrumbHeight), ">", "BarTextArrow");
                 }
                 // The bold label is narrowed by the space that establishBreadcrumbTrail reserved
                 // for the buttons: 64 units with sound, 32 without.
-                if (GUI.Button(new Rect(this.bcRect[0].x, this.bcRect[0].y, this.bcRect[0].width - ((i == 0 && flag) ? (64f * this.guiModifier()) : (32f * this.guiModifier())), this.bcRect[0].height), this.bcText[0], "BarTextBold"))
+                if (GUI.Button(new Rect(this.bcRect[0].x, this.bcRect[0].y, this.bcRect[0].width - ((i == 0 && soundExists) ? (64f * this.guiModifier()) : (32f * this.guiModifier())), this.bcRect[0].height), this.bcText[0], "BarTextBold"))
                 {
                 }
                 GUI.color = color;
-                float num5 = 22f * this.guiModifier();
-                float num6 = 19f * this.guiModifier();
-                float num7 = 24f * this.guiModifier();
-                float num8 = 19f * this.guiModifier();
-                if (flag && GUI.Button(new Rect((this.bcRect[0].x + this.bcRect[0].width) - (num5 + (32f * this.guiModifier())), this.bcRect[0].y - ((num6 - this.bcRect[0].height) / 2f), num5, num6), string.Empty, "SoundBtn"))
+                float soundButtonWidth = 22f * this.guiModifier();
+                float soundButtonHeight = 19f * this.guiModifier();
+                float definitionButtonWidth = 24f * this.guiModifier();
+                float definitionButtonHeight = 19f * this.guiModifier();
+                if (soundExists && GUI.Button(new Rect((this.bcRect[0].x + this.bcRect[0].width) - (soundButtonWidth + (32f * this.guiModifier())), this.bcRect[0].y - ((soundButtonHeight - this.bcRect[0].height) / 2f), soundButtonWidth, soundButtonHeight), string.Empty, "SoundBtn"))
                 {
                     // The sound name is the part of the object name after the first '~', with
                     // every '@' removed. For example "A~b@c" plays "bc". Names without '~' play
@@ -527,7 +523,7 @@ public partial class guiMenu : MonoBehaviour
                         this.referenceManager.proMan().playSound(soundName);
                     }
                 }
-                if (GUI.Button(new Rect((this.bcRect[0].x + this.bcRect[0].width) - num7, this.bcRect[0].y - ((num8 - this.bcRect[0].height) / 2f), num7, num8), string.Empty, "DefinitionBtn"))
+                if (GUI.Button(new Rect((this.bcRect[0].x + this.bcRect[0].width) - definitionButtonWidth, this.bcRect[0].y - ((definitionButtonHeight - this.bcRect[0].height) / 2f), definitionButtonWidth, definitionButtonHeight), string.Empty, "DefinitionBtn"))
                 {
                     if (this.drawOpen)
                     {
@@ -613,31 +609,30 @@ public partial class guiMenu : MonoBehaviour
     /// </summary>
     public virtual bool touchingSearchResults()
     {
-        bool flag = true;
-        Vector3 vector = new Vector3();
+        Vector3 pointer = new Vector3();
         if (Input.touchCount == 1)
         {
             // With exactly one touch its position is used. Otherwise the mouse position is used,
             // including for multi-touch.
-            vector = (Vector3) Input.touches[0].position;
+            pointer = Input.touches[0].position;
         }
         else
         {
-            vector = Input.mousePosition;
+            pointer = Input.mousePosition;
         }
-        if ((this.touchWhileSearching == flag) && (Input.touchCount == 0))
+        if (this.touchWhileSearching && (Input.touchCount == 0))
         {
             this.touchWhileSearching = false;
             return true;
         }
-        if (this.searchFunctionsReference.isSearching() == flag)
+        if (this.searchFunctionsReference.isSearching())
         {
             this.touchWhileSearching = true;
             return true;
         }
         // Input y runs bottom-up while rects are top-down, so the rect edges are flipped with
         // Screen.height.
-        if (this.showSearchResults && (vector.x >= this.searchResultsRect.x) && (vector.x <= (this.searchResultsRect.x + this.searchResultsRect.width)) && (vector.y <= (((float) Screen.height) - this.searchResultsRect.y)) && (vector.y > (((float) Screen.height) - (this.searchResultsRect.y + this.searchResultsHeight))))
+        if (this.showSearchResults && (pointer.x >= this.searchResultsRect.x) && (pointer.x <= (this.searchResultsRect.x + this.searchResultsRect.width)) && (pointer.y <= (Screen.height - this.searchResultsRect.y)) && (pointer.y > (Screen.height - (this.searchResultsRect.y + this.searchResultsHeight))))
         {
             // isStillOnSearch is only ever set to true here, so after one hit this method keeps
             // returning true.
@@ -659,24 +654,24 @@ public partial class guiMenu : MonoBehaviour
     {
         if ((Input.touchCount >= 1) || Input.GetMouseButton(0))
         {
-            Vector3 vector = new Vector3();
+            Vector3 pointer = new Vector3();
             if (Input.touchCount == 1)
             {
-                vector = (Vector3) Input.touches[0].position;
+                pointer = Input.touches[0].position;
             }
             else
             {
-                vector = Input.mousePosition;
+                pointer = Input.mousePosition;
             }
-            float screenHeight = (float) Screen.height;
+            float screenHeight = Screen.height;
             // Resetting the filmstrip is a side effect that runs before any interface test can
             // return.
-            if ((this.filmstripCurrentTime >= 0) && (vector.x > 250f) && (vector.y < this.currentBottomHeight))
+            if ((this.filmstripCurrentTime >= 0) && (pointer.x > 250f) && (pointer.y < this.currentBottomHeight))
             {
                 this.filmstripCurrentTime = -1;
             }
             // In select modes the bottom 172 units of the screen belong to the interface.
-            if (this.mockup_reviewPageMode.Contains("select") && (vector.y < (172f * this.guiModifier())))
+            if (this.mockup_reviewPageMode.Contains("select") && (pointer.y < (172f * this.guiModifier())))
             {
                 return true;
             }
@@ -710,15 +705,15 @@ public partial class guiMenu : MonoBehaviour
             {
                 return true;
             }
-            if (vector.x <= this.sideWidth)
+            if (pointer.x <= this.sideWidth)
             {
                 return true;
             }
-            if (vector.y <= this.currentBottomHeight)
+            if (pointer.y <= this.currentBottomHeight)
             {
                 return true;
             }
-            if (vector.y >= (screenHeight - this.topBarHeight))
+            if (pointer.y >= (screenHeight - this.topBarHeight))
             {
                 return true;
             }
@@ -728,19 +723,19 @@ public partial class guiMenu : MonoBehaviour
             }
             // This is a band in the left column, centred on the space between the top bar and the
             // bottom area. It spans from 76.5 units above that centre to 229.5 units below it.
-            if ((vector.x > this.sideWidth) && (vector.x <= (276f * this.guiModifier())) &&
-                (vector.y <= (screenHeight - ((((Screen.height - this.topBarHeight) - this.currentBottomHeight) / 2) - (229.5f * this.guiModifier())))) &&
-                (vector.y >= (screenHeight - ((((Screen.height - this.topBarHeight) - this.currentBottomHeight) / 2) + (76.5f * this.guiModifier())))))
+            if ((pointer.x > this.sideWidth) && (pointer.x <= (276f * this.guiModifier())) &&
+                (pointer.y <= (screenHeight - ((((Screen.height - this.topBarHeight) - this.currentBottomHeight) / 2) - (229.5f * this.guiModifier())))) &&
+                (pointer.y >= (screenHeight - ((((Screen.height - this.topBarHeight) - this.currentBottomHeight) / 2) + (76.5f * this.guiModifier())))))
             {
                 return true;
             }
-            if (this.onLastQV && this.readyForLastQV && !this.checklistOpen && !this.definitionsOpen && (vector.x >= this.lastQVRect.x) && (vector.x <= (this.lastQVRect.x + this.lastQVRect.width)) && ((screenHeight - vector.y) >= this.lastQVRect.y))
+            if (this.onLastQV && this.readyForLastQV && !this.checklistOpen && !this.definitionsOpen && (pointer.x >= this.lastQVRect.x) && (pointer.x <= (this.lastQVRect.x + this.lastQVRect.width)) && ((screenHeight - pointer.y) >= this.lastQVRect.y))
             {
                 return true;
             }
             // The 39-unit square 45 units from the right edge, 20 units below the top bar, is
             // tested in top-down coordinates.
-            if (this.isInsideRect(new Vector2(vector.x, screenHeight - vector.y), new Rect(((float) Screen.width) - (45f * this.guiModifier()), ((float) this.topBarHeight) + (20f * this.guiModifier()), 39f * this.guiModifier(), 39f * this.guiModifier())))
+            if (this.isInsideRect(new Vector2(pointer.x, screenHeight - pointer.y), new Rect(Screen.width - (45f * this.guiModifier()), this.topBarHeight + (20f * this.guiModifier()), 39f * this.guiModifier(), 39f * this.guiModifier())))
             {
                 return true;
             }
@@ -750,7 +745,7 @@ public partial class guiMenu : MonoBehaviour
             {
                 return true;
             }
-            if ((vector.x > this.joyToolsRect.x) && (vector.x < (this.joyToolsRect.x + this.joyToolsRect.width)) && (vector.y > ((screenHeight - this.joyToolsRect.y) - this.joyToolsRect.height)) && (vector.y < (screenHeight - this.joyToolsRect.y)))
+            if ((pointer.x > this.joyToolsRect.x) && (pointer.x < (this.joyToolsRect.x + this.joyToolsRect.width)) && (pointer.y > ((screenHeight - this.joyToolsRect.y) - this.joyToolsRect.height)) && (pointer.y < (screenHeight - this.joyToolsRect.y)))
             {
                 return true;
             }
@@ -762,7 +757,7 @@ public partial class guiMenu : MonoBehaviour
             {
                 return true;
             }
-            if (vector.y >= (screenHeight - this.topBarHeight))
+            if (pointer.y >= (screenHeight - this.topBarHeight))
             {
                 return true;
             }
@@ -770,75 +765,75 @@ public partial class guiMenu : MonoBehaviour
             {
                 // With a selection, the breadcrumb rows under the top bar count as interface,
                 // using the row count from the last layout.
-                if ((vector.y <= (screenHeight - this.topBarHeight)) && (vector.y >= (screenHeight - (this.topBarHeight + (this.breadcrumbHeight * (this.breadcrumbRows + 1))))))
+                if ((pointer.y <= (screenHeight - this.topBarHeight)) && (pointer.y >= (screenHeight - (this.topBarHeight + (this.breadcrumbHeight * (this.breadcrumbRows + 1))))))
                 {
                     return true;
                 }
             }
             else
             {
-                if (((this.ppOrientation < 2) && (vector.y >= (screenHeight - this.topBarHeight))) || ((this.ppOrientation >= 2) && (vector.y >= (screenHeight - this.topBarHeight))))
+                if (((this.ppOrientation < 2) && (pointer.y >= (screenHeight - this.topBarHeight))) || ((this.ppOrientation >= 2) && (pointer.y >= (screenHeight - this.topBarHeight))))
                 {
                     return true;
                 }
                 // Once the stored load value has reached the threshold, any quick view selection
                 // claims every remaining touch.
-                if ((PlayerPrefs.GetInt("_load_content") >= 0x16) && (this.quickviewsSelection != string.Empty))
+                if ((PlayerPrefs.GetInt("_load_content") >= 22) && (this.quickviewsSelection != string.Empty))
                 {
                     return true;
                 }
-                if (vector.x <= (32f * this.guiModifier()))
+                if (pointer.x <= (32f * this.guiModifier()))
                 {
                     return true;
                 }
-                if (vector.y <= this.bottomBarHeight)
+                if (pointer.y <= this.bottomBarHeight)
                 {
                     return true;
                 }
             }
             // While a quiz is in progress, a fixed column from 21 to 129 units is claimed. Its
             // vertical limits come from sideWidth and 282 units.
-            if (this.referenceManager.quizManager().quizInProgress && (vector.x >= (21f * this.guiModifier())) && (vector.x <= (129f * this.guiModifier())) && (vector.y <= (screenHeight - (this.sideWidth * this.guiModifier()))) && (vector.y >= (screenHeight - (282f * this.guiModifier()))))
+            if (this.referenceManager.quizManager().quizInProgress && (pointer.x >= (21f * this.guiModifier())) && (pointer.x <= (129f * this.guiModifier())) && (pointer.y <= (screenHeight - (this.sideWidth * this.guiModifier()))) && (pointer.y >= (screenHeight - (282f * this.guiModifier()))))
             {
                 return true;
             }
-            if (this.searchFlag && (vector.y <= (screenHeight - this.searchTypeRect.y)) && (vector.y >= (screenHeight - (this.searchTypeRect.y + this.searchTypeRect.height))) && (vector.x >= this.searchTypeRect.x) && (vector.x <= (this.searchTypeRect.x + this.searchTypeRect.width)))
+            if (this.searchFlag && (pointer.y <= (screenHeight - this.searchTypeRect.y)) && (pointer.y >= (screenHeight - (this.searchTypeRect.y + this.searchTypeRect.height))) && (pointer.x >= this.searchTypeRect.x) && (pointer.x <= (this.searchTypeRect.x + this.searchTypeRect.width)))
             {
                 return true;
             }
             if (this.showSearchResults)
             {
-                if ((vector.x >= this.searchResultsRect.x) && (vector.x <= (this.searchResultsRect.x + this.searchResultsRect.width)) && (vector.y <= (screenHeight - this.searchResultsRect.y)) && (vector.y > (screenHeight - (this.searchResultsRect.y + this.searchResultsHeight))))
+                if ((pointer.x >= this.searchResultsRect.x) && (pointer.x <= (this.searchResultsRect.x + this.searchResultsRect.width)) && (pointer.y <= (screenHeight - this.searchResultsRect.y)) && (pointer.y > (screenHeight - (this.searchResultsRect.y + this.searchResultsHeight))))
                 {
                     return true;
                 }
-                if (this.showSearchAZIndex && (vector.x >= this.AZIndexRect.x) && (vector.x <= (this.AZIndexRect.x + this.AZIndexRect.width)) && (vector.y <= (screenHeight - this.AZIndexRect.y)) && (vector.y > (screenHeight - (this.AZIndexRect.y + this.AZIndexRect.height))))
+                if (this.showSearchAZIndex && (pointer.x >= this.AZIndexRect.x) && (pointer.x <= (this.AZIndexRect.x + this.AZIndexRect.width)) && (pointer.y <= (screenHeight - this.AZIndexRect.y)) && (pointer.y > (screenHeight - (this.AZIndexRect.y + this.AZIndexRect.height))))
                 {
                     return true;
                 }
             }
             // The quiz panel receives top-down coordinates.
-            if (this.referenceManager.quizManager().touchingQuizPanel(new Vector2(vector.x, screenHeight - vector.y)))
+            if (this.referenceManager.quizManager().touchingQuizPanel(new Vector2(pointer.x, screenHeight - pointer.y)))
             {
                 return true;
             }
-            if (this.toolsFlag && (vector.x >= this.toolsRect.x) && (vector.x <= (this.toolsRect.x + this.toolsRect.width)) && (vector.y <= (screenHeight - this.toolsRect.y)))
+            if (this.toolsFlag && (pointer.x >= this.toolsRect.x) && (pointer.x <= (this.toolsRect.x + this.toolsRect.width)) && (pointer.y <= (screenHeight - this.toolsRect.y)))
             {
                 return true;
             }
-            if (this.checklistOpen && (vector.x >= this.reviewCheckRect.x) && (vector.x <= (this.reviewCheckRect.x + this.reviewCheckRect.width)) && (vector.y >= ((screenHeight - this.reviewCheckRect.y) - this.reviewCheckRect.height)) && (vector.y <= (screenHeight - this.reviewCheckRect.y)))
+            if (this.checklistOpen && (pointer.x >= this.reviewCheckRect.x) && (pointer.x <= (this.reviewCheckRect.x + this.reviewCheckRect.width)) && (pointer.y >= ((screenHeight - this.reviewCheckRect.y) - this.reviewCheckRect.height)) && (pointer.y <= (screenHeight - this.reviewCheckRect.y)))
             {
                 return true;
             }
-            if (this.helpFlag && (vector.x >= this.helpRect.x) && (vector.x <= (this.helpRect.x + this.helpRect.width)) && (vector.y <= (screenHeight - this.helpRect.y)))
+            if (this.helpFlag && (pointer.x >= this.helpRect.x) && (pointer.x <= (this.helpRect.x + this.helpRect.width)) && (pointer.y <= (screenHeight - this.helpRect.y)))
             {
                 return true;
             }
-            if (this.definitionsOpen && (vector.x >= this.definitionRect.x) && (vector.x <= (this.definitionRect.x + this.definitionRect.width)) && (vector.y <= (screenHeight - this.definitionRect.y)))
+            if (this.definitionsOpen && (pointer.x >= this.definitionRect.x) && (pointer.x <= (this.definitionRect.x + this.definitionRect.width)) && (pointer.y <= (screenHeight - this.definitionRect.y)))
             {
                 return true;
             }
-            return this.drawOpen && (vector.x >= this.drawRect.x) && (vector.x <= (this.drawRect.x + this.drawRect.width)) && (vector.y <= (screenHeight - this.drawRect.y));
+            return this.drawOpen && (pointer.x >= this.drawRect.x) && (pointer.x <= (this.drawRect.x + this.drawRect.width)) && (pointer.y <= (screenHeight - this.drawRect.y));
         }
         return false;
     }

@@ -9,15 +9,12 @@ public partial class guiMenu : MonoBehaviour
 {
   public virtual void Update()
   {
-    var initializedState = true;
     // The scroll being touched is released only when no mouse button 0 state is seen this frame.
     if (!Input.GetMouseButton(0) && !Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0)) this.scrollBeingTouched = String.Empty;
     if (Input.GetKeyDown(KeyCode.Escape))
     {
-      {
-        Debug.Log("Back pressed.");
-        this.askingToLeaveApp = true;
-      }
+      Debug.Log("Back pressed.");
+      this.askingToLeaveApp = true;
     }
     this.checkSearchFinished();
     if (this.screenshotKeyboard) if (this.keyboard.wasCanceled)
@@ -34,24 +31,19 @@ public partial class guiMenu : MonoBehaviour
         this.waitUntilNextUpdateForScreenshot = 3;
         this.screenshotKeyboard = false;
       }
-    string newNotecardTitle;
-    string notecardSystemName;
-    List<int> systemNotecards;
     if (this.editNotecardTitle) if (this.keyboard.wasCanceled) this.editNotecardTitle = false;
       else if (this.keyboard.done)
       {
+        this.editNotecardTitle = false;
+        var newNotecardTitle = this.keyboard.text;
+        var notecardSystemName = this.systems[this.editNotecardSystem].name;
+        var systemNotecards = this.referenceManager.notecardSaver().getNotecardsForSystem(notecardSystemName);
+        // A rename happens only if the title really changed. The current name is looked up
+        // through the system's notecard list, using editNotecardSection as the position within
+        // that list.
+        if (newNotecardTitle != this.referenceManager.notecardSaver().notecardList[systemNotecards[this.editNotecardSection]].actualName)
         {
-          this.editNotecardTitle = false;
-          newNotecardTitle = this.keyboard.text;
-          notecardSystemName = this.systems[this.editNotecardSystem].name;
-          systemNotecards = this.referenceManager.notecardSaver().getNotecardsForSystem(notecardSystemName);
-          // A rename happens only if the title really changed. The current name is looked up
-          // through the system's notecard list, using editNotecardSection as the position within
-          // that list.
-          if (newNotecardTitle != this.referenceManager.notecardSaver().notecardList[systemNotecards[this.editNotecardSection]].actualName)
-          {
-            this.referenceManager.notecardSaver().renameNotecard(this.editNotecardIndex, newNotecardTitle);
-          }
+          this.referenceManager.notecardSaver().renameNotecard(this.editNotecardIndex, newNotecardTitle);
         }
       }
     if (this.needToReloadQuizTimeline && this.loadedCurrentScene)
@@ -138,28 +130,26 @@ public partial class guiMenu : MonoBehaviour
       // 0 so the notice shows only once.
       if (PlayerPrefs.GetInt("_saveScreenshotFinished") == 1)
       {
+        Debug.Log("SaveScreenshotFinished");
+        this.screenshotMessage = true;
+        this.screenshotMessageTime = Time.time;
+        // A non-empty _saveScreenString means the export path produced the file. Otherwise the
+        // notecard path did, and its name is in _saveScreenString2.
+        if (PlayerPrefs.GetString("_saveScreenString") != String.Empty)
         {
-          Debug.Log("SaveScreenshotFinished");
-          this.screenshotMessage = true;
-          this.screenshotMessageTime = Time.time;
-          // A non-empty _saveScreenString means the export path produced the file. Otherwise the
-          // notecard path did, and its name is in _saveScreenString2.
-          if (PlayerPrefs.GetString("_saveScreenString") != String.Empty)
-          {
-            this.blueNotificationString = "Screenshot exported to Pictures folder.";
-            this.blueNotificationFadeTime = Time.time;
-            PlayerPrefs.SetString("_saveScreenString", String.Empty);
-          }
-          else
-          {
-            this.blueNotificationString = PlayerPrefs.GetString("_saveScreenString2") + " saved to My Notecards.";
-            this.blueNotificationFadeTime = Time.time;
-            PlayerPrefs.SetString("_saveScreenString2", String.Empty);
-          }
-          this.tookScreenshot = false;
-          this.waitUntilNextUpdateForScreenshot = -1;
-          PlayerPrefs.SetInt("_saveScreenshotFinished", 0);
+          this.blueNotificationString = "Screenshot exported to Pictures folder.";
+          this.blueNotificationFadeTime = Time.time;
+          PlayerPrefs.SetString("_saveScreenString", String.Empty);
         }
+        else
+        {
+          this.blueNotificationString = PlayerPrefs.GetString("_saveScreenString2") + " saved to My Notecards.";
+          this.blueNotificationFadeTime = Time.time;
+          PlayerPrefs.SetString("_saveScreenString2", String.Empty);
+        }
+        this.tookScreenshot = false;
+        this.waitUntilNextUpdateForScreenshot = -1;
+        PlayerPrefs.SetInt("_saveScreenshotFinished", 0);
       }
       else if (this.acceptedScreenshotName)
       {
@@ -169,10 +159,10 @@ public partial class guiMenu : MonoBehaviour
           {
             this.acceptedScreenshotName = false;
             // Slashes and colons are replaced so the timestamp can be used in a name.
-            var CUR_TIME = DateTime.Now.ToString();
-            CUR_TIME = CUR_TIME.Replace("/", "-");
-            CUR_TIME = CUR_TIME.Replace(":", ".");
-            if (this.screenshotName == String.Empty) this.screenshotName = "Screen Shot " + CUR_TIME;
+            var timeStamp = DateTime.Now.ToString();
+            timeStamp = timeStamp.Replace("/", "-");
+            timeStamp = timeStamp.Replace(":", ".");
+            if (this.screenshotName == String.Empty) this.screenshotName = "Screen Shot " + timeStamp;
             PlayerPrefs.SetString("_saveScreenString", this.screenshotName);
             PlayerPrefs.SetInt("_saveScreen", 1);
             Debug.Log("NEED TO INSERT SCREENSHOT BEHAVIOR HERE...");
@@ -181,14 +171,14 @@ public partial class guiMenu : MonoBehaviour
           else
           {
             this.acceptedScreenshotName = false;
-            var CUR_BOOL = false;
+            var nameDefaulted = false;
             if (this.screenshotName == String.Empty)
             {
               this.screenshotName = this.selectedSystem.name;
-              CUR_BOOL = true;
+              nameDefaulted = true;
             }
             // The third argument marks that the name was defaulted to the system name.
-            this.screenshotName = this.referenceManager.notecardSaver().getNewNotecardName(this.selectedSystem.name, this.screenshotName, CUR_BOOL);
+            this.screenshotName = this.referenceManager.notecardSaver().getNewNotecardName(this.selectedSystem.name, this.screenshotName, nameDefaulted);
             this.StartCoroutine(this.referenceManager.notecardSaver().makeNewNotecard(this.selectedSystem.name, this.screenshotName));
             PlayerPrefs.SetString("_saveScreenString2", this.screenshotName);
             Debug.Log("...AND POSSIBLY ALSO HERE");
@@ -201,15 +191,13 @@ public partial class guiMenu : MonoBehaviour
       }
       if (PlayerPrefs.GetInt("_emailFinished") == 1)
       {
-        {
-          this.screenshotMessage = true;
-          this.screenshotMessageTime = Time.time;
-          this.tookScreenshot = false;
-          PlayerPrefs.SetInt("_emailFinished", 0);
-        }
+        this.screenshotMessage = true;
+        this.screenshotMessageTime = Time.time;
+        this.tookScreenshot = false;
+        PlayerPrefs.SetInt("_emailFinished", 0);
       }
     }
-    if (this.timelineManagerFunctionsReference.initialized == initializedState)
+    if (this.timelineManagerFunctionsReference.initialized)
     {
       this.ewPlayPauseBool = this.timelineManagerFunctionsReference.timelinePlay;
       if (this.drawOpen)
@@ -246,11 +234,11 @@ public partial class guiMenu : MonoBehaviour
                 this.turnOffSearch();
       if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
       {
-        var CUR_GUI_TOUCH_POSITION = Input.GetTouch(0).position.y;
+        var touchY = Input.GetTouch(0).position.y;
         // A touch counts as on the GUI when it lands within the bottom bar or the top bar. The
         // reference height is 960 for orientation values below 2 and 640 otherwise, scaled by
         // guiModifier.
-        if (this.ppOrientation < 2 && (CUR_GUI_TOUCH_POSITION <= this.bottomBarHeight || CUR_GUI_TOUCH_POSITION >= 960 * this.guiModifier() - this.topBarHeight) || this.ppOrientation >= 2 && (CUR_GUI_TOUCH_POSITION <= this.bottomBarHeight || CUR_GUI_TOUCH_POSITION >= 640 * this.guiModifier() - this.topBarHeight)) this.touchingGUI = true;
+        if (this.ppOrientation < 2 && (touchY <= this.bottomBarHeight || touchY >= 960 * this.guiModifier() - this.topBarHeight) || this.ppOrientation >= 2 && (touchY <= this.bottomBarHeight || touchY >= 640 * this.guiModifier() - this.topBarHeight)) this.touchingGUI = true;
         this.touchPos = Input.GetTouch(0).position;
       }
       else if (Input.GetMouseButtonDown(0))
@@ -304,55 +292,49 @@ public partial class guiMenu : MonoBehaviour
   }
   public virtual void saveScreenshot()
   {
-    var CUR_DATE_STRING = System.DateTime.Now.ToString();
-    CUR_DATE_STRING = CUR_DATE_STRING.Replace("/", "-");
-    CUR_DATE_STRING = CUR_DATE_STRING.Replace(":", ".");
-    CUR_DATE_STRING = CUR_DATE_STRING.Replace(" ", "_");
-    var CUR_STRING = Application.persistentDataPath;
+    var dateString = System.DateTime.Now.ToString();
+    dateString = dateString.Replace("/", "-");
+    dateString = dateString.Replace(":", ".");
+    dateString = dateString.Replace(" ", "_");
+    var persistentPath = Application.persistentDataPath;
     // On Android the persistent path contains "Android". Everything before it is used as the base
     // for a Pictures folder.
-    var CUR_INDEX = CUR_STRING.IndexOf("Android");
-    var CUR_STRING_2 = String.Empty;
-    if (CUR_INDEX >= 0)
+    var androidIndex = persistentPath.IndexOf("Android");
+    var folderPath = String.Empty;
+    if (androidIndex >= 0)
     {
-      {
-        CUR_STRING_2 = CUR_STRING.Substring(0, CUR_INDEX) + "Pictures";
-        if (!Directory.Exists(CUR_STRING_2)) Directory.CreateDirectory(CUR_STRING_2);
-        CUR_STRING_2 = CUR_STRING_2 + "/" + this.screenshotsFolderPath;
-      }
+      folderPath = persistentPath.Substring(0, androidIndex) + "Pictures";
+      if (!Directory.Exists(folderPath)) Directory.CreateDirectory(folderPath);
+      folderPath = folderPath + "/" + this.screenshotsFolderPath;
     }
     else
     {
-      {
-        CUR_STRING_2 = Application.persistentDataPath + "/" + this.screenshotsFolderPath;
-      }
+      folderPath = Application.persistentDataPath + "/" + this.screenshotsFolderPath;
     }
-    if (!Directory.Exists(CUR_STRING_2))
+    if (!Directory.Exists(folderPath))
     {
-      {
-        Debug.Log("Trying to create " + this.screenshotsFolderPath + " directory");
-        Directory.CreateDirectory(CUR_STRING_2);
-        Debug.Log("Finished creating directory");
-      }
+      Debug.Log("Trying to create " + this.screenshotsFolderPath + " directory");
+      Directory.CreateDirectory(folderPath);
+      Debug.Log("Finished creating directory");
     }
-    Debug.Log("Saving the Screenshot at : " + CUR_STRING_2);
+    Debug.Log("Saving the Screenshot at : " + folderPath);
     // The capture is full-screen RGB24 with no mipmaps. The file name uses the timestamp with
     // spaces replaced by underscores, so two saves within the same second share one name and the
     // later one overwrites the earlier under FileMode.Create.
-    var CUR_TEXTURE_2D = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-    CUR_TEXTURE_2D.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-    CUR_TEXTURE_2D.Apply();
-    var CUR_BYTES = CUR_TEXTURE_2D.EncodeToPNG();
-    var CUR_STRING_3 = CUR_STRING_2 + "/Screen_Shot_" + CUR_DATE_STRING + ".png";
-    Debug.Log("Saving screenshot: " + CUR_STRING_3 + "; " + CUR_TEXTURE_2D.format + ", " + CUR_TEXTURE_2D.width + ", " + CUR_TEXTURE_2D.height);
-    UnityEngine.Object.Destroy(CUR_TEXTURE_2D);
-    var CUR_FILESTREAM = new FileStream(CUR_STRING_3, FileMode.Create);
-    var CUR_BINARYWRITER = new BinaryWriter(CUR_FILESTREAM);
-    CUR_BINARYWRITER.Write(CUR_BYTES);
-    CUR_BINARYWRITER.Close();
-    CUR_FILESTREAM.Close();
-    Debug.Log("Path: " + CUR_STRING_3);
-    this.lastScreenshotURL = CUR_STRING_3;
+    var screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+    screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+    screenTexture.Apply();
+    var pngBytes = screenTexture.EncodeToPNG();
+    var shotPath = folderPath + "/Screen_Shot_" + dateString + ".png";
+    Debug.Log("Saving screenshot: " + shotPath + "; " + screenTexture.format + ", " + screenTexture.width + ", " + screenTexture.height);
+    UnityEngine.Object.Destroy(screenTexture);
+    var fileStream = new FileStream(shotPath, FileMode.Create);
+    var writer = new BinaryWriter(fileStream);
+    writer.Write(pngBytes);
+    writer.Close();
+    fileStream.Close();
+    Debug.Log("Path: " + shotPath);
+    this.lastScreenshotURL = shotPath;
     Debug.Log("lastScreenshotURL: " + this.lastScreenshotURL);
   }
   public virtual void turnOffSearch()
@@ -372,19 +354,19 @@ public partial class guiMenu : MonoBehaviour
   public virtual bool needsToDisplayEndOfScene()
   {
     if (this.onReviewScreen) return false;
-    var CUR_INT = PlayerPrefs.GetInt("_load_content");
+    var loadContentValue = PlayerPrefs.GetInt("_load_content");
     switch (this.playbackMode)
     {
       case 0:
         {
           // In mode 0 only a load_content of 21 ends the scene. In mode 1 any odd value does.
           // Other modes never end it.
-          return CUR_INT == 21;
+          return loadContentValue == 21;
         }
 
       case 1:
         {
-          return CUR_INT % 2 == 1;
+          return loadContentValue % 2 == 1;
         }
     }
     return false;
@@ -401,18 +383,18 @@ public partial class guiMenu : MonoBehaviour
       // This background is drawn 7 scaled units higher than the others.
       if (this.bgImageLandscape) if (this.bgImageLandscape.name == "bg_neuronspic_en_sd") GUI.DrawTexture(new Rect(0, -7 * this.guiModifier(), Screen.width, Screen.height), this.bgImageLandscape);
         else GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), this.bgImageLandscape);
-      var CUR_ON_HOME_SCREEN = false;
+      var onMenuScreen = false;
       if (this.onHomeScreen)
       {
         this.drawHomeScreen();
-        CUR_ON_HOME_SCREEN = true;
+        onMenuScreen = true;
       }
       else
       {
         if (!this.quizFlag && !this.showSearchResults && !this.searchFunctionsReference.isSearching() && this.addedDisplay == String.Empty && !this.stringTooSmall && !this.quizzingMode && !this.drawFlag) this.displayBreadcrumb(this.selectionFunctionsReference.lastSelectedObject);
         this.drawReviewScreen();
       }
-      if (this.onReviewScreen) CUR_ON_HOME_SCREEN = true;
+      if (this.onReviewScreen) onMenuScreen = true;
       if (this.helpFlag)
       {
         this.helpRect = new Rect(0, 0, Screen.width, Screen.height);
@@ -431,26 +413,26 @@ public partial class guiMenu : MonoBehaviour
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), Resources.Load("ipad/bgBlank") as Texture2D);
         // The first download fills 0–70% and the second fills 70–100%. For example, first done and
         // second at 0.5 gives 70 + 15 = 85%.
-        var CUR_SPINNER_TEXT_OUTPUT = " " + (this.www.progress != 1 ? Mathf.Round(this.www.progress * 70) : 70 + Mathf.Round(this.wwwExtra.progress * 30)) + "%";
+        var progressText = " " + (this.www.progress != 1 ? Mathf.Round(this.www.progress * 70) : 70 + Mathf.Round(this.wwwExtra.progress * 30)) + "%";
         // The same split is shown in megabytes: 435 for the first download and 184 for the second,
         // out of 619. For example, first at 0.4 gives 174 of 619.
-        if (this.movieSpinner == 1) CUR_SPINNER_TEXT_OUTPUT = " " + (this.www.progress != 1 ? Mathf.Round(this.www.progress * 435) : 435 + Mathf.Round(this.wwwExtra.progress * 184)) + " of 619 MB downloaded.";
-        var lastCurLabelTextHeight = 30 * this.guiModifier();
-        var lastCurSpinnerLabelWidth = 0f;
+        if (this.movieSpinner == 1) progressText = " " + (this.www.progress != 1 ? Mathf.Round(this.www.progress * 435) : 435 + Mathf.Round(this.wwwExtra.progress * 184)) + " of 619 MB downloaded.";
+        var spinnerLabelHeight = 30 * this.guiModifier();
+        var spinnerLabelWidth = 0f;
         GUI.skin = this.homescreenSkin;
         if (this.www.progress == 1 && this.wwwExtra.progress == 1 || this.loadAssetString == this.internetErrorString)
         {
-          CUR_SPINNER_TEXT_OUTPUT = String.Empty;
+          progressText = String.Empty;
           this.loadAssetString = "Initializing...";
         }
-        lastCurSpinnerLabelWidth = GUI.skin.GetStyle("BlueHeaderInit").CalcSize(new GUIContent(this.loadAssetString + " " + CUR_SPINNER_TEXT_OUTPUT)).x;
+        spinnerLabelWidth = GUI.skin.GetStyle("BlueHeaderInit").CalcSize(new GUIContent(this.loadAssetString + " " + progressText)).x;
         // A label wider than 600 scaled units gets a taller box, so the wrapped text fits while
         // its width stays capped at 600.
-        if (!(lastCurSpinnerLabelWidth <= 600 * this.guiModifier())) lastCurLabelTextHeight = 80 * this.guiModifier();
+        if (!(spinnerLabelWidth <= 600 * this.guiModifier())) spinnerLabelHeight = 80 * this.guiModifier();
 
-        GUI.Label(new Rect((Screen.width - Mathf.Min(600 * this.guiModifier(), lastCurSpinnerLabelWidth + 10 * this.guiModifier())) / 2, (Screen.height - lastCurLabelTextHeight / 2) / 2 + 72 * this.guiModifier(), Mathf.Min(600 * this.guiModifier(), lastCurSpinnerLabelWidth + 10 * this.guiModifier()), lastCurLabelTextHeight), this.loadAssetString + " " + CUR_SPINNER_TEXT_OUTPUT, "BlueHeaderInit");
+        GUI.Label(new Rect((Screen.width - Mathf.Min(600 * this.guiModifier(), spinnerLabelWidth + 10 * this.guiModifier())) / 2, (Screen.height - spinnerLabelHeight / 2) / 2 + 72 * this.guiModifier(), Mathf.Min(600 * this.guiModifier(), spinnerLabelWidth + 10 * this.guiModifier()), spinnerLabelHeight), this.loadAssetString + " " + progressText, "BlueHeaderInit");
       }
-      if (this.loadedCurrentScene && !CUR_ON_HOME_SCREEN)
+      if (this.loadedCurrentScene && !onMenuScreen)
       {
         if (this.loadContent == -1 && !this.contentLoaded) this.contentLoaded = true;
         else if (this.timelineManagerFunctionsReference.initialized)
@@ -474,18 +456,8 @@ public partial class guiMenu : MonoBehaviour
             this.mainScriptReference.joystick.transform.position = this.mainScriptReference.q;
             // Joystick scale is 0.225 at the initial screen height and shrinks in proportion as
             // the height grows. All three axes are set to this value.
-            var CUR_FLOAT = 0.225f * (this.mainScriptReference.initScreenHeight / Screen.height);
-            var CUR_VECTOR_3 = this.mainScriptReference.joystick.transform.localScale;
-            CUR_VECTOR_3.x = CUR_FLOAT;
-            this.mainScriptReference.joystick.transform.localScale = CUR_VECTOR_3;
-            var CUR_FLOAT_2 = this.mainScriptReference.joystick.transform.localScale.x;
-            var CUR_VECTOR_4 = this.mainScriptReference.joystick.transform.localScale;
-            CUR_VECTOR_4.y = CUR_FLOAT_2;
-            this.mainScriptReference.joystick.transform.localScale = CUR_VECTOR_4;
-            var CUR_FLOAT_3 = this.mainScriptReference.joystick.transform.localScale.x;
-            var CUR_VECTOR_5 = this.mainScriptReference.joystick.transform.localScale;
-            CUR_VECTOR_5.z = CUR_FLOAT_3;
-            this.mainScriptReference.joystick.transform.localScale = CUR_VECTOR_5;
+            var joystickScale = 0.225f * (this.mainScriptReference.initScreenHeight / Screen.height);
+            this.mainScriptReference.joystick.transform.localScale = new Vector3(joystickScale, joystickScale, joystickScale);
           }
           if (this.mainScriptReference.readyForGUI) if (this.quickviewsSelection == String.Empty && this.quizFlag != true && this.drawFlag != true || this.loadContent < 22)
             {
