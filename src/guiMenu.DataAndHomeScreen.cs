@@ -281,11 +281,11 @@ public partial class guiMenu : MonoBehaviour
 						XmlReader bReader = checklistReader.ReadSubtree();
 						
 						bulletList = new List<checklistBullet>();
-						bool tempFlag= true;
+						bool firstBullet= true;
 						
-						while(tempFlag?bReader.ReadToDescendant("bullet"):bReader.Read())
+						while(firstBullet?bReader.ReadToDescendant("bullet"):bReader.Read())
 						{
-							tempFlag = false;
+							firstBullet = false;
 							if(bReader.NodeType== XmlNodeType.Element)
 							{
 								// Only the exact attribute value "true" marks a bullet continuous;
@@ -294,11 +294,11 @@ public partial class guiMenu : MonoBehaviour
 
 								List<bulletPhrase> phraseList= null;
 								XmlReader pReader = bReader.ReadSubtree();
-								bool  pTempFlag = true;
+								bool  firstPhrase = true;
 								
-								while(pTempFlag?pReader.ReadToDescendant("phrase"):pReader.Read())
+								while(firstPhrase?pReader.ReadToDescendant("phrase"):pReader.Read())
 								{
-									pTempFlag = false;
+									firstPhrase = false;
 									
 									if(pReader.NodeType== XmlNodeType.Element)
 									{

@@ -121,7 +121,7 @@ public partial class guiMenu : MonoBehaviour {
 			GUI.enabled = false;
 			GUI.color = new Color(1,1,1,2);
 		}
-		var section	=	null as reviewSection;
+		reviewSection section	=	null;
 		for(sectionIndex = 0; sectionIndex < systems[i].sections.Count; sectionIndex++){
 			section = systems[i].sections[sectionIndex];
 			
@@ -165,8 +165,8 @@ public partial class guiMenu : MonoBehaviour {
 					continue;
 				}
 				
-				var currType	=	null as string;
-				var currTarget	=	null as string;
+				string currType	=	null;
+				string currTarget	=	null;
 				var currEnd	=	"";
 				currType	=	node.type;
 				// The "AAAAA" marker is removed from the target only when building the thumbnail
@@ -208,19 +208,19 @@ public partial class guiMenu : MonoBehaviour {
 							quizFlag = true;
 							mainScriptReference.shiftDown = false;
 							
-							var currQuiz	=	null as Quiz;
+							Quiz currQuiz	=	null;
 							// Finds the quiz whose shortName matches this node inside the chapter
 							// named after the selected system. It breaks only out of the inner
 							// loop.
 							for(var n = 0; n < referenceManager.quizManager().chapters.Count; n++)
 								if(referenceManager.quizManager().chapters[n].name==systems[selectedSystemIndex].name){
-									for(var n2 = 0;n2 < referenceManager.quizManager().chapters[n].quizzes.Count;n2++){
-										if(referenceManager.quizManager().chapters[n].quizzes[n2].shortName == node.target){
-												currQuiz	=	referenceManager.quizManager().chapters[n].quizzes[n2];
+									for(var quizNum = 0;quizNum < referenceManager.quizManager().chapters[n].quizzes.Count;quizNum++){
+										if(referenceManager.quizManager().chapters[n].quizzes[quizNum].shortName == node.target){
+												currQuiz	=	referenceManager.quizManager().chapters[n].quizzes[quizNum];
 												
 												selectedQuizSystem	=	referenceManager.quizManager().chapters[n];
 												selectedQuizSystemIndex	=	n;
-												selectedQuizIndex	=	n2;
+												selectedQuizIndex	=	quizNum;
 												break;
 										}
 									}

@@ -152,7 +152,7 @@ public partial class guiMenu : MonoBehaviour
 			// The first column starts three quarters of the side padding in. The space left to the
 			// left of it holds the start button.
 			float x = p * (3.0f / 4.0f);
-			float yy = y / 2;
+			float rowY = y / 2;
 			
 			for(i = 0; i < selectedSystem.sections.Count; i++)
 			{
@@ -160,7 +160,7 @@ public partial class guiMenu : MonoBehaviour
 				if(i > 0 && (i % 2 == 0))
 				{
 					x = p * (3.0f / 4.0f);
-					yy += bh + y;
+					rowY += bh + y;
 				}
 				else if(i > 0)
 				{
@@ -169,7 +169,7 @@ public partial class guiMenu : MonoBehaviour
 					x += bw + (p / 2);
 				}
 				
-				if(GUI.Button (new Rect(x, yy, bw, bh), string.Empty, "ChapterButton"))
+				if(GUI.Button (new Rect(x, rowY, bw, bh), string.Empty, "ChapterButton"))
 					chosen = i;
 				
 				var fullWidth = GUI.skin.GetStyle("ChapterButtonTitle").CalcSize(new GUIContent(selectedSystem.sections[i].name)).x;
@@ -182,7 +182,7 @@ public partial class guiMenu : MonoBehaviour
 				
 				var fullHeight = GUI.skin.GetStyle("ChapterButtonTitle").CalcHeight(new GUIContent(selectedSystem.sections[i].name), useWidth);
 				var imgDim = 26 * guiModifier();
-				GUI.Label (new Rect(x + (10 * guiModifier()) + imgDim, yy + (9 * guiModifier()), useWidth, fullHeight), selectedSystem.sections[i].name, "ChapterButtonTitle");
+				GUI.Label (new Rect(x + (10 * guiModifier()) + imgDim, rowY + (9 * guiModifier()), useWidth, fullHeight), selectedSystem.sections[i].name, "ChapterButtonTitle");
 				
 				//	Get tempMouseDown
 				var mpos = Input.mousePosition;
@@ -192,13 +192,13 @@ public partial class guiMenu : MonoBehaviour
 				
 				// The hit test uses screen coordinates, so the group offset is added back to the
 				// rect, which is local to the group.
-				var myRect = new Rect(bgRect.x + x, bgRect.y + yy, bw, bh);
+				var myRect = new Rect(bgRect.x + x, bgRect.y + rowY, bw, bh);
 				
-				GUI.Box (new Rect(x + (5 * guiModifier()), yy + (10 * guiModifier()), imgDim, imgDim), string.Empty, "Button" + (((isInsideRect(mpos, myRect) && Input.GetMouseButton(0))) ? "Blue" : "Gray") + "Play");
+				GUI.Box (new Rect(x + (5 * guiModifier()), rowY + (10 * guiModifier()), imgDim, imgDim), string.Empty, "Button" + (((isInsideRect(mpos, myRect) && Input.GetMouseButton(0))) ? "Blue" : "Gray") + "Play");
 				
 				// The bullet text stores line breaks as the literal "/n", which is turned into
 				// real newlines here.
-				GUI.Label (new Rect(x + (30 * guiModifier()), yy + (12 * guiModifier()) + fullHeight, bw - (30 * guiModifier()), bh - (80 * guiModifier())), selectedSystem.sections[i].bullet.Replace("/n", "\n"), "ChapterButtonText");
+				GUI.Label (new Rect(x + (30 * guiModifier()), rowY + (12 * guiModifier()) + fullHeight, bw - (30 * guiModifier()), bh - (80 * guiModifier())), selectedSystem.sections[i].bullet.Replace("/n", "\n"), "ChapterButtonText");
 			}
 		
 			var ssw = 28 * guiModifier();

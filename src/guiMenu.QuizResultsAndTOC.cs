@@ -31,26 +31,26 @@ public partial class guiMenu : MonoBehaviour {
             GUI.Window(14, new Rect(0, 0, Screen.width, Screen.height), drawQuizAnswerSheet,"","Background");
         }
         GUI.BeginGroup(r);
-        float s;
+        float buttonShift;
         if (!showingAnswerSheet) {
             float bw = 400 * guiModifier(), bh = 200 * guiModifier();
-            Rect r2 = new Rect((r.width - bw) / 2, (r.height - bh) / 2, bw, bh);
-            GUI.BeginGroup(r2);
+            Rect dialogRect = new Rect((r.width - bw) / 2, (r.height - bh) / 2, bw, bh);
+            GUI.BeginGroup(dialogRect);
             float add_height = 24 * guiModifier();
-            GUI.Box(new Rect(0, 0, r2.width, add_height), "", "HeaderTab");
-            GUI.Box(new Rect(0, add_height, r2.width, r2.height - add_height), "", "RoundDialogBox");
-            GUI.Label(new Rect(0, add_height + 10 * guiModifier(), r2.width, 20 * guiModifier()), "You got " + referenceManager.quizManager().correctQuestions + " out of " + quiz.questions.Count + " questions correct.", "LightBlueDialogText");
+            GUI.Box(new Rect(0, 0, dialogRect.width, add_height), "", "HeaderTab");
+            GUI.Box(new Rect(0, add_height, dialogRect.width, dialogRect.height - add_height), "", "RoundDialogBox");
+            GUI.Label(new Rect(0, add_height + 10 * guiModifier(), dialogRect.width, 20 * guiModifier()), "You got " + referenceManager.quizManager().correctQuestions + " out of " + quiz.questions.Count + " questions correct.", "LightBlueDialogText");
             // Integer division truncates the percentage: 7 correct out of 9 gives 700 / 9 = 77,
             // not 78.
-            GUI.Label(new Rect(0, add_height + 30 * guiModifier(), r2.width, 20 * guiModifier()), "(" + (referenceManager.quizManager().correctQuestions * 100 / quiz.questions.Count) + "%)", "LightBlueDialogText");
-            s = 100 * guiModifier();
+            GUI.Label(new Rect(0, add_height + 30 * guiModifier(), dialogRect.width, 20 * guiModifier()), "(" + (referenceManager.quizManager().correctQuestions * 100 / quiz.questions.Count) + "%)", "LightBlueDialogText");
+            buttonShift = 100 * guiModifier();
             float btn_w = 150 * guiModifier(), btn_h = 24 * guiModifier();
             float btn_x = 125 * guiModifier(), btn_y = 80 * guiModifier(), add_y = 40 * guiModifier();
-            if (GUI.Button(new Rect(btn_x - s, btn_y, btn_w, btn_h), "See Results", "GenericBlueBtn")) {
+            if (GUI.Button(new Rect(btn_x - buttonShift, btn_y, btn_w, btn_h), "See Results", "GenericBlueBtn")) {
                 showingAnswerSheet = true;
                 quizResultsScrollPos = Vector2.zero;
             }
-            if (GUI.Button(new Rect(btn_x + s, btn_y, btn_w, btn_h), "View Quiz Record", "GenericBlueBtn")) {
+            if (GUI.Button(new Rect(btn_x + buttonShift, btn_y, btn_w, btn_h), "View Quiz Record", "GenericBlueBtn")) {
                 showEndMoviePopup = false;
                 showingAnswerSheet = false;
                 onLastQV = false;
@@ -73,7 +73,7 @@ public partial class guiMenu : MonoBehaviour {
                 selectedSectionIndex = -1;
                 displayedImage = null;
             }
-            if (GUI.Button(new Rect(btn_x - s, btn_y + add_y, btn_w, btn_h), "Go to Chapter", "GenericBlueBtn")) {
+            if (GUI.Button(new Rect(btn_x - buttonShift, btn_y + add_y, btn_w, btn_h), "Go to Chapter", "GenericBlueBtn")) {
                 showingAnswerSheet = false;
                 quizRecordSheet = false;
                 showQuizRecordFromMenu = false;
@@ -93,8 +93,8 @@ public partial class guiMenu : MonoBehaviour {
                 }
                 // k must be reset before it is reused as the chapter position.
                 k = 0;
-                foreach (reviewSection r5 in selectedSystem.sections) {
-                    chapter = r5;
+                foreach (reviewSection systemSection in selectedSystem.sections) {
+                    chapter = systemSection;
                     if (chapter.name == quiz.chapter) {
                         selectedChapterIndex = k;
                         lastSelectedChapterIndex = -1;
@@ -121,7 +121,7 @@ public partial class guiMenu : MonoBehaviour {
                         readyForLastQV = true;
                         break;
                     case "view":
-                        if (!((TimelineManagerFunctions) timelineManagerFunctionsReference).initialized)
+                        if (!timelineManagerFunctionsReference.initialized)
                             currentlyLoading = true;
                         openQuickview_old(nodes[selectedSectionIndex].target, nodes[selectedSectionIndex].buttons, nodes[selectedSectionIndex].name, nodes[selectedSectionIndex].scene);
                         readyForLastQV = false;
@@ -143,7 +143,7 @@ public partial class guiMenu : MonoBehaviour {
                 fixBarPosition = true;
                 saveState();
             }
-            if (GUI.Button(new Rect(btn_x + s, btn_y + add_y, btn_w, btn_h), "Exit Quiz", "GenericBlueBtn")) {
+            if (GUI.Button(new Rect(btn_x + buttonShift, btn_y + add_y, btn_w, btn_h), "Exit Quiz", "GenericBlueBtn")) {
                 showingAnswerSheet = false;
                 quizRecordSheet = false;
                 showQuizRecordFromMenu = false;
@@ -211,11 +211,9 @@ public partial class guiMenu : MonoBehaviour {
                             turnOffSearch();
                             lastSelectedSystemIndex = selectedSystemIndex;
                             movieThumb = null;
-                            string as3;
                             // A chapter always opens at its first node. How it opens depends on
                             // the node type: "movie", "image" or "view".
-                            as3 = nodes[0].type;
-                            switch (as3) {
+                            switch (nodes[0].type) {
                                 case "movie":
                                     openMovie((nodes[0].target), (nodes[0].time), (nodes[0].name));
                                     readyForLastQV = true;
@@ -227,7 +225,7 @@ public partial class guiMenu : MonoBehaviour {
                                 case "view":
                                     // The loading flag is raised only when the timeline manager is
                                     // not yet initialized, so the quickview waits for it.
-                                    if (!((TimelineManagerFunctions) timelineManagerFunctionsReference).initialized)
+                                    if (!timelineManagerFunctionsReference.initialized)
                                         currentlyLoading = true;
                                     openQuickview_old((nodes[0].target), (nodes[0].buttons), (nodes[0].name), (nodes[0].scene));
                                     readyForLastQV = false;
@@ -267,9 +265,7 @@ public partial class guiMenu : MonoBehaviour {
                                 currentBottomHeight = filmstripTabHeight + filmstripHeight + bottomBarHeight;
                             filmstripCurrentTime = Time.time;
                             movieThumb = null;
-                            string s10;
-                            s10 = chapter2.nodes[selectedSectionIndex].type;
-                            switch (s10) {
+                            switch (chapter2.nodes[selectedSectionIndex].type) {
                                 case "movie":
                                     openMovie((chapter2.nodes[selectedSectionIndex].target), (chapter2.nodes[selectedSectionIndex].time), (chapter2.nodes[selectedSectionIndex].name));
                                     readyForLastQV = true;
@@ -279,7 +275,7 @@ public partial class guiMenu : MonoBehaviour {
                                     readyForLastQV = true;
                                     break;
                                 case "view":
-                                    if (!((TimelineManagerFunctions) timelineManagerFunctionsReference).initialized)
+                                    if (!timelineManagerFunctionsReference.initialized)
                                         currentlyLoading = true;
                                     openQuickview_old((chapter2.nodes[selectedSectionIndex].target), (chapter2.nodes[selectedSectionIndex].buttons), (chapter2.nodes[selectedSectionIndex].name), (chapter2.nodes[selectedSectionIndex].scene));
                                     readyForLastQV = false;
@@ -356,7 +352,7 @@ public partial class guiMenu : MonoBehaviour {
         // flag is set to 26 so it can be launched after the scene loads.
         if (PlayerPrefs.GetInt("_load_content") < 22 && mockup_reviewPageMode.IndexOf("mc_quiz") < 0) {
             if (GameObject.Find("component")) {
-                ((SelectionFunctions) selectionFunctionsReference).deselectAll("placeholder");
+                selectionFunctionsReference.deselectAll("placeholder");
                 UnityEngine.Object.Destroy(GameObject.Find("component"));
             }
             loadedCurrentScene = false;
@@ -539,8 +535,8 @@ public partial class guiMenu : MonoBehaviour {
             ewAniBool = false;
             ewQuizBool = false;
             drawFlag = false;
-                    ((TimelineManagerFunctions) timelineManagerFunctionsReference).stopTimeline("");
-            ((SelectionFunctions) selectionFunctionsReference).deselectAll("placeholder");
+                    timelineManagerFunctionsReference.stopTimeline("");
+            selectionFunctionsReference.deselectAll("placeholder");
             quizFlag = false;
 	        // The thumbnail references are dropped before unloading unused assets, so those
 	        // textures can be freed.

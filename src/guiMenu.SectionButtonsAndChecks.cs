@@ -520,7 +520,7 @@ public partial class guiMenu : MonoBehaviour {
 			PlayerPrefs.SetInt("_returningFromMovie",0);//handle if we returned from either watching or skipping a movie
 			if(PlayerPrefs.GetInt("_movieMode") == 1)	//we are returning from a movie!!!
 			{
-				PlayerPrefs.SetInt("_movieMode",0);//need to resest b/c we are leaving movie
+				PlayerPrefs.SetInt("_movieMode",0);//need to reset b/c we are leaving movie
 				timelineManagerFunctionsReference.stopTimeline(string.Empty);
 				goToReviewScreen();
 			}
@@ -549,7 +549,7 @@ public partial class guiMenu : MonoBehaviour {
 		}
 		if(PlayerPrefs.GetInt("_goToMovie") == 1)
 		{
-			PlayerPrefs.SetInt("_goToMovie",0);//resest b/c we are going to movie
+			PlayerPrefs.SetInt("_goToMovie",0);//reset b/c we are going to movie
 			// The thumbnail path comes from the saved movie string.
 			movieThumb = Resources.Load("moviescreens/" + PlayerPrefs.GetString("_movieStr")) as Texture2D;
 		}

@@ -113,13 +113,13 @@ public partial class guiMenu : MonoBehaviour
             // Splits the screen width evenly over 9 slots. For example, at a width of 1024 and a
             // modifier of 1: (1024 - 68*9) / 9 = 45.8 px of padding per slot.
             var buttonPadding = (Screen.width - buttonWidth * numButton) / (numButton);
-            var w2 = 65 * guiModifier();
-            var h2 = 307 * guiModifier();
+            var drawBoxWidth = 65 * guiModifier();
+            var drawBoxHeight = 307 * guiModifier();
 
             // Aligns the draw box to the right edge of the ninth (last) slot. With the numbers
             // above: 22.9 + 113.8*8 + 3 ≈ 936.
-            var middle = buttonPadding / 2 + (buttonPadding + buttonWidth) * (numButton - 1) + (buttonWidth - w2);
-            drawRect = new Rect(middle, Screen.height - bottomBarHeight - h2, w2, h2);
+            var middle = buttonPadding / 2 + (buttonPadding + buttonWidth) * (numButton - 1) + (buttonWidth - drawBoxWidth);
+            drawRect = new Rect(middle, Screen.height - bottomBarHeight - drawBoxHeight, drawBoxWidth, drawBoxHeight);
 
             // The toolbar is hidden while a screenshot is pending, a save is running, a saved
             // screen string is queued, or the blue notification is still fading.
@@ -249,7 +249,7 @@ public partial class guiMenu : MonoBehaviour
             var numViews = chapter.quizzes.Count;
             var currView = 0;
             var indexInSection = 0;
-            var currSarg = null as Quiz;
+            Quiz currentQuiz = null;
 
             var scrollWidth2 = numViews * (viewWidth + systemPadding) + leftmargin * 2;
             var scrollHeight2 = viewHeight + labelHeight;
@@ -261,7 +261,7 @@ public partial class guiMenu : MonoBehaviour
             currView = 0;
             for (; currView < chapter.quizzes.Count; currView++)
             {
-                currSarg = chapter.quizzes[currView];
+                currentQuiz = chapter.quizzes[currView];
 
                 // Thumbnails that are off screen horizontally are skipped, but x still has to
                 // advance so later thumbnails keep their positions.
@@ -271,23 +271,23 @@ public partial class guiMenu : MonoBehaviour
                 GUI.skin = vbSkin;
 
                 // This key stores the saved score for the quiz in PlayerPrefs.
-                var dictKey = currSarg.system + "_" + currSarg.fullName;
+                var dictKey = currentQuiz.system + "_" + currentQuiz.fullName;
 
-                var imageString = null as string;
-                if (currSarg.type == "select")
+                string imageString = null;
+                if (currentQuiz.type == "select")
                 {
                     // Devices other than the one usingiPad2() detects load from the "_hd" folder.
-                    imageString = "quickviews" + (!usingiPad2() ? "_hd" : String.Empty) + "/large/quizzes/" + currSarg.shortName + "_quiz";
+                    imageString = "quickviews" + (!usingiPad2() ? "_hd" : String.Empty) + "/large/quizzes/" + currentQuiz.shortName + "_quiz";
                 }
                 else
                 {
-                    var stype = null as string;
-                    var shortname = null as string;
+                    string stype = null;
+                    string shortname = null;
                     // When several sections match the quiz chapter, the last one wins. When none
                     // match, stype and shortname stay null and the path contains empty segments.
                     foreach (reviewSection sect in systems[i].sections)
                     {
-                        if (sect.name == currSarg.chapter)
+                        if (sect.name == currentQuiz.chapter)
                         {
                             stype = sect.nodes[0].type;
                             shortname = ((sect.nodes[0].target.Replace("AAAAA", String.Empty)));
@@ -306,7 +306,7 @@ public partial class guiMenu : MonoBehaviour
                 }
 
                 GUI.DrawTexture(new Rect(x - (256 * guiModifier() - viewWidth) / 2, 0, 256 * guiModifier(), 256 * guiModifier()), (Texture)Resources.Load(imageString));
-                if (GUI.Button(new Rect(x, 0, viewWidth, viewHeight + labelHeight), currSarg.fullName, "QuickviewsThumb"))
+                if (GUI.Button(new Rect(x, 0, viewWidth, viewHeight + labelHeight), currentQuiz.fullName, "QuickviewsThumb"))
                 {
                     // A dlc value of -1 marks a free system. Any other value needs the purchase
                     // before the take-quiz popup opens; otherwise the in-app purchase for that dlc
@@ -314,7 +314,7 @@ public partial class guiMenu : MonoBehaviour
                     if (systems[i].dlc == -1 || referenceManager.freemiumMan().isPurchased())
                     {
                         takeQuizPopup = true;
-                        takeQuizTarget = currSarg;
+                        takeQuizTarget = currentQuiz;
                         takeQuizChapter = chapter;
                         takeQuizChapterIndex = i;
                         takeQuizIndex = currView;
@@ -334,10 +334,10 @@ public partial class guiMenu : MonoBehaviour
                 }
 
                 var mediaFrame2 = Resources.Load("ipad/grey_border") as Texture2D;
-                GUI.DrawTexture(new Rect(x, 0, 1* guiModifier(), viewHeight), (Texture2D)mediaFrame2);
-                GUI.DrawTexture(new Rect(x, 0, viewWidth, 1 * guiModifier()), (Texture2D)mediaFrame2);
-                GUI.DrawTexture(new Rect(x + viewWidth - 1 * guiModifier(), 0, 1* guiModifier(), viewHeight), (Texture2D)mediaFrame2);
-                GUI.DrawTexture(new Rect(x, viewHeight - 1 * guiModifier(), viewWidth, 1 * guiModifier()), (Texture2D)mediaFrame2);
+                GUI.DrawTexture(new Rect(x, 0, 1* guiModifier(), viewHeight), mediaFrame2);
+                GUI.DrawTexture(new Rect(x, 0, viewWidth, 1 * guiModifier()), mediaFrame2);
+                GUI.DrawTexture(new Rect(x + viewWidth - 1 * guiModifier(), 0, 1* guiModifier(), viewHeight), mediaFrame2);
+                GUI.DrawTexture(new Rect(x, viewHeight - 1 * guiModifier(), viewWidth, 1 * guiModifier()), mediaFrame2);
 
                 GUI.skin = origSkin;
 
@@ -352,8 +352,8 @@ public partial class guiMenu : MonoBehaviour
                 {
                     // The percentage uses integer division and is truncated. For example, 7 out of
                     // 9 gives 700 / 9 = 77%.
-                    var statsString = PlayerPrefs.GetInt(dictKey) + " out of " + currSarg.questions.Count + " correct \n" +
-                      "(" + ((PlayerPrefs.GetInt(dictKey) * 100) / currSarg.questions.Count) + "%)";
+                    var statsString = PlayerPrefs.GetInt(dictKey) + " out of " + currentQuiz.questions.Count + " correct \n" +
+                      "(" + ((PlayerPrefs.GetInt(dictKey) * 100) / currentQuiz.questions.Count) + "%)";
                     GUI.Box(new Rect(x, viewHeight / 3, viewWidth, viewHeight / 3), statsString, "QuizOverlay");
                 }
 
@@ -445,7 +445,7 @@ public partial class guiMenu : MonoBehaviour
 
     public virtual void drawMCQuizQuestion()
     {
-        var currQuiz = null as Quiz;
+        Quiz currQuiz = null;
         currQuiz = referenceManager.quizManager().chosenQuiz;
 
         var bounds = new Rect();
@@ -600,7 +600,7 @@ public partial class guiMenu : MonoBehaviour
 
     public virtual void drawQuizQuestion()
     {
-        var currQuiz = null as Quiz;
+        Quiz currQuiz = null;
 
         currQuiz = referenceManager.quizManager().chosenQuiz;
 

@@ -395,14 +395,13 @@ public virtual void Awake()
 	spinnerTextures = new Texture2D[6];
 	// Throws if no object named "RefMan" exists, because the result of Find is dereferenced
 	// without a check.
-	referenceManager = GameObject.Find("RefMan").GetComponent<ReferenceManager>() as ReferenceManager;
+	referenceManager = GameObject.Find("RefMan").GetComponent<ReferenceManager>();
 	viewsHash = new Hashtable();
 	ancestorList = new Array();
 
-	var camObj = null as GameObject;
 	// The camera object must exist before the lookups below. objectInspectionScript dereferences
 	// camObj, and cameraManagerReference searches again by the same name.
-	camObj = GameObject.Find("Main Camera");
+	GameObject camObj = GameObject.Find("Main Camera");
 	
 	helpSkin = Resources.Load("skins/HelpSkin")as GUISkin;
 	touchingGUI = false;
@@ -414,18 +413,18 @@ public virtual void Awake()
 		navTop *= (int)guiModifier();
 		navBottom *= (int)guiModifier();
 		navRight *= (int)guiModifier();
-		quickviewsScale *= (float)guiModifier();
+		quickviewsScale *= guiModifier();
 		arrowSize *= (int)guiModifier();
 		searchResultsWidth *= (int)guiModifier();
 		searchItemHeight *= (int)guiModifier();
 		// filmstripTabHeight and filmstripHeight start at 0, so scaling leaves them at 0 until
 		// something else assigns them.
-		filmstripTabHeight *= (float)guiModifier();
-		filmstripTabWidth *= (float)guiModifier();
-		filmstripHeight *= (float)guiModifier();
-		defaultNotecardSize *= (float)guiModifier();
-		sideWidth *= (float)guiModifier();
-		statusBarHeight *= (float)guiModifier();
+		filmstripTabHeight *= guiModifier();
+		filmstripTabWidth *= guiModifier();
+		filmstripHeight *= guiModifier();
+		defaultNotecardSize *= guiModifier();
+		sideWidth *= guiModifier();
+		statusBarHeight *= guiModifier();
 	
 	// These components are fetched from this same GameObject by type name. A missing component
 	// leaves its field null and does not throw here.
@@ -459,8 +458,7 @@ public virtual void Awake()
 	// Uses the screen size at Awake time. It is not updated when the orientation changes.
 	marketingRect = new Rect(0,0,Screen.width,Screen.height);
 
-	var systemLoadBarFill = null as GameObject;
-	systemLoadBarFill = GameObject.Find("systemLoadBarFill");
+	GameObject systemLoadBarFill = GameObject.Find("systemLoadBarFill");
 	// Throws if "systemLoadBarFill" is missing, because Find's result is used directly.
 	systemLoadingBarReference = systemLoadBarFill.GetComponent( "systemLoadingBar") as systemLoadingBar;
 	
