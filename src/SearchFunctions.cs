@@ -135,196 +135,29 @@ public class ReferenceManager : MonoBehaviour
     /// </summary>
     public virtual void Awake()
     {
-        GameObject gameObject = GameObject.Find("Telestrater");
-        TelestraterManager telestraterManager;
-        if (gameObject != null)
-        {
-            telestraterManager = (TelestraterManager)gameObject.GetComponent("TelestraterManager");
-            if (telestraterManager != null)
-                telestraterManagerReference = telestraterManager;
-            else
-                telestraterManagerReference = null;
-        }
-        else
-            telestraterManagerReference = null;
-        GameObject gameObject2 = GameObject.Find("FreeMan");
-        FreemiumController freemiumController;
-        if (gameObject2 != null)
-        {
-            freemiumController = (FreemiumController)gameObject2.GetComponent("FreemiumController");
-            if (freemiumController != null)
-                freemiumManagerReference = freemiumController;
-            else
-                freemiumManagerReference = null;
-        }
-        else
-            freemiumManagerReference = null;
-        GameObject gameObject3 = GameObject.Find("QuizMan");
-        QuizManager quizManager;
-        if (gameObject3 != null)
-        {
-            quizManager = (QuizManager)gameObject3.GetComponent("QuizManager");
-            if (quizManager != null)
-                quizManagerReference = quizManager;
-            else
-                quizManagerReference = null;
-        }
-        else
-            quizManagerReference = null;
+        GameObject telestrater = GameObject.Find("Telestrater");
+        telestraterManagerReference = telestrater != null ? (TelestraterManager)telestrater.GetComponent("TelestraterManager") : null;
+        GameObject freeMan = GameObject.Find("FreeMan");
+        freemiumManagerReference = freeMan != null ? (FreemiumController)freeMan.GetComponent("FreemiumController") : null;
+        GameObject quizMan = GameObject.Find("QuizMan");
+        quizManagerReference = quizMan != null ? (QuizManager)quizMan.GetComponent("QuizManager") : null;
         // Most helpers live on the "Body" object, and this one lookup is reused for all of them.
-        GameObject gameObject4 = GameObject.Find("Body");
-        XMLFunctions xMLFunctions;
-        if (gameObject4 != null)
-        {
-            xMLFunctions = (XMLFunctions)gameObject4.GetComponent("XMLFunctions");
-            if (xMLFunctions != null)
-                xmlFunctionsReference = xMLFunctions;
-            else
-                xmlFunctionsReference = null;
-        }
-        else
-            xmlFunctionsReference = null;
-        VisibilityFunctions visibilityFunctions;
-        if (gameObject4 != null)
-        {
-            visibilityFunctions = (VisibilityFunctions)gameObject4.GetComponent("VisibilityFunctions");
-            if (visibilityFunctions != null)
-                visibilityFunctionsReference = visibilityFunctions;
-            else
-                visibilityFunctionsReference = null;
-        }
-        else
-            visibilityFunctionsReference = null;
-        Main_VB main_VBScript;
-        if (gameObject4 != null)
-        {
-            main_VBScript = (Main_VB)gameObject4.GetComponent("Main_VB");
-            if (main_VBScript != null)
-                mainScriptReference = main_VBScript;
-            else
-                mainScriptReference = null;
-        }
-        else
-            mainScriptReference = null;
-        SelectionFunctions selectionFunctions;
-        if (gameObject4 != null)
-        {
-            selectionFunctions = (SelectionFunctions)gameObject4.GetComponent("SelectionFunctions");
-            if (selectionFunctions != null)
-                selectionFunctionsReference = selectionFunctions;
-            else
-                selectionFunctionsReference = null;
-        }
-        else
-            selectionFunctionsReference = null;
-        guiMenu guiMenu;
-        if (gameObject4 != null)
-        {
-            guiMenu = (global::guiMenu)gameObject4.GetComponent("guiMenu");
-            if (guiMenu != null)
-                guiMenuReference = guiMenu;
-            else
-                guiMenuReference = null;
-        }
-        else
-            guiMenuReference = null;
-        NotecardSaver notecardSaver;
-        if (gameObject4 != null)
-        {
-            notecardSaver = (NotecardSaver)gameObject4.GetComponent("NotecardSaver");
-            if (notecardSaver != null)
-                notecardSaverReference = notecardSaver;
-            else
-                notecardSaverReference = null;
-        }
-        else
-            notecardSaverReference = null;
-        GUIFunctions gUIFunctions;
-        if (gameObject4 != null)
-        {
-            gUIFunctions = (GUIFunctions)gameObject4.GetComponent("GUIFunctions");
-            if (gUIFunctions != null)
-                guiFunctionsReference = gUIFunctions;
-            else
-                guiFunctionsReference = null;
-        }
-        else
-            guiFunctionsReference = null;
-        CameraFunctions cameraFunctions;
-        if (gameObject4 != null)
-        {
-            cameraFunctions = (CameraFunctions)gameObject4.GetComponent("CameraFunctions");
-            if (cameraFunctions != null)
-                cameraFunctionsReference = cameraFunctions;
-            else
-                cameraFunctionsReference = null;
-        }
-        else
-            cameraFunctionsReference = null;
-        TimelineManagerFunctions timelineManagerFunctions;
-        if (gameObject4 != null)
-        {
-            timelineManagerFunctions = (TimelineManagerFunctions)gameObject4.GetComponent("TimelineManagerFunctions");
-            if (timelineManagerFunctions != null)
-                timelineManagerFunctionsReference = timelineManagerFunctions;
-            else
-                timelineManagerFunctionsReference = null;
-        }
-        else
-            timelineManagerFunctionsReference = null;
-        UtilityFunctions utilityFunctions;
-        if (gameObject4 != null)
-        {
-            utilityFunctions = (UtilityFunctions)gameObject4.GetComponent("UtilityFunctions");
-            if (utilityFunctions != null)
-                utilityFunctionsReference = utilityFunctions;
-            else
-                utilityFunctionsReference = null;
-        }
-        else
-            utilityFunctionsReference = null;
-        SearchFunctions searchFunctions;
-        if (gameObject4 != null)
-        {
-            searchFunctions = (SearchFunctions)gameObject4.GetComponent("SearchFunctions");
-            if (searchFunctions != null)
-                searchFunctionsReference = searchFunctions;
-            else
-                searchFunctionsReference = null;
-        }
-        else
-            searchFunctionsReference = null;
-        GameObject gameObject5 = GameObject.Find("Main Camera");
-        if (gameObject5 != null)
-        {
-            ObjectInspectionCamera objectInspectionCamera = (ObjectInspectionCamera)gameObject5.GetComponent("ObjectInspectionCamera");
-            if (objectInspectionCamera != null)
-                objectInspectionScript = objectInspectionCamera;
-            else
-                objectInspectionScript = null;
-        }
-        else
-            objectInspectionScript = null;
-        if (gameObject4 != null)
-        {
-            PronunciationManager pronunciationManager = (PronunciationManager)gameObject4.GetComponent("PronunciationManager");
-            if (pronunciationManager != null)
-                pronunciationManagerReference = pronunciationManager;
-            else
-                pronunciationManagerReference = null;
-        }
-        else
-            pronunciationManagerReference = null;
-        if (gameObject4 != null)
-        {
-            MenuSwipeController menuSwipeController = (MenuSwipeController)gameObject4.GetComponent("MenuSwipeController");
-            if (menuSwipeController != null)
-                menuSwipeReference = menuSwipeController;
-            else
-                menuSwipeReference = null;
-        }
-        else
-            menuSwipeReference = null;
+        GameObject body = GameObject.Find("Body");
+        xmlFunctionsReference = body != null ? (XMLFunctions)body.GetComponent("XMLFunctions") : null;
+        visibilityFunctionsReference = body != null ? (VisibilityFunctions)body.GetComponent("VisibilityFunctions") : null;
+        mainScriptReference = body != null ? (Main_VB)body.GetComponent("Main_VB") : null;
+        selectionFunctionsReference = body != null ? (SelectionFunctions)body.GetComponent("SelectionFunctions") : null;
+        guiMenuReference = body != null ? (global::guiMenu)body.GetComponent("guiMenu") : null;
+        notecardSaverReference = body != null ? (NotecardSaver)body.GetComponent("NotecardSaver") : null;
+        guiFunctionsReference = body != null ? (GUIFunctions)body.GetComponent("GUIFunctions") : null;
+        cameraFunctionsReference = body != null ? (CameraFunctions)body.GetComponent("CameraFunctions") : null;
+        timelineManagerFunctionsReference = body != null ? (TimelineManagerFunctions)body.GetComponent("TimelineManagerFunctions") : null;
+        utilityFunctionsReference = body != null ? (UtilityFunctions)body.GetComponent("UtilityFunctions") : null;
+        searchFunctionsReference = body != null ? (SearchFunctions)body.GetComponent("SearchFunctions") : null;
+        GameObject mainCamera = GameObject.Find("Main Camera");
+        objectInspectionScript = mainCamera != null ? (ObjectInspectionCamera)mainCamera.GetComponent("ObjectInspectionCamera") : null;
+        pronunciationManagerReference = body != null ? (PronunciationManager)body.GetComponent("PronunciationManager") : null;
+        menuSwipeReference = body != null ? (MenuSwipeController)body.GetComponent("MenuSwipeController") : null;
     }
 
     public virtual PronunciationManager proMan()
@@ -498,7 +331,6 @@ public class SearchFunctions : MonoBehaviour
 
     public virtual void Update()
     {
-        bool flag = true;
         // Switching gender repoints textData and tokenData at the matching combined arrays. Both
         // must switch together, because searchData reads them by the same index.
         if (lastGender != mainScriptReference.gender && initialized)
@@ -518,7 +350,7 @@ public class SearchFunctions : MonoBehaviour
         }
         // The search is spread over frames. Each frame scores up to searchesPerFrame entries,
         // starting at idx, so the UI stays responsive.
-        if (searchOn == flag)
+        if (searchOn)
         {
             changedGender = false;
             for (int i = 0; i < searchesPerFrame && idx < textData.length; i++)
@@ -530,29 +362,29 @@ public class SearchFunctions : MonoBehaviour
             // first. Because the test is strict, ties keep their original order.
             if (!(idx < textData.length))
             {
-                Array array = new Array();
-                float num = -1;
-                int num2 = 0;
-                float num3 = 0;
+                Array sorted = new Array();
+                float bestSimilarity = -1;
+                int bestIndex = 0;
+                float similarity = 0;
                 while (resultArray.length > 0)
                 {
-                    num2 = -1;
-                    num = -1;
+                    bestIndex = -1;
+                    bestSimilarity = -1;
                     for (int j = 0; j < resultArray.length; j++)
                     {
-                        num3 = ((ResultObject)resultArray[j]).similarity;
-                        if (!(num3 <= num))
+                        similarity = ((ResultObject)resultArray[j]).similarity;
+                        if (!(similarity <= bestSimilarity))
                         {
-                            num = num3;
-                            num2 = j;
+                            bestSimilarity = similarity;
+                            bestIndex = j;
                         }
                     }
 
-                    array.Push(resultArray[num2]);
-                    resultArray.RemoveAt(num2);
+                    sorted.Push(resultArray[bestIndex]);
+                    resultArray.RemoveAt(bestIndex);
                 }
 
-                lastResult = array;
+                lastResult = sorted;
                 searchOn = false;
             }
         }
@@ -572,54 +404,48 @@ public class SearchFunctions : MonoBehaviour
     /// </summary>
     public virtual void prepareAlphabeticalIndexes()
     {
-        int num = 0;
-        string text = string.Empty;
+        string systemName = string.Empty;
         resultArray = new Array();
-        num = 0;
-        while (num < textData.length)
+        for (int i = 0; i < textData.length; i++)
         {
-            text = findSystemName(RuntimeServices.UnboxInt32(((TextDataUnit)textData[num]).val));
-            ResultObject val = new ResultObject(((TextDataUnit)textData[num]).key, RuntimeServices.UnboxInt32(((TextDataUnit)textData[num]).val), 1, ((TextDataUnit)textData[num]).origStr, text);
-            resultArray.push(val);
-            num++;
+            systemName = findSystemName(RuntimeServices.UnboxInt32(((TextDataUnit)textData[i]).val));
+            ResultObject entry = new ResultObject(((TextDataUnit)textData[i]).key, RuntimeServices.UnboxInt32(((TextDataUnit)textData[i]).val), 1, ((TextDataUnit)textData[i]).origStr, systemName);
+            resultArray.push(entry);
         }
 
-        var array = new Array();
+        var beforeLetters = new Array();
         sortedIndexResults = new Array();
-        string text2 = "zzzzzzzzzzzz";
-        int num2 = 0;
+        string smallest = "zzzzzzzzzzzz";
+        int smallestIndex = 0;
         string strA = string.Empty;
         // Selection sort by origStr, using a case-sensitive culture comparison. The "z" string
         // only serves as the starting upper bound.
         while (resultArray.length > 0)
         {
-            num2 = -1;
-            text2 = "zzzzzzzzzzzz";
-            int num3 = 0;
-            while (num3 < resultArray.length)
+            smallestIndex = -1;
+            smallest = "zzzzzzzzzzzz";
+            for (int j = 0; j < resultArray.length; j++)
             {
-                strA = ((ResultObject)resultArray[num3]).origStr;
-                if (string.Compare(strA, text2, false) < 0)
+                strA = ((ResultObject)resultArray[j]).origStr;
+                if (string.Compare(strA, smallest, false) < 0)
                 {
-                    text2 = strA;
-                    num2 = num3;
+                    smallest = strA;
+                    smallestIndex = j;
                 }
-
-                num3++;
             }
 
             // Entries that sort before "A", such as digits or symbols, are held aside and appended
             // after the letters.
-            if (string.Compare(text2, "A", false) < 0)
-                array.Push(resultArray[num2]);
+            if (string.Compare(smallest, "A", false) < 0)
+                beforeLetters.Push(resultArray[smallestIndex]);
             else
-                sortedIndexResults.Push(resultArray[num2]);
+                sortedIndexResults.Push(resultArray[smallestIndex]);
 
-            resultArray.RemoveAt(num2);
+            resultArray.RemoveAt(smallestIndex);
         }
 
-        for (num = 0; num < array.length; num = checked(num + 1))
-            sortedIndexResults.Push(array[num]);
+        for (int i = 0; i < beforeLetters.length; i++)
+            sortedIndexResults.Push(beforeLetters[i]);
     }
 
     public virtual void resetSearchTerms()
@@ -662,27 +488,23 @@ public class SearchFunctions : MonoBehaviour
     /// </summary>
     public virtual void search(string str)
     {
-        for (; str.Length > 0 && str.LastIndexOf(" ") == str.Length - 1;)
+        while (str.Length > 0 && str.LastIndexOf(" ") == str.Length - 1)
             str = str.Substring(0, str.LastIndexOf(" "));
 
-        for (; str.IndexOf(" ") == 0;)
+        while (str.IndexOf(" ") == 0)
             str = str.Substring(1, str.Length - 1);
 
         searchTerm = str.ToLower();
-        Array array = (Array)(System.Array)searchTerm.Split(new char[] {
-            ' '
-        });
-        string text = string.Empty;
-        for (int i = 0; i < array.length; i = checked(i + 1))
-            if ((array[i] as string).Length >= 3)
-                if (text != string.Empty)
-                    text = text + " " + array[i];
+        Array words = searchTerm.Split(' ');
+        string longWords = string.Empty;
+        for (int i = 0; i < words.length; i++)
+            if ((words[i] as string).Length >= 3)
+                if (longWords != string.Empty)
+                    longWords = longWords + " " + words[i];
                 else
-                {
-                    text = (string)RuntimeServices.Coerce(array[i], typeof(string));
-                }
+                    longWords = (string)words[i];
 
-        searchTerm = text;
+        searchTerm = longWords;
         inputVector = createTokenVector(searchTerm);
         resultArray = new Array();
         // Restarts at the first entry. While searchOn is true, Update keeps advancing idx.
@@ -692,59 +514,25 @@ public class SearchFunctions : MonoBehaviour
 
     public virtual void initialize()
     {
-        int num = default(int);
         neutralTokenData.Clear();
         System.GC.Collect();
-        num = 0;
         // Token vectors are built per list before the lists are concatenated below. That way every
         // text entry and its vector stay at the same index.
-        while (num < neutralTextData.length)
-        {
-            neutralTokenData.push(
-				createTokenVector(
-					((
-						TextDataUnit)neutralTextData[num]).key));
-            num = checked(num + 1);
-        }
+        for (int i = 0; i < neutralTextData.length; i++)
+            neutralTokenData.push(createTokenVector(((TextDataUnit)neutralTextData[i]).key));
 
-        num = 0;
-        while (num < femaleTextData.length)
-        {
-            femaleTokenData.push(
-				createTokenVector(
-					((
-						TextDataUnit)femaleTextData[num]).key));
-            num = checked(num + 1);
-        }
+        for (int i = 0; i < femaleTextData.length; i++)
+            femaleTokenData.push(createTokenVector(((TextDataUnit)femaleTextData[i]).key));
 
-        num = 0;
-        while (num < maleTextData.length)
-        {
-            maleTokenData.push(
-				createTokenVector(
-					((
-						TextDataUnit)maleTextData[num]).key));
-            num = checked(num + 1);
-        }
+        for (int i = 0; i < maleTextData.length; i++)
+            maleTokenData.push(createTokenVector(((TextDataUnit)maleTextData[i]).key));
 
         // Neutral entries come first in both combined lists. A gender list therefore also searches
         // every entry added with a layer other than 10 or 11.
-        femaleTextData =
-			neutralTextData
-				.Concat(
-					femaleTextData);
-        maleTextData =
-			neutralTextData
-				.Concat(
-					maleTextData);
-        femaleTokenData =
-			neutralTokenData
-				.Concat(
-					femaleTokenData);
-        maleTokenData =
-			neutralTokenData
-				.Concat(
-					maleTokenData);
+        femaleTextData = neutralTextData.Concat(femaleTextData);
+        maleTextData = neutralTextData.Concat(maleTextData);
+        femaleTokenData = neutralTokenData.Concat(femaleTokenData);
+        maleTokenData = neutralTokenData.Concat(maleTokenData);
         // Any gender other than "female" or "male" leaves textData and tokenData unchanged.
         if (mainScriptReference.gender == "female")
         {
@@ -770,225 +558,152 @@ public class SearchFunctions : MonoBehaviour
     /// </summary>
     private string findSystemName(int objId)
     {
-        GameObject gameObject = null;
-        GameObject gameObject2 = null;
-        string empty = string.Empty;
-        gameObject =
-			(
-				GameObject)
-					RuntimeServices.Coerce(
-						xmlFunctionsReference
-							.getGamObjHash()[
-									objId],
-						typeof(GameObject));
-        gameObject2 =
-			utilityFunctionsReference
-				.findSystem(gameObject);
-        if (gameObject2.name.IndexOf(" ") != -1)
-            empty = gameObject2.name.Substring(0, gameObject2.name.IndexOf(" "));
+        string leadingWord = string.Empty;
+        GameObject obj = (GameObject)xmlFunctionsReference.getGamObjHash()[objId];
+        GameObject system = utilityFunctionsReference.findSystem(obj);
+        if (system.name.IndexOf(" ") != -1)
+            leadingWord = system.name.Substring(0, system.name.IndexOf(" "));
 
-        return empty;
+        return leadingWord;
     }
 
-    private void searchData(float ti)
+    private void searchData(float index)
     {
-        string text = string.Empty;
-        text =
-			findSystemName(
-				RuntimeServices.UnboxInt32(
-					((
-						TextDataUnit)textData[(int)ti]).val));
-        ResultObject val =
-			new ResultObject(
-				((
-					TextDataUnit)textData[(int)ti]).key,
-				RuntimeServices.UnboxInt32(
-					((
-						TextDataUnit)textData[(int)ti]).val),
-				cosineMeasure(
-					inputVector,
-					(Hashtable)
-						RuntimeServices.Coerce(
-							tokenData[(int)ti],
-							typeof(Hashtable))),
-				((
-					TextDataUnit)textData[(int)ti]).origStr,
-				text);
-        Array array = (Array)(System.Array)searchTerm.Split(new char[] {
-            ' '
-        });
-        float num = 0;
-        float num2 = default(float);
+        TextDataUnit entry = (TextDataUnit)textData[(int)index];
+        string systemName = findSystemName(RuntimeServices.UnboxInt32(entry.val));
+        ResultObject result = new ResultObject(entry.key, RuntimeServices.UnboxInt32(entry.val), cosineMeasure(inputVector, (Hashtable)tokenData[(int)index]), entry.origStr, systemName);
+        Array words = searchTerm.Split(' ');
+        float wordBonus = 0;
         // Word bonus: a search word of at least tokenSize letters scores 1 if it appears anywhere
         // in the key. A shorter word scores 0.75 at the start of the key, or 0.5 if it sits at the
         // key's last index.
-        for (float num3 = 0; num3 < array.length; num3 = num3 + 1f)
-            if (!((array[(int)num3] as string).Length < tokenSize))
+        for (int w = 0; w < words.length; w++)
+            if (!((words[w] as string).Length < tokenSize))
             {
-                if (((
-					TextDataUnit)textData[(int)ti]).key.IndexOf(array[(int)num3] as string) != -1)
-                    num = num + 1f;
+                if (entry.key.IndexOf(words[w] as string) != -1)
+                    wordBonus = wordBonus + 1f;
             }
-            else if (((
-					TextDataUnit)textData[(int)ti]).key.IndexOf(array[(int)num3] as string) == 0)
-                num = num + 0.75f;
-            else if (((
-					TextDataUnit)textData[(int)ti]).key.IndexOf(array[(int)num3] as string) == ((
-					TextDataUnit)textData[(int)ti]).key.Length - 1)
-                num = num + 0.5f;
+            else if (entry.key.IndexOf(words[w] as string) == 0)
+                wordBonus = wordBonus + 0.75f;
+            else if (entry.key.IndexOf(words[w] as string) == entry.key.Length - 1)
+                wordBonus = wordBonus + 0.5f;
         // Averages the bonus over all search words. For example, with 2 words of which 1 matches
         // and a cosine of 0.8, the score becomes (0.8 + 0.5) / 2 = 0.65.
-        num2 = num / array.length;
-        if (num != 0)
-            val.similarity = (val.similarity + num2) / 2;
+        float averageBonus = wordBonus / words.length;
+        if (wordBonus != 0)
+            result.similarity = (result.similarity + averageBonus) / 2;
         // Keeps results scoring up to tolerance (1). The string comparison also lets values that
         // print the same as 1 at seven significant digits pass. An entry is kept only when at
         // least one word matched.
-        if (val.similarity <= tolerance || val.similarity.ToString("G7") == tolerance.ToString("G7"))
-            if (!(num <= 0))
+        if (result.similarity <= tolerance || result.similarity.ToString("G7") == tolerance.ToString("G7"))
+            if (!(wordBonus <= 0))
             {
                 // Circulatory entries get +10, so the descending sort in Update always ranks them
                 // above every other system.
-                if (val.system == "Circulatory")
-                    val.similarity = val.similarity + 10;
-                resultArray.push(val);
+                if (result.system == "Circulatory")
+                    result.similarity = result.similarity + 10;
+                resultArray.push(result);
             }
     }
 
     private Hashtable createTokenVector(string str)
     {
-        Hashtable hashtable = new Hashtable();
-        Hashtable hashtable2 = new Hashtable();
-        float num = default(float);
-        float num2 = default(float);
-        string text;
+        Hashtable vector = new Hashtable();
+        Hashtable counts = new Hashtable();
+        string token;
         // Builds letter-triplet counts padded with initiator and terminator. For "abc" with
         // tokenSize 3, the loop runs for -1, 0 and 1 and yields "#ab", "abc" and "bc%". Each count
         // of 1 is then divided by sqrt(3), giving about 0.577 each. An empty string yields no
         // triplets and an empty map.
-        for (num2 = -1; num2 < str.Length - tokenSize + 2f; num2 = num2 + 1f)
+        for (float start = -1; start < str.Length - tokenSize + 2f; start = start + 1f)
         {
-            text = string.Empty;
-            if (num2 == -1)
+            token = string.Empty;
+            if (start == -1)
             {
-                text = text + initiator;
-                text = text + str.Substring(0, (int)(tokenSize - 1));
+                token = token + initiator;
+                token = token + str.Substring(0, (int)(tokenSize - 1));
             }
-            else if (num2 == str.Length - tokenSize + 1f)
+            else if (start == str.Length - tokenSize + 1f)
             {
-                text = text + str.Substring((int)num2, (int)(tokenSize - 1));
-                text = text + terminator;
+                token = token + str.Substring((int)start, (int)(tokenSize - 1));
+                token = token + terminator;
             }
             else
-                text = text + str.Substring((int)num2, (int)tokenSize);
+                token = token + str.Substring((int)start, (int)tokenSize);
 
-            // Each map holds its trigram vector, so this is a dot product over shared triplets.
-            // The loop walks whichever map has more entries, and keys missing from the other map
-            // count as 0.
-            if (!hashtable2.ContainsKey(text))
-                hashtable2.Add(text, 1);
+            if (!counts.ContainsKey(token))
+                counts.Add(token, 1);
             else
-            {
-                num = RuntimeServices.UnboxSingle(hashtable2[text]);
-                hashtable2[text] = num + 1;
-            }
+                counts[token] = RuntimeServices.UnboxSingle(counts[token]) + 1;
         }
 
-        float num4 = 0;
-        IEnumerator enumerator = hashtable2.GetEnumerator();
-        while (enumerator.MoveNext())
-        {
-            DictionaryEntry entry = (DictionaryEntry)enumerator.Current;
-            num4 = num4 + Mathf.Pow(RuntimeServices.UnboxSingle(entry.Value), 2f);
-        }
+        float length = 0;
+        foreach (DictionaryEntry entry in counts)
+            length = length + Mathf.Pow(RuntimeServices.UnboxSingle(entry.Value), 2f);
 
         // Dividing by the Euclidean length scales the vector to length 1, so cosineMeasure
         // compares direction rather than word length.
-        num4 = Mathf.Sqrt(num4);
-        IEnumerator enumerator2 = hashtable2.GetEnumerator();
-        while (enumerator2.MoveNext())
-        {
-            DictionaryEntry dictionaryEntry = (DictionaryEntry)enumerator2.Current;
-            num = RuntimeServices.UnboxSingle(hashtable2[dictionaryEntry.Key]);
-            hashtable[dictionaryEntry.Key] = num / num4;
-        }
+        length = Mathf.Sqrt(length);
+        foreach (DictionaryEntry entry in counts)
+            vector[entry.Key] = RuntimeServices.UnboxSingle(counts[entry.Key]) / length;
 
-        hashtable2 = null;
-        return hashtable;
+        return vector;
     }
 
+    /// <summary>
+    /// Each map holds its trigram vector, so this is a dot product over shared triplets. The loop
+    /// walks whichever map has more entries, and keys missing from the other map count as 0.
+    /// </summary>
     private float cosineMeasure(Hashtable v1, Hashtable v2)
     {
-        float num = 0;
-        float num2 = 0;
-        float num3 = 0;
-        float num4 = 0;
-        float num5 = 0;
-        float num6 = default(float);
-        float num7 = default(float);
-        num = v1.Count;
-        num2 = v2.Count;
-        if (!(num <= num2))
+        float dot = 0;
+        float squares1 = 0;
+        float squares2 = 0;
+        float value1;
+        float value2;
+        if (!(v1.Count <= v2.Count))
         {
-            IEnumerator enumerator = v1.GetEnumerator();
-            while (enumerator.MoveNext())
+            foreach (DictionaryEntry entry in v1)
             {
-                DictionaryEntry dictionaryEntry = (DictionaryEntry)enumerator.Current;
-                num6 = RuntimeServices.UnboxSingle(dictionaryEntry.Value);
-                if (!v2.ContainsKey(dictionaryEntry.Key))
-                    num7 = 0;
+                value1 = RuntimeServices.UnboxSingle(entry.Value);
+                if (!v2.ContainsKey(entry.Key))
+                    value2 = 0;
                 else
-                {
-                    num7 = RuntimeServices.UnboxSingle(v2[dictionaryEntry.Key]);
-                }
+                    value2 = RuntimeServices.UnboxSingle(v2[entry.Key]);
 
-                if (float.IsNaN(num7))
-                    num7 = 0;
+                if (float.IsNaN(value2))
+                    value2 = 0;
 
-                num3 = num3 + num6 * num7;
-                num4 = num4 + Mathf.Pow(num6, 2f);
+                dot = dot + value1 * value2;
+                squares1 = squares1 + Mathf.Pow(value1, 2f);
             }
 
-            IEnumerator enumerator2 = v2.GetEnumerator();
-            while (enumerator2.MoveNext())
-            {
-                DictionaryEntry dictionaryEntry2 = (DictionaryEntry)enumerator2.Current;
-                num7 = RuntimeServices.UnboxSingle(dictionaryEntry2.Value);
-                num5 = num5 + Mathf.Pow(num7, 2f);
-            }
+            foreach (DictionaryEntry entry in v2)
+                squares2 = squares2 + Mathf.Pow(RuntimeServices.UnboxSingle(entry.Value), 2f);
         }
         else
         {
-            IEnumerator enumerator3 = v2.GetEnumerator();
-            while (enumerator3.MoveNext())
+            foreach (DictionaryEntry entry in v2)
             {
-                DictionaryEntry dictionaryEntry3 = (DictionaryEntry)enumerator3.Current;
-                if (!v1.ContainsKey(dictionaryEntry3.Key))
-                    num6 = 0;
+                if (!v1.ContainsKey(entry.Key))
+                    value1 = 0;
                 else
-                {
-                    num6 = RuntimeServices.UnboxSingle(v1[dictionaryEntry3.Key]);
-                }
+                    value1 = RuntimeServices.UnboxSingle(v1[entry.Key]);
 
-                num7 = RuntimeServices.UnboxSingle(dictionaryEntry3.Value);
-                if (float.IsNaN(num6))
-                    num6 = 0;
+                value2 = RuntimeServices.UnboxSingle(entry.Value);
+                if (float.IsNaN(value1))
+                    value1 = 0;
 
-                num3 = num3 + num6 * num7;
-                num5 = num5 + Mathf.Pow(num7, 2f);
+                dot = dot + value1 * value2;
+                squares2 = squares2 + Mathf.Pow(value2, 2f);
             }
 
-            IEnumerator enumerator4 = v1.GetEnumerator();
-            while (enumerator4.MoveNext())
-            {
-                DictionaryEntry dictionaryEntry4 = (DictionaryEntry)enumerator4.Current;
-                num6 = RuntimeServices.UnboxSingle(dictionaryEntry4.Value);
-                num4 = num4 + Mathf.Pow(num6, 2f);
-            }
+            foreach (DictionaryEntry entry in v1)
+                squares1 = squares1 + Mathf.Pow(RuntimeServices.UnboxSingle(entry.Value), 2f);
         }
 
         // The dot product is combined with both vector lengths. createTokenVector already scales
         // every vector to length 1, so for its output this is the dot product itself.
-        return num3 / (Mathf.Sqrt(num4) / Mathf.Sqrt(num5));
+        return dot / (Mathf.Sqrt(squares1) / Mathf.Sqrt(squares2));
     }
 }
