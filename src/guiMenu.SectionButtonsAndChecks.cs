@@ -18,8 +18,7 @@ public partial class guiMenu : MonoBehaviour {
 			}
 			GUI.BeginGroup(new Rect(sideWidth,Screen.height - filmstripHeight - bottomBarHeight,Screen.width - sideWidth,filmstripHeight));
 			GUI.Box(new Rect(0,0,Screen.width - sideWidth,filmstripHeight),string.Empty,"ThumbBarBg");
-			List<reviewObject> sectionNodes = null;
-			sectionNodes = selectedChapter.nodes;
+			List<reviewObject> sectionNodes = selectedChapter.nodes;
 			float thumbSize = 62 * guiModifier();
 			float thumbTopPadding = 62 * guiModifier();
 			float thumbSidePadding = 96 * guiModifier();
@@ -32,8 +31,7 @@ public partial class guiMenu : MonoBehaviour {
 			{
 				string thumbName;
 				string thumbQV = string.Empty;
-				string thumbType = null;
-				thumbType = sectionNodes[i].type;
+				string thumbType = sectionNodes[i].type;
 				thumbName = sectionNodes[i].target.Replace("AAAAA",String.Empty);
 				if(sectionNodes[i].name.Contains("Multiple Choice Quiz"))
 				{

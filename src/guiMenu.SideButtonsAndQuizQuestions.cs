@@ -445,8 +445,7 @@ public partial class guiMenu : MonoBehaviour
 
     public virtual void drawMCQuizQuestion()
     {
-        Quiz currQuiz = null;
-        currQuiz = referenceManager.quizManager().chosenQuiz;
+        Quiz currQuiz = referenceManager.quizManager().chosenQuiz;
 
         var bounds = new Rect();
         var i = 0;
