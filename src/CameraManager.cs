@@ -145,24 +145,23 @@ public class CameraManager : MonoBehaviour
 		else
 		{
 			// With no focus point, the focus is projected onto the plane z = 0 along the camera
-			// pitch (degrees to radians). At 90 degrees pitch the cosine is near zero, so z grows
-			// very large.
-			float z = (0 - cameraPosition.z) / Mathf.Cos(0.0174532924f * cameraRotation.x);
-			float x = 0;
-			float y = cameraPosition.y - (Mathf.Sin(0.0174532924f * cameraRotation.x) * z);
-			float xx = cameraPosition.x + (Mathf.Sin(0.0174532924f * cameraRotation.y) * z);
+			// pitch (degrees to radians). At 90 degrees pitch the cosine is near zero, so rayLength
+			// grows very large.
+			float rayLength = (0 - cameraPosition.z) / Mathf.Cos(Mathf.Deg2Rad * cameraRotation.x);
+			float focusZ = 0;
+			float focusY = cameraPosition.y - (Mathf.Sin(Mathf.Deg2Rad * cameraRotation.x) * rayLength);
+			float focusX = cameraPosition.x + (Mathf.Sin(Mathf.Deg2Rad * cameraRotation.y) * rayLength);
 			GameObject targetReference = GameObject.Find("Target Box");
-			// A "Target Box" in the scene overrides the projected focus point; its z goes into the
-			// variable named x.
+			// A "Target Box" in the scene overrides the projected focus point.
 			if (targetReference)
 			{
-				xx = targetReference.transform.position.x;
-				y = targetReference.transform.position.y;
-				x = targetReference.transform.position.z;
+				focusX = targetReference.transform.position.x;
+				focusY = targetReference.transform.position.y;
+				focusZ = targetReference.transform.position.z;
 			}
-			Vector3 focusPoint = new Vector3(xx, y, x);
+			Vector3 focusPoint = new Vector3(focusX, focusY, focusZ);
 			float distance = (cameraPosition - focusPoint).magnitude;
-			cameraFunctionsReference.cameraMove(xx + "," + (y - 1.5f) + "," + x + "," + (180 + cameraRotation.y) + "," + cameraRotation.x + "," + distance + ",0");
+			cameraFunctionsReference.cameraMove(focusX + "," + (focusY - 1.5f) + "," + focusZ + "," + (180 + cameraRotation.y) + "," + cameraRotation.x + "," + distance + ",0");
 		}
 	}
 }

@@ -17,8 +17,7 @@ public class FPSCounter : MonoBehaviour {
 		fps = 15f;
 	}
 	public virtual void Awake() {
-		GameObject gObject = null;
-		gObject = GameObject.Find("Body");
+		GameObject gObject = GameObject.Find("Body");
 		timelineManagerFunctionsReference = (TimelineManagerFunctions) gObject.GetComponent("TimelineManagerFunctions");
 		cannedAnimationFunctionsReference = (CannedAnimationFunctions) gObject.GetComponent("CannedAnimationFunctions");
 	}

@@ -49,8 +49,7 @@ public class GUIFunctions : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		GameObject mainCameraObject = null;
-		mainCameraObject = GameObject.Find("Main Camera");
+		GameObject mainCameraObject = GameObject.Find("Main Camera");
 		this.mainScriptReference = ((Main_VB)this.GetComponent("Main_VB"));
 		this.xmlFunctionsReference = ((XMLFunctions)this.GetComponent("XMLFunctions"));
 		this.selectionFunctionsReference = ((SelectionFunctions)this.GetComponent("SelectionFunctions"));

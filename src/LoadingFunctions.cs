@@ -102,8 +102,7 @@ public class LoadingFunctions : MonoBehaviour
     /// </summary>
     public virtual void addException(string objName)
     {
-        GameObject temp = null;
-        temp = GameObject.Find(objName);
+        GameObject temp = GameObject.Find(objName);
 
         if (temp != null)
         {
@@ -790,8 +789,7 @@ public class LoadingFunctions : MonoBehaviour
             }
             else
             {
-                GameObject aObj = null;
-                aObj = GameObject.Find("component/animation");
+                GameObject aObj = GameObject.Find("component/animation");
                 if (aObj != null && aObj.animation != null)
                 {
                     cannedAnimationFunctionsReference.myAnimation = aObj.animation;
@@ -804,8 +802,7 @@ public class LoadingFunctions : MonoBehaviour
                 }
             }
 
-            GameObject cameraRail = null;
-            cameraRail = GameObject.Find("component/cameraRail");
+            GameObject cameraRail = GameObject.Find("component/cameraRail");
             // The camera rail may also exist without a component animation. In that case only
             // cameraAnimation is set here.
             if (cameraRail != null && cameraRail.animation)

@@ -22,8 +22,7 @@ using System.IO;
 		{
 			refMan = (ReferenceManager)GameObject.Find("RefMan").GetComponent("ReferenceManager");
 			xmlFunctionsReference = (XMLFunctions)GetComponent("XMLFunctions");
-			GameObject cam = null;
-			cam = GameObject.Find("Main Camera");
+			GameObject cam = GameObject.Find("Main Camera");
 			objectInspectionScript = (ObjectInspectionCamera)cam.GetComponent("ObjectInspectionCamera");
 
 			    	// Clearing the list first means the load always builds a fresh list from
@@ -416,7 +415,7 @@ using System.IO;
 				newName = systemName;
 
 			}
-			if (fixNumber == true) { /// fix system screenshoots defaults
+			if (fixNumber == true) { /// fix system screenshots defaults
 
 				count = 1;
 					sent = newName+" "+(count);
@@ -464,13 +463,13 @@ using System.IO;
 						note.actualName = newName;
 						
 						//Create Screenshot
-						var s = new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
-						s.ReadPixels(new Rect(0,0,Screen.width,Screen.height), 0, 0); 
+						var shot = new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
+						shot.ReadPixels(new Rect(0,0,Screen.width,Screen.height), 0, 0); 
 						
 						string filePath = Application.persistentDataPath+"/"+newName+".png";
 						//Save Image
 						
-						byte[] bytes = s.EncodeToPNG();
+						byte[] bytes = shot.EncodeToPNG();
 						
 						Debug.Log("Saving screenshot: "+filePath);
 						//Write to File
@@ -482,13 +481,13 @@ using System.IO;
 						
 						//Save thumbnail
 						
-						var pixels = s.GetPixels(6, 0, Screen.width-12, Screen.height);//Crop black borders
-						var s2 = new Texture2D(Screen.width-12, Screen.height);
-						s2.SetPixels(pixels);
-						s2.Apply();
+						var pixels = shot.GetPixels(6, 0, Screen.width-12, Screen.height);//Crop black borders
+						var cropped = new Texture2D(Screen.width-12, Screen.height);
+						cropped.SetPixels(pixels);
+						cropped.Apply();
 						// The thumbnail size scales with the GUI modifier. A modifier of 2 gives
 						// 310x250.
-						var thumb = resizeScreenshot(s2,(int)(155 * refMan.guiMenu().guiModifier()),(int)(125 * refMan.guiMenu().guiModifier()));
+						var thumb = resizeScreenshot(cropped,(int)(155 * refMan.guiMenu().guiModifier()),(int)(125 * refMan.guiMenu().guiModifier()));
 						// Yield one frame between the resize and the thumbnail write.
 						yield return null;
 						string newFilePath = Application.persistentDataPath+"/"+newName+"_thumb.png";
@@ -504,10 +503,10 @@ using System.IO;
 						file.Close();
 						
 						
-						Destroy(s);
-						s=null;
-						Destroy(s2);
-						s2 = null;
+						Destroy(shot);
+						shot=null;
+						Destroy(cropped);
+						cropped = null;
 						Destroy(thumb);
 						thumb = null;
 						

@@ -35,11 +35,10 @@ public class SelectionFunctions : MonoBehaviour
     
     public virtual void Awake()
     {
-        GameObject dataDude = null;
-        dataDude = GameObject.Find("Main Camera");
+        GameObject mainCamera = GameObject.Find("Main Camera");
         this.mainScriptReference = (Main_VB)this.GetComponent("Main_VB");
         this.xmlFunctionsReference = (XMLFunctions)this.GetComponent("XMLFunctions");
-        this.objectInspectionScript = (ObjectInspectionCamera)dataDude.GetComponent("ObjectInspectionCamera");
+        this.objectInspectionScript = (ObjectInspectionCamera)mainCamera.GetComponent("ObjectInspectionCamera");
         this.guiFunctionsReference = (GUIFunctions)this.GetComponent("GUIFunctions");
         this.cameraFunctionsReference = (CameraFunctions)this.GetComponent("CameraFunctions");
         this.utilityFunctionsReference = (UtilityFunctions)this.GetComponent("UtilityFunctions");
@@ -786,14 +785,13 @@ public class SelectionFunctions : MonoBehaviour
                             }
                             this.lastSelectedObject = highestParent;
                             this.mainScriptReference.rightMouseDownSavePosition = true;
-                            Transform highestPerentScriptRef = null;
-                            highestPerentScriptRef = this.lastSelectedObject.transform;
+                            Transform selectedTransform = this.lastSelectedObject.transform;
                             this.selectObject(this.lastSelectedObject);
 
 							//i added this so that when intializing the lastSelectedObject is output to the xmloutputfunction the correct selection xml data  (if this isnt set the player object seems to intially be set as the lastSelectedObject but never retrived by the button function
 							this.lastSelectedObject = highestParent;
 
-                            this.timelineManagerFunctionsReference.selectionHash[highestPerentScriptRef.GetInstanceID()] = 1;
+                            this.timelineManagerFunctionsReference.selectionHash[selectedTransform.GetInstanceID()] = 1;
                         }
 
                     }

@@ -11,8 +11,7 @@ public class mobileControlFunctions : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		GameObject obj = null;
-		obj = GameObject.Find( "Main Camera" );
+		GameObject obj = GameObject.Find( "Main Camera" );
 		mainScriptReference = (Main_VB) GetComponent( "Main_VB" );
 		objectInspectionScript = (ObjectInspectionCamera) obj.GetComponent( "ObjectInspectionCamera" );
 		guiMenuReference = (guiMenu) GetComponent( "guiMenu" );

@@ -17,8 +17,7 @@ public class orientationFunctions : MonoBehaviour
 		movieImageAssetFunctionsReference = (MovieImageAssetFunctions) GetComponent( "MovieImageAssetFunctions" );
 		cameraFunctionsReference = (CameraFunctions) GetComponent( "CameraFunctions" );
 		
-		GameObject obj = null;
-		obj = GameObject.Find( "Main Camera" );
+		GameObject obj = GameObject.Find( "Main Camera" );
 		objectInspectionScript = (ObjectInspectionCamera) obj.GetComponent( "ObjectInspectionCamera" );
 	}
 	

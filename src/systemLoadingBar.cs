@@ -59,8 +59,7 @@ public class systemLoadingBar : MonoBehaviour
 		}
 		loadScene = string.Empty;
 		fill = GameObject.Find("systemLoadBarFill");
-		GameObject go = null;
-		go = GameObject.Find("Body");
+		GameObject go = GameObject.Find("Body");
 		timelineManagerFunctionsReference = (TimelineManagerFunctions)go.GetComponent("TimelineManagerFunctions");
 		cannedAnimationFunctionsReference = (CannedAnimationFunctions)go.GetComponent("CannedAnimationFunctions");
 		mainScriptReference = (Main_VB)go.GetComponent("Main_VB");
@@ -99,11 +98,11 @@ public class systemLoadingBar : MonoBehaviour
 						// "objs" is a '|'-separated list, and every listed object maps to the same
 						// text. For example, objs="a|b" yields two keys with one value. A key that
 						// appears again later overwrites the earlier text.
-						UnityScript.Lang.Array aux = (UnityScript.Lang.Array)str.Split(sep);
-						for (i = 0; i < aux.length; i++)
+						UnityScript.Lang.Array objectNames = str.Split(sep);
+						for (i = 0; i < objectNames.length; i++)
 						{
 							// The marker [br] in the text becomes a real line break.
-							definitionsHash[aux[i]] = def_text.Replace("[br]", "\n");
+							definitionsHash[objectNames[i]] = def_text.Replace("[br]", "\n");
 						}
 					}
 				}
