@@ -63,11 +63,11 @@ public static class Program
     {
         int space = line.IndexOf(' ');
         string cmd = space < 0 ? line : line.Substring(0, space), arg = space < 0 ? "" : line.Substring(space + 1);
-        var num = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(a => float.TryParse(a, out var f) ? f : 0).ToArray();
+        var numbers = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(a => float.TryParse(a, out var f) ? f : 0).ToArray();
         switch (cmd)
         {
-            case "frames": Frames((int)num[0]); break;
-            case "click": Click(num[0], num[1]); break;
+            case "frames": Frames((int)numbers[0]); break;
+            case "click": Click(numbers[0], numbers[1]); break;
             case "press":
                 var c = GUI.Drawn.LastOrDefault(d => d.enabled && d.kind != "Texture" && d.visible.width > 0 && d.visible.height > 0 && (d.text == arg || d.style == arg));
                 if (c == null) Console.WriteLine("no control named " + arg);
@@ -75,38 +75,38 @@ public static class Program
                 break;
             case "drag":
                 // From X1 Y1 to X2 Y2 over N frames, with the left button (or the right: "drag ... right").
-                int button = arg.EndsWith("right") ? 1 : 0, steps = num.Length > 4 ? Math.Max(1, (int)num[4]) : 5;
-                Input.MoveMouse(num[0], Screen.height - num[1]);
+                int button = arg.EndsWith("right") ? 1 : 0, steps = numbers.Length > 4 ? Math.Max(1, (int)numbers[4]) : 5;
+                Input.MoveMouse(numbers[0], Screen.height - numbers[1]);
                 Input.SetButton(button, true);
                 Frames(1);
                 for (int i = 1; i <= steps; i++)
                 {
-                    Input.MoveMouse(num[0] + (num[2] - num[0]) * i / steps, Screen.height - (num[1] + (num[3] - num[1]) * i / steps));
+                    Input.MoveMouse(numbers[0] + (numbers[2] - numbers[0]) * i / steps, Screen.height - (numbers[1] + (numbers[3] - numbers[1]) * i / steps));
                     Frames(1);
                 }
                 Input.SetButton(button, false);
                 Frames(1);
                 break;
             case "tap2":
-                Touches(num[0], num[1], 40, TouchPhase.Began);
-                Touches(num[0], num[1], 40, TouchPhase.Ended);
+                Touches(numbers[0], numbers[1], 40, TouchPhase.Began);
+                Touches(numbers[0], numbers[1], 40, TouchPhase.Ended);
                 break;
             case "pinch":
                 // Two fingers at X Y, from D1 apart to D2 apart over N frames.
-                int n = num.Length > 4 ? Math.Max(1, (int)num[4]) : 5;
-                Touches(num[0], num[1], num[2], TouchPhase.Began);
-                for (int i = 1; i <= n; i++) Touches(num[0], num[1], num[2] + (num[3] - num[2]) * i / n, TouchPhase.Moved, (num[3] - num[2]) / n / 2);
-                Touches(num[0], num[1], num[3], TouchPhase.Ended);
+                int n = numbers.Length > 4 ? Math.Max(1, (int)numbers[4]) : 5;
+                Touches(numbers[0], numbers[1], numbers[2], TouchPhase.Began);
+                for (int i = 1; i <= n; i++) Touches(numbers[0], numbers[1], numbers[2] + (numbers[3] - numbers[2]) * i / n, TouchPhase.Moved, (numbers[3] - numbers[2]) / n / 2);
+                Touches(numbers[0], numbers[1], numbers[3], TouchPhase.Ended);
                 break;
             case "wheel":
-                Input.Scroll(num[0]);
+                Input.Scroll(numbers[0]);
                 Frames(1);
                 break;
             case "pref":
                 // The host app's command channel writes the content to load and nothing else.
                 var kv = arg.Split(' ', 2);
-                if (kv[0] != "_load_content" || kv.Length < 2 || !int.TryParse(kv[1], out var iv)) Console.WriteLine("the host app writes only _load_content N");
-                else PlayerPrefs.SetInt(kv[0], iv);
+                if (kv[0] != "_load_content" || kv.Length < 2 || !int.TryParse(kv[1], out var value)) Console.WriteLine("the host app writes only _load_content N");
+                else PlayerPrefs.SetInt(kv[0], value);
                 break;
             case "type":
                 if (TouchScreenKeyboard.current == null || !TouchScreenKeyboard.current.active) Console.WriteLine("no keyboard is open");

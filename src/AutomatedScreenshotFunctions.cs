@@ -37,7 +37,6 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
         StartCoroutine(shootViews());
     }
     public virtual IEnumerator shootViews() {
-        bool g = true;
         Debug.Log("Tamtam 1");
         string imagePath = string.Empty;
         string imageName = string.Empty;
@@ -76,8 +75,8 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
                 // The timeline gets two seconds to start before the camera is polled. After that,
                 // polling repeats every second until animating is false.
                 yield return new WaitForSeconds(2);
-                if (cameraFunctionsReference.animating == g) {
-                    while (cameraFunctionsReference.animating == g) {
+                if (cameraFunctionsReference.animating) {
+                    while (cameraFunctionsReference.animating) {
                         yield return new WaitForSeconds(1);
                     }
                 }
@@ -116,49 +115,27 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
     }
     public virtual Texture2D resizeScreenshot(Texture2D tex, int width, int height) {
         Debug.Log("Resizing screenshot");
-        Texture2D newText = new Texture2D(width, height);
-        float xFrac;
-        xFrac = default(float);
-        float yFrac;
-        yFrac = default(float);
-        float xFracNeg;
-        xFracNeg = default(float);
-        float yFracNeg;
-        yFracNeg = default(float);
-        int x1;
-        x1 = default(int);
-        int x2;
-        x2 = default(int);
-        int y1;
-        y1 = default(int);
-        int y2;
-        y2 = default(int);
+        Texture2D resized = new Texture2D(width, height);
+        float xFrac = 0;
+        float yFrac = 0;
+        float xFracNeg = 0;
+        float yFracNeg = 0;
+        int x1 = 0;
+        int x2 = 0;
+        int y1 = 0;
+        int y2 = 0;
         Color p101Color = new Color();
         Color p201Color = new Color();
         Color p102Color = new Color();
         Color p200Color = new Color();
         Color underSideBlendColor = new Color();
         Color overSideBlendColor = new Color();
-        float finalBlendBlue;
-        finalBlendBlue = default(float);
-        float finalBlendGreen;
-        finalBlendGreen = default(float);
-        float finalBlendRed;
-        finalBlendRed = default(float);
-        float xBridgePoint;
-        xBridgePoint = default(float);
-        float yBridgePoint;
-        yBridgePoint = default(float);
-        {
-            float value = tex.width;
-            // Source-to-target scale. Values above 1 shrink the image and values below 1 enlarge
-            // it.
-            xBridgePoint = (Convert.ToSingle(value) / Convert.ToSingle(width));
-        }
-        {
-            float value = tex.height;
-            yBridgePoint = (Convert.ToSingle(value) / Convert.ToSingle(height));
-        }
+        float finalBlendBlue = 0;
+        float finalBlendGreen = 0;
+        float finalBlendRed = 0;
+        // Source-to-target scale. Values above 1 shrink the image and values below 1 enlarge it.
+        float xBridgePoint = (float)tex.width / width;
+        float yBridgePoint = (float)tex.height / height;
         bool cropPixels = false;
         for (int i = 0; i < width; ++i) {
             for (int j = 0; j < height; ++j) {
@@ -167,7 +144,7 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
                 // blend below.
                 if (i == 0 || i == width - 1 || j == 0 || j == height - 1 || width == 144 && (i == 1 || i == width - 2 || j == 1 || j == height - 2)) {
                     if (!cropPixels) {
-                        newText.SetPixel(i, j, new Color(0, 0, 0));
+                        resized.SetPixel(i, j, new Color(0, 0, 0));
                         continue;
                     }
                 }
@@ -199,27 +176,26 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
                 // is not blended; the new Color takes the default of 1.
                 overSideBlendColor.b = (xFracNeg * p101Color.b + xFrac * p201Color.b);
                 underSideBlendColor.b = (xFracNeg * p102Color.b + xFrac * p200Color.b);
-                finalBlendBlue = yFracNeg * Convert.ToSingle(overSideBlendColor.b) + yFrac * Convert.ToSingle(underSideBlendColor.b);
+                finalBlendBlue = yFracNeg * overSideBlendColor.b + yFrac * underSideBlendColor.b;
                 overSideBlendColor.g = (xFracNeg * p101Color.g + xFrac * p201Color.g);
                 underSideBlendColor.g = (xFracNeg * p102Color.g + xFrac * p200Color.g);
-                finalBlendGreen = yFracNeg * Convert.ToSingle(overSideBlendColor.g) + yFrac * Convert.ToSingle(underSideBlendColor.g);
+                finalBlendGreen = yFracNeg * overSideBlendColor.g + yFrac * underSideBlendColor.g;
                 overSideBlendColor.r = (xFracNeg * p101Color.r + xFrac * p201Color.r);
                 underSideBlendColor.r = (xFracNeg * p102Color.r + xFrac * p200Color.r);
-                finalBlendRed = yFracNeg * Convert.ToSingle(overSideBlendColor.r) + yFrac * Convert.ToSingle(underSideBlendColor.r);
-                newText.SetPixel(i, j, new Color(finalBlendRed, finalBlendGreen, finalBlendBlue));
+                finalBlendRed = yFracNeg * overSideBlendColor.r + yFrac * underSideBlendColor.r;
+                resized.SetPixel(i, j, new Color(finalBlendRed, finalBlendGreen, finalBlendBlue));
             }
         }
         // Apply uploads the SetPixel changes. Without it the returned texture keeps its initial
         // contents on the GPU.
-        newText.Apply();
-        return newText;
+        resized.Apply();
+        return resized;
     }
     /// <summary>
     /// Walks every chapter and quiz and captures only quizzes of type "select". namesArray must be
-    /// filled first, which takes care of.
+    /// filled first, which takeShots takes care of.
     /// </summary>
     public virtual IEnumerator shootQuizzes() {
-        bool g = true;
         Debug.Log("Tamtam 2");
         string imagePath = string.Empty;
         string imageName = string.Empty;
@@ -246,8 +222,8 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
                     StartCoroutine(refMan.timelineManager().initTimeline(quiz.timelineString));
                     imagePath = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(imageName, quiz.shortName), "_quiz.png");
                     yield return new WaitForSeconds(2);
-                    if (cameraFunctionsReference.animating == g) {
-                        while (cameraFunctionsReference.animating == g) {
+                    if (cameraFunctionsReference.animating) {
+                        while (cameraFunctionsReference.animating) {
                             yield return new WaitForSeconds(1);
                         }
                     }
@@ -275,9 +251,8 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
         shoot = false;
     }
     public virtual void Update() {
-        bool isRunning = true;
         // Pressing q starts a full run. A press while a run is active is ignored.
-        if (isEnabled == isRunning && !shoot && Input.GetKeyDown("q")) {
+        if (isEnabled && !shoot && Input.GetKeyDown("q")) {
             takeShots();
         }
     }

@@ -68,14 +68,13 @@ public class CameraManager : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool booleanTrue = true;
 		// Does nothing until the timeline reference and both cameras are present, so a missing
 		// autoCam leaves the main camera as it is.
 		if (timelineManagerFunctionsReference && mainCamera && autoCam)
 		{
 			// On rails only while the saved "_load_content" value is below 22; at 22 or above the
 			// free camera is always forced back on.
-			if (PlayerPrefs.GetInt("_load_content") < 22 && timelineManagerFunctionsReference.onRails == booleanTrue)
+			if (PlayerPrefs.GetInt("_load_content") < 22 && timelineManagerFunctionsReference.onRails)
 			{
 				// Swaps only on the frame the main camera is still enabled, so the cameras, lights
 				// and planes are toggled once per change rather than every frame.

@@ -20,9 +20,9 @@ public class ExceptionList
 	/// </summary>
 	public virtual void addExceptionObject( String objName )
 	{
-		GameObject temp = GameObject.Find( objName );
-		if( temp != null )
-			exceptions.Add( temp );
+		GameObject exceptionObject = GameObject.Find( objName );
+		if( exceptionObject != null )
+			exceptions.Add( exceptionObject );
 	}
 	
 	public List<GameObject> exceptions;

@@ -17,9 +17,9 @@ public class FPSCounter : MonoBehaviour {
 		fps = 15f;
 	}
 	public virtual void Awake() {
-		GameObject gObject = GameObject.Find("Body");
-		timelineManagerFunctionsReference = (TimelineManagerFunctions) gObject.GetComponent("TimelineManagerFunctions");
-		cannedAnimationFunctionsReference = (CannedAnimationFunctions) gObject.GetComponent("CannedAnimationFunctions");
+		GameObject body = GameObject.Find("Body");
+		timelineManagerFunctionsReference = (TimelineManagerFunctions) body.GetComponent("TimelineManagerFunctions");
+		cannedAnimationFunctionsReference = (CannedAnimationFunctions) body.GetComponent("CannedAnimationFunctions");
 	}
 	public virtual void Start() {
 		timeleft = updateInterval;

@@ -60,13 +60,10 @@ public class LoadingFunctions : MonoBehaviour
         guiMenuReference = (guiMenu)gameObject.GetComponent("guiMenu");
 
 
-        GameObject temp = null;
-
-
         // The loading bar object must exist when this runs, because its GetComponent call has no
         // null guard.
-        temp = GameObject.Find("systemLoadBarFill");
-        systemLoadingBarReference = (systemLoadingBar)temp.GetComponent("systemLoadingBar");
+        GameObject loadBarFill = GameObject.Find("systemLoadBarFill");
+        systemLoadingBarReference = (systemLoadingBar)loadBarFill.GetComponent("systemLoadingBar");
 
         // Later steps parent the loaded "component" object under this root and hand it to xmlGen.
         sceneA = GameObject.Find("Anatomy");
@@ -102,11 +99,11 @@ public class LoadingFunctions : MonoBehaviour
     /// </summary>
     public virtual void addException(string objName)
     {
-        GameObject temp = GameObject.Find(objName);
+        GameObject exceptionObject = GameObject.Find(objName);
 
-        if (temp != null)
+        if (exceptionObject != null)
         {
-            mainScriptReference.exceptionObjects.Add(temp);
+            mainScriptReference.exceptionObjects.Add(exceptionObject);
         }
 
 
@@ -132,27 +129,27 @@ public class LoadingFunctions : MonoBehaviour
 
         int i = 0;
 
-        GameObject temp = null;
+        GameObject part = null;
 
         // Any name not present in the current scene is skipped. One list serves every scene,
         // whatever parts it holds.
         for (i = 0; i < femaleObjectsToChange.Length; i++)
         {
-            temp = GameObject.Find(femaleObjectsToChange[i]);
+            part = GameObject.Find(femaleObjectsToChange[i]);
 
-            if (temp != null)
+            if (part != null)
             {
-                utilityFunctionsReference.setLayer(temp, 11);
+                utilityFunctionsReference.setLayer(part, 11);
             }
         }
 
         for (i = 0; i < maleObjectsToChange.Length; i++)
         {
-            temp = GameObject.Find(maleObjectsToChange[i]);
+            part = GameObject.Find(maleObjectsToChange[i]);
 
-            if (temp != null)
+            if (part != null)
             {
-                utilityFunctionsReference.setLayer(temp, 10);
+                utilityFunctionsReference.setLayer(part, 10);
             }
         }
     }

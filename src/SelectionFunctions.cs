@@ -120,14 +120,11 @@ public class SelectionFunctions : MonoBehaviour
     //i added this so that gameObjects can be selected selected by the global instance IDs which are stored in the color hash
     public virtual void  selectVisibleObjectByID(string inValue)
     {
-        bool expectedEnabled = true;
-        float origAlpha = default(float);
-        int uniquekey = default(int);
-        GameObject _gameObject;
+        GameObject target;
         	
         // parseInt turns the colour-hash key string into the integer key that both object hashes
         // use.
-        uniquekey = UnityBuiltins.parseInt(inValue);
+        int uniquekey = UnityBuiltins.parseInt(inValue);
 
         // extraGamObjHash is checked before gamObjHash, so a key in both resolves to the extra
         // entry.
@@ -135,17 +132,17 @@ public class SelectionFunctions : MonoBehaviour
         {
             object extraEntry = this.xmlFunctionsReference.extraGamObjHash[uniquekey];
             if (!(extraEntry is GameObject)) extraEntry = RuntimeServices.Coerce(extraEntry, typeof(GameObject));
-            _gameObject = (GameObject)extraEntry;
+            target = (GameObject)extraEntry;
         }
         else
         {
             object entry = this.xmlFunctionsReference.gamObjHash[uniquekey];
             if (!(entry is GameObject)) entry = RuntimeServices.Coerce(entry, typeof(GameObject));
-            _gameObject = (GameObject)entry;
+            target = (GameObject)entry;
         }
 
         // The "Saved Views" node is never selectable by ID.
-        if (_gameObject.name == "Saved Views")
+        if (target.name == "Saved Views")
         return;
 
         GameObject duplicate;
@@ -155,40 +152,37 @@ public class SelectionFunctions : MonoBehaviour
         if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
         duplicate = (GameObject)duplicateEntry;
 
-        if (duplicate != null && duplicate.transform.renderer.enabled == expectedEnabled)
+        if (duplicate != null && duplicate.transform.renderer.enabled)
         {
             object duplicateObject = this.mainScriptReference.duplicateObjects[uniquekey];
             if (!(duplicateObject is GameObject)) duplicateObject = RuntimeServices.Coerce(duplicateObject, typeof(GameObject));
-            _gameObject = (GameObject)duplicateObject;
+            target = (GameObject)duplicateObject;
         }
 
-        this.selectVisibleObject(_gameObject as GameObject);
+        this.selectVisibleObject(target);
     }
     
     //i added this so that gameObjects can be selected selected by the global instance IDs which are stored in the color hash
     public virtual void  selectObjectByID(string inValue)
     {
-        bool expectedEnabled = true;
-        float origAlpha = default(float);
-        int uniquekey = default(int);
-        GameObject _gameObject;
+        GameObject target;
         
-        uniquekey = UnityBuiltins.parseInt(inValue);
+        int uniquekey = UnityBuiltins.parseInt(inValue);
 
         if (this.xmlFunctionsReference.extraGamObjHash.ContainsKey(uniquekey))
         {
             object extraEntry = this.xmlFunctionsReference.extraGamObjHash[uniquekey];
             if (!(extraEntry is GameObject)) extraEntry = RuntimeServices.Coerce(extraEntry, typeof(GameObject));
-            _gameObject = (GameObject)extraEntry;
+            target = (GameObject)extraEntry;
         }
         else
         {
             object entry = this.xmlFunctionsReference.gamObjHash[uniquekey];
             if (!(entry is GameObject)) entry = RuntimeServices.Coerce(entry, typeof(GameObject));
-            _gameObject = (GameObject)entry;
+            target = (GameObject)entry;
         }
 
-        if (_gameObject.name == "Saved Views")
+        if (target.name == "Saved Views")
         return;
 
         GameObject duplicate;
@@ -196,20 +190,19 @@ public class SelectionFunctions : MonoBehaviour
         if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
         duplicate = (GameObject)duplicateEntry;
 
-        if (duplicate != null && duplicate.transform.renderer.enabled == expectedEnabled)
+        if (duplicate != null && duplicate.transform.renderer.enabled)
         {
             object duplicateObject = this.mainScriptReference.duplicateObjects[uniquekey];
             if (!(duplicateObject is GameObject)) duplicateObject = RuntimeServices.Coerce(duplicateObject, typeof(GameObject));
-            _gameObject = (GameObject)duplicateObject;
+            target = (GameObject)duplicateObject;
         }
-        this.selectObject(_gameObject as GameObject);
+        this.selectObject(target);
     }
 
     //this selects only the last (leaf node) of an object with multiple ^s in its name
     public virtual void  highlightVisibleChildren(Transform obj)
     {
-        bool expectedEnabled = true;
-        GameObject _gameObj = null;
+        GameObject duplicateObj = null;
         float origAlpha = default(float);
 		
 		//enumerate the contents of the passed in transform
@@ -227,7 +220,7 @@ public class SelectionFunctions : MonoBehaviour
                 //get the GameObject associated with the Transform found in the hash
                 object duplicateEntry = this.mainScriptReference.duplicateObjects[curObj.GetInstanceID()];
                 if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
-                _gameObj = (GameObject)duplicateEntry;
+                duplicateObj = (GameObject)duplicateEntry;
 
                 // The Update calls write the current element back into the runtime enumerator;
                 // they are kept right after each curObj assignment.
@@ -236,9 +229,9 @@ public class SelectionFunctions : MonoBehaviour
                 //check if the current enumerated Transform has a copy in the duplicate GameObjects hash
                 //copies are stored in the hash when an object with multiple ^s in its name becomes "broken", and the last element is made to still retain the name of the original GameObject
                 //the copy is only used if its renderer is enabled
-                if (_gameObj != null && _gameObj.transform.renderer.enabled == expectedEnabled)
+                if (duplicateObj != null && duplicateObj.transform.renderer.enabled)
                 {
-                    curObj = _gameObj.transform;
+                    curObj = duplicateObj.transform;
 
                     UnityRuntimeServices.Update(childEnumerator, curObj);
                 }
@@ -282,9 +275,8 @@ public class SelectionFunctions : MonoBehaviour
     //this selects only the last (leaf node) of an object with multiple ^s in its name
     public virtual void  highlightChildren(Transform obj)
     {
-        bool expectedEnabled = true;
 		
-        GameObject _gameObj = null;
+        GameObject duplicateObj = null;
         float origAlpha = default(float);
 
         //enumerate the contents of the passed in transform
@@ -302,15 +294,15 @@ public class SelectionFunctions : MonoBehaviour
                 //get the GameObject associated with the Transform found in the hash
                 object duplicateEntry = this.mainScriptReference.duplicateObjects[curObj.GetInstanceID()];
                 if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
-                _gameObj = (GameObject)duplicateEntry;
+                duplicateObj = (GameObject)duplicateEntry;
 
                 UnityRuntimeServices.Update(childEnumerator, curObj);
 
                 //check if the current enumerated Transform has a copy in the duplicate GameObjects hash
                 //copies are stored in the hash when an object with multiple ^s in its name becomes "broken", and the last element is made to still retain the name of the original GameObject
-                if (_gameObj != null && _gameObj.transform.renderer.enabled == expectedEnabled)
+                if (duplicateObj != null && duplicateObj.transform.renderer.enabled)
                 {
-                    curObj = _gameObj.transform;
+                    curObj = duplicateObj.transform;
                     
                     UnityRuntimeServices.Update(childEnumerator, curObj);
                 }
@@ -511,11 +503,9 @@ public class SelectionFunctions : MonoBehaviour
 	//i added this so that gameObjects can be selected selected by the global instance IDs which are stored in the color hash
     public virtual void  deselectObjectByID(string inValue)
     {
-        bool expectedEnabled = true;
         float origAlpha = default(float);
-        int uniquekey = default(int);
-        GameObject _gameObject;
-        uniquekey = UnityBuiltins.parseInt(inValue);
+        GameObject target;
+        int uniquekey = UnityBuiltins.parseInt(inValue);
 
 		//color hash stores uniqueIDs
 
@@ -523,13 +513,13 @@ public class SelectionFunctions : MonoBehaviour
         {
             object extraEntry = this.xmlFunctionsReference.extraGamObjHash[uniquekey];
             if (!(extraEntry is GameObject)) extraEntry = RuntimeServices.Coerce(extraEntry, typeof(GameObject));
-            _gameObject = (GameObject)extraEntry;
+            target = (GameObject)extraEntry;
         }
         else
         {
             object entry = this.xmlFunctionsReference.gamObjHash[uniquekey];
             if (!(entry is GameObject)) entry = RuntimeServices.Coerce(entry, typeof(GameObject));
-            _gameObject = (GameObject)entry;
+            target = (GameObject)entry;
         }
         
         GameObject duplicate;
@@ -539,14 +529,14 @@ public class SelectionFunctions : MonoBehaviour
         
         // A duplicate with an enabled renderer stands in for the original key's object, matching
         // the object the select-by-ID paths highlighted.
-        if (duplicate != null && duplicate.transform.renderer.enabled == expectedEnabled)
+        if (duplicate != null && duplicate.transform.renderer.enabled)
         {
-            _gameObject = duplicate;
+            target = duplicate;
         }
         
-        if (_gameObject.renderer != null)
+        if (target.renderer != null)
         {
-            Material[] materials = _gameObject.renderer.materials;
+            Material[] materials = target.renderer.materials;
             for (int i = 0, materials_length = materials.Length; i < materials_length; i++)
             {
                 origAlpha = materials[i].color.a;
@@ -559,7 +549,7 @@ public class SelectionFunctions : MonoBehaviour
         }
         else
 		{
-            this.deselectChildren(_gameObject.transform);
+            this.deselectChildren(target.transform);
 		}
 
         int j = default(int);
@@ -579,7 +569,7 @@ public class SelectionFunctions : MonoBehaviour
 			}
 
             //find node in selectedObjects whose transform matches obj
-            if (gameObj == _gameObject || this.utilityFunctionsReference.isAncestor(gameObj.transform, _gameObject.transform))
+            if (gameObj == target || this.utilityFunctionsReference.isAncestor(gameObj.transform, target.transform))
             {
 				this.selectedObjects.splice(j, 1, new object[]{});
 
