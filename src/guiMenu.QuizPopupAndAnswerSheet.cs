@@ -342,16 +342,13 @@ public partial class guiMenu : MonoBehaviour {
 		else sourceQuiz = referenceManager.quizManager().chosenQuiz;
 		
 		var contentHeight = 0.0F;
-		List<reviewSection> rSections = null;
 		
 		var margin = 72*guiModifier();
 		var margin2 = 96*guiModifier();
 		
 		var HTMLMarginY = 64*guiModifier();
 		List<reviewObject> revNodes = null;
-		reviewSection rSec = null;
 		
-		var elementHeight = 0.0F;
 		var result = 0.0F;
 		
 		var questionNum = 0;

@@ -248,7 +248,6 @@ public partial class guiMenu : MonoBehaviour
 
             var numViews = chapter.quizzes.Count;
             var currView = 0;
-            var indexInSection = 0;
             Quiz currentQuiz = null;
 
             var scrollWidth2 = numViews * (viewWidth + systemPadding) + leftmargin * 2;
