@@ -164,8 +164,6 @@ public class LoadingFunctions : MonoBehaviour
             return;
         }
 
-        Color tempColor = new Color();
-
         // Shifts the build index down by one. Index 2 reaches the first branch (level 1) and index
         // 3 the second (level 2). Indices 0 and 1 match neither branch, so they only set the flags
         // and prefs below.

@@ -55,7 +55,7 @@ public class SelectionFunctions : MonoBehaviour
     
     public virtual void  selectObject(GameObject gameObj)
     {
-        float origAlpha = default(float);
+        float origAlpha = 0;
         this.selectedObjects.Push(gameObj);
         
         if (gameObj.renderer != null)
@@ -90,7 +90,7 @@ public class SelectionFunctions : MonoBehaviour
     
     public virtual void  selectVisibleObject(GameObject gameObj)
     {
-        float origAlpha = default(float);
+        float origAlpha = 0;
 	
 	    // if the renderer exists and the renderer is enabled then add it to the selected list
         if (gameObj.transform.renderer && gameObj.transform.renderer.enabled)
@@ -203,7 +203,7 @@ public class SelectionFunctions : MonoBehaviour
     public virtual void  highlightVisibleChildren(Transform obj)
     {
         GameObject duplicateObj = null;
-        float origAlpha = default(float);
+        float origAlpha = 0;
 		
 		//enumerate the contents of the passed in transform
         IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
@@ -277,7 +277,7 @@ public class SelectionFunctions : MonoBehaviour
     {
 		
         GameObject duplicateObj = null;
-        float origAlpha = default(float);
+        float origAlpha = 0;
 
         //enumerate the contents of the passed in transform
         IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
@@ -342,7 +342,7 @@ public class SelectionFunctions : MonoBehaviour
     
     public virtual void  deselectChildren(Transform obj)
     {
-        float alpha = default(float);
+        float alpha = 0;
 
         IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
         Transform curObj;
@@ -386,7 +386,7 @@ public class SelectionFunctions : MonoBehaviour
     /// </summary>
     public virtual void  deselectAll(string inValue)
     {
-        float alpha = default(float);
+        float alpha = 0;
         GameObject gameObj = null;
         
         if (this.selectedObjects.length > 0)
@@ -431,10 +431,10 @@ public class SelectionFunctions : MonoBehaviour
     // this is used to deselect the leaf objects that are highlighted if a parent is deselected
     public virtual void  deselectObject(Transform obj)
     {
-        float alpha = default(float);
+        float alpha = 0;
         GameObject gameObj;
-        int i = default(int);
-        int lastIndex = default(int);
+        int i = 0;
+        int lastIndex = 0;
 	
         if (obj.renderer != null)
         {
@@ -503,7 +503,7 @@ public class SelectionFunctions : MonoBehaviour
 	//i added this so that gameObjects can be selected selected by the global instance IDs which are stored in the color hash
     public virtual void  deselectObjectByID(string inValue)
     {
-        float origAlpha = default(float);
+        float origAlpha = 0;
         GameObject target;
         int uniquekey = UnityBuiltins.parseInt(inValue);
 
@@ -552,7 +552,7 @@ public class SelectionFunctions : MonoBehaviour
             this.deselectChildren(target.transform);
 		}
 
-        int j = default(int);
+        int j = 0;
         GameObject gameObj = null;
         for (j = 0; j < this.selectedObjects.length; j++)
         {
@@ -727,8 +727,6 @@ public class SelectionFunctions : MonoBehaviour
                     stringIndex--;
                 }
             }
-            
-            float origAlpha = default(float);
             
 			//only when the click is not over the GUI, the joystick or the wheel
             if (!this.mainScriptReference.mouseClickOverGUI && !this.guiFunctionsReference.joystickClicked && !this.guiFunctionsReference.wheelClicked)
