@@ -4,10 +4,10 @@ using System;
 [Serializable]
 public class CustomNotecard
 {
-	public CustomNotecard( String a, String b )
+	public CustomNotecard( String newSystem, String newFileName )
 	{
-		system = a;
-		fileName = b;
+		system = newSystem;
+		fileName = newFileName;
 	}
 	
 	public String system;

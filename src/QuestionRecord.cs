@@ -3,11 +3,11 @@ using System;
 [Serializable]
 public class QuestionRecord
 {
-	public QuestionRecord( String a, String b, String c )
+	public QuestionRecord( String newQuestion, String newResult, String newCorrectAnswer )
 	{
-		question = a;
-		result = b;
-		correctAnswer = c;
+		question = newQuestion;
+		result = newResult;
+		correctAnswer = newCorrectAnswer;
 	}
 	
 	public String question;

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 [Serializable]
 public class QuizChapter
 {
-	public QuizChapter( String a )
+	public QuizChapter( String newName )
 	{
-		name = a;
+		name = newName;
 		quizzes = new List<Quiz>();
 	}
 	

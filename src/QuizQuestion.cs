@@ -9,9 +9,9 @@ public class QuizQuestion
 		answers = new List<String>();
 	}
 	
-	public virtual void addPossibleAnswer( String a )
+	public virtual void addPossibleAnswer( String answer )
 	{
-		answers.Add( a );
+		answers.Add( answer );
 	}
 	
 	public String prompt;

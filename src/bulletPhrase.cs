@@ -3,11 +3,11 @@ using System;
 [Serializable]
 public class bulletPhrase
 {
-	public bulletPhrase( String a, String b, String c )
+	public bulletPhrase( String newBoldText, String newOtherText, String newTarget )
 	{
-		boldText = a;
-		otherText = b;
-		target = c;
+		boldText = newBoldText;
+		otherText = newOtherText;
+		target = newTarget;
 	}
 	
 	public String boldText;

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 [Serializable]
 public class checklistBullet
 {
-	public checklistBullet( Boolean a )
+	public checklistBullet( Boolean newContinuous )
 	{
-		continuous = a;
+		continuous = newContinuous;
 		phrases = null;
 	}
 	

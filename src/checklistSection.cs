@@ -4,9 +4,9 @@ using System.Collections.Generic;
 [Serializable]
 public class checklistSection
 {
-	public checklistSection( String a )
+	public checklistSection( String newName )
 	{
-		name = a;
+		name = newName;
 		bullets = null;
 	}
 	

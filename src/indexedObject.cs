@@ -5,17 +5,17 @@ using System.Collections.Generic;
 [Serializable]
 public class indexedObject
 {
-	public indexedObject( String a, String b, String c, String d, String e, String f, int g )
+	public indexedObject( String newType, String newSectionName, String newDisplayName, String newTarget, String newSystemName, String newAssetText, int newDlc )
 	{
-		type = a;
-		sectionName = b;
-		displayName = c;
-		target = d;
+		type = newType;
+		sectionName = newSectionName;
+		displayName = newDisplayName;
+		target = newTarget;
 		
 		buttonNames = null;
-		systemName = e;
-		assetText = f;
-		dlc = g;
+		systemName = newSystemName;
+		assetText = newAssetText;
+		dlc = newDlc;
 	}
 	
 	public String type;

@@ -3,13 +3,13 @@ using System;
 [Serializable]
 public class quickviewsObject
 {
-	public quickviewsObject( String t, String s, String l, float o, Boolean m )
+	public quickviewsObject( String newTimeline, String newShortName, String newFullName, float newOriginalSize, Boolean newIsMale )
 	{
-		timeline = t;
-		shortName = s;
-		fullName = l;
-		originalSize = o;
-		isMale = m;
+		timeline = newTimeline;
+		shortName = newShortName;
+		fullName = newFullName;
+		originalSize = newOriginalSize;
+		isMale = newIsMale;
 	}
 	
 	public String timeline;

@@ -3,11 +3,11 @@ using System;
 [Serializable]
 public class reviewButton
 {
-	public reviewButton( String a, String b )
+	public reviewButton( String newName, String newTarget )
 	{
-		name = a;
-		// The target holds the b value and the name, e.g. ("Heart", "S1") gives "S1#Heart".
-		target = b + "#" + a;
+		name = newName;
+		// The target holds the given target and the name, e.g. ("Heart", "S1") gives "S1#Heart".
+		target = newTarget + "#" + newName;
 	}
 	
 	public virtual reviewButton clone()

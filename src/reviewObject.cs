@@ -5,12 +5,12 @@ using System.Collections.Generic;
 [Serializable]
 public class reviewObject
 {
-	public reviewObject( String a, String c, String d, float e )
+	public reviewObject( String newName, String newType, String newTarget, float newTime )
 	{
-		name = a;
-		type = c;
-		target = d;
-		time = e;
+		name = newName;
+		type = newType;
+		target = newTarget;
+		time = newTime;
 		text = null;
 		buttons = null;
 		scene = String.Empty;

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 [Serializable]
 public class reviewSection
 {
-	public reviewSection( String a )
+	public reviewSection( String newName )
 	{
-		name = a;
+		name = newName;
 		bullet = String.Empty;
 		nodes = null;
 	}
