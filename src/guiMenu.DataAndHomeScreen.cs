@@ -150,7 +150,7 @@ public partial class guiMenu : MonoBehaviour
 						reviewBullet = reviewReader.GetAttribute("bullet");
 						// The part of the section name before the first '.' becomes the prefix for
 						// every node name in the section, for example "3" from "3.Heart".
-						reviewRawName = reviewName.Split(new char[] {"."[0]})[0];
+						reviewRawName = reviewName.Split('.')[0];
 						
 						XmlReader subReader = reviewReader.ReadSubtree();
 						
@@ -429,7 +429,7 @@ public partial class guiMenu : MonoBehaviour
 			
 			// The chapter number is the text before the first '.' in chapterName and must parse as
 			// an integer, or int.Parse throws.
-			int chapterNameNum = int.Parse(chapterName.Split(new char[] {"."[0]})[0]);
+			int chapterNameNum = int.Parse(chapterName.Split('.')[0]);
 			if(reverse)
 				chapterNameNum--;
 			else
@@ -437,7 +437,7 @@ public partial class guiMenu : MonoBehaviour
 
 			boldNum = chapterNameNum+"."+nodeNum;
 		}else{
-			boldNum = chapterName.Split(new char[] {"."[0]})[0]+"."+nodeNum;	
+			boldNum = chapterName.Split('.')[0]+"."+nodeNum;	
 		}
 		
 		return boldNum;
