@@ -9,36 +9,34 @@ public class DispatchFunctions : MonoBehaviour
 	{
 		// The expected format is "objectName~methodName~param"; only the first three fields are
 		// used.
-		char splitParam = "~"[0];
-		string[] tempArray = inValue.Split(splitParam);
-		GameObject tempObject = null;
+		string[] fields = inValue.Split('~');
 		string funcName = null;
 		string funcParam = null;
-		tempObject = GameObject.Find((string)tempArray[0]);
-		if (tempArray.Length > 1)
+		GameObject target = GameObject.Find(fields[0]);
+		if (fields.Length > 1)
 		{
-			funcName = (string)tempArray[1];
+			funcName = fields[1];
 		}
-		if (tempArray.Length > 2)
+		if (fields.Length > 2)
 		{
-			funcParam = (string)tempArray[2];
+			funcParam = fields[2];
 		}
-		if (tempObject != null && funcParam != (string)null)
+		if (target != null && funcParam != null)
 		{
-			Debug.Log("DEBUG! Calling " + funcName + " with " + funcParam + " on " + tempObject.name);
+			Debug.Log("DEBUG! Calling " + funcName + " with " + funcParam + " on " + target.name);
 			// SendMessage targets every script on the object.
-			tempObject.SendMessage(funcName, funcParam);
+			target.SendMessage(funcName, funcParam);
 		}
-		else if (tempObject != null)
+		else if (target != null)
 		{
-			Debug.Log("DEBUG! Calling " + funcName + " with no parameters on " + tempObject.name);
+			Debug.Log("DEBUG! Calling " + funcName + " with no parameters on " + target.name);
 			// With no param, an empty string is still sent, so receivers always get one string
 			// argument.
-			tempObject.SendMessage(funcName, string.Empty);
+			target.SendMessage(funcName, string.Empty);
 		}
 		else
 		{
-			Debug.Log("DEBUG! Game Object: " + tempArray[0] + " does not exist!");
+			Debug.Log("DEBUG! Game Object: " + fields[0] + " does not exist!");
 		}
 	}
 }
