@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 
 public partial class guiMenu : MonoBehaviour
@@ -50,7 +47,7 @@ public partial class guiMenu : MonoBehaviour
         {
             // Edit/Done only toggles when there is no keyboard or it is inactive. This keeps the
             // edit state from flipping while text is being typed.
-            if (GUI.Button(new Rect((20f * this.guiModifier()) + titleWidth, (this.topBarHeight - (23f * this.guiModifier())) / 2f, 54f * this.guiModifier(), 23f * this.guiModifier()), string.Empty, !this.editingNotecards ? "EditBtn" : "DoneBtn") && (RuntimeServices.EqualityOperator(this.keyboard, null) || !this.keyboard.active))
+            if (GUI.Button(new Rect((20f * this.guiModifier()) + titleWidth, (this.topBarHeight - (23f * this.guiModifier())) / 2f, 54f * this.guiModifier(), 23f * this.guiModifier()), string.Empty, !this.editingNotecards ? "EditBtn" : "DoneBtn") && (this.keyboard == null || !this.keyboard.active))
             {
                 this.editingNotecards = !this.editingNotecards;
             }
@@ -221,12 +218,9 @@ public partial class guiMenu : MonoBehaviour
         bool alreadyPressed = false;
         // A target is added only once. readyForLastQV is set when the number of distinct targets
         // reaches the number of qvButtons.
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.buttonsPressed);
-        while (enumerator.MoveNext())
+        foreach (string pressed in this.buttonsPressed)
         {
-            object current = enumerator.Current;
-            string str = (string) RuntimeServices.Coerce(current, typeof(string));
-            if (str == target)
+            if (pressed == target)
             {
                 alreadyPressed = true;
                 break;
@@ -243,8 +237,7 @@ public partial class guiMenu : MonoBehaviour
         int index = 0;
         // The views list comes from the last selected system when that index is set, otherwise
         // from the current one.
-        object views = this.viewsHash[(this.lastSelectedSystemIndex != -1) ? this.systems[this.lastSelectedSystemIndex].name : this.systems[this.selectedSystemIndex].name];
-        List<quickviewsObject> systemViews = (List<quickviewsObject>) RuntimeServices.Coerce(views, typeof(List<quickviewsObject>));
+        List<quickviewsObject> systemViews = (List<quickviewsObject>)this.viewsHash[(this.lastSelectedSystemIndex != -1) ? this.systems[this.lastSelectedSystemIndex].name : this.systems[this.selectedSystemIndex].name];
         // The loop leaves index at the first entry whose shortName matches target. The
         // systemViews[index] reads below rely on target being present.
         for (index = 0; index < systemViews.Count; index++)
@@ -563,13 +556,9 @@ public partial class guiMenu : MonoBehaviour
         }
         if (obj.transform.renderer == null)
         {
-            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
-            while (enumerator.MoveNext())
+            foreach (Transform child in obj.transform)
             {
-                object current = enumerator.Current;
-                Transform transform = (Transform) RuntimeServices.Coerce(current, typeof(Transform));
-                str = str + this.determineAllMissingSounds(transform.gameObject);
-                UnityRuntimeServices.Update(enumerator, transform);
+                str = str + this.determineAllMissingSounds(child.gameObject);
             }
         }
         return str;
@@ -582,19 +571,15 @@ public partial class guiMenu : MonoBehaviour
         id = id.Replace("@", string.Empty);
         // The lookup key is the object's ID with '@' removed, the same stripping used for sound
         // names.
-        if (RuntimeServices.EqualityOperator(this.systemLoadingBarReference.definitionsHash[id], null))
+        if (this.systemLoadingBarReference.definitionsHash[id] == null)
         {
             str = obj.name + "\n";
         }
         if (obj.transform.renderer == null)
         {
-            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
-            while (enumerator.MoveNext())
+            foreach (Transform child in obj.transform)
             {
-                object current = enumerator.Current;
-                Transform transform = (Transform) RuntimeServices.Coerce(current, typeof(Transform));
-                str = str + this.determineAllMissingDefinitions(transform.gameObject);
-                UnityRuntimeServices.Update(enumerator, transform);
+                str = str + this.determineAllMissingDefinitions(child.gameObject);
             }
         }
         return str;
