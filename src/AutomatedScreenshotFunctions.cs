@@ -42,13 +42,9 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
         string imageName = string.Empty;
         List<quickviewsObject> views = null;
         for (int j = 0; j < viewsArray.length; ++j) {
-            var viewsEntry = viewsArray[j];
-            if (!(viewsEntry is List<quickviewsObject>)) viewsEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(viewsEntry, typeof(List<quickviewsObject>));
-            views = (List<quickviewsObject>)viewsEntry;
+            views = (List<quickviewsObject>)viewsArray[j];
             // Index 0 is the view folder prefix.
-            var nameEntry = namesArray[0];
-            if (!(nameEntry is string)) nameEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(nameEntry, typeof(string));
-            imageName = (string)nameEntry;
+            imageName = (string)namesArray[0];
             Texture2D tex = null;
             byte[] bytes = null;
             string path = null;
@@ -151,8 +147,8 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
                 // Bilinear sampling. Each target pixel maps back to source position
                 // i*xBridgePoint. With a 664 px source and width 144 that ratio is about 4.611, so
                 // i=10 gives 46.11: x1=46 with xFrac 0.11.
-                x1 = ((int)(Mathf.Floor(i * xBridgePoint)));
-                y1 = ((int)(Mathf.Floor(j * yBridgePoint)));
+                x1 = (int)(Mathf.Floor(i * xBridgePoint));
+                y1 = (int)(Mathf.Floor(j * yBridgePoint));
                 x2 = x1 + 1;
                 // On the last source column or row there is no neighbour, so the pixel is paired
                 // with itself. This keeps GetPixel inside the texture.
@@ -204,9 +200,7 @@ public class AutomatedScreenshotFunctions : MonoBehaviour {
             foreach (Quiz quiz in chapter.quizzes) {
                 if (quiz.type == "select") {
                     // Index 1 is the quiz folder prefix.
-                    var nameEntry = namesArray[1];
-                    if (!(nameEntry is string)) nameEntry = Boo.Lang.Runtime.RuntimeServices.Coerce(nameEntry, typeof(string));
-                    imageName = (string)nameEntry;
+                    imageName = (string)namesArray[1];
                     Texture2D tex = null;
                     byte[] bytes = null;
                     string path = null;

@@ -50,16 +50,16 @@ public class GUIFunctions : MonoBehaviour
 	public virtual void Awake()
 	{
 		GameObject mainCameraObject = GameObject.Find("Main Camera");
-		this.mainScriptReference = ((Main_VB)this.GetComponent("Main_VB"));
-		this.xmlFunctionsReference = ((XMLFunctions)this.GetComponent("XMLFunctions"));
-		this.selectionFunctionsReference = ((SelectionFunctions)this.GetComponent("SelectionFunctions"));
-		this.objectInspectionScript = ((ObjectInspectionCamera)mainCameraObject.GetComponent("ObjectInspectionCamera"));
-		this.visibilityFunctionsReference = ((VisibilityFunctions)this.GetComponent("VisibilityFunctions"));
-		this.guiMenuReference = ((guiMenu)this.GetComponent("guiMenu"));
-		this.cameraFunctionsReference = ((CameraFunctions)this.GetComponent("CameraFunctions"));
-		this.utilityFunctionsReference = ((UtilityFunctions)this.GetComponent("UtilityFunctions"));
-		this.keyboardMouseFunctionsReference = ((KeyboardMouseFunctions)this.GetComponent("KeyboardMouseFunctions"));
-		this.timelineManagerFunctionsReference = ((TimelineManagerFunctions)this.GetComponent("TimelineManagerFunctions"));
+		this.mainScriptReference = (Main_VB)this.GetComponent("Main_VB");
+		this.xmlFunctionsReference = (XMLFunctions)this.GetComponent("XMLFunctions");
+		this.selectionFunctionsReference = (SelectionFunctions)this.GetComponent("SelectionFunctions");
+		this.objectInspectionScript = (ObjectInspectionCamera)mainCameraObject.GetComponent("ObjectInspectionCamera");
+		this.visibilityFunctionsReference = (VisibilityFunctions)this.GetComponent("VisibilityFunctions");
+		this.guiMenuReference = (guiMenu)this.GetComponent("guiMenu");
+		this.cameraFunctionsReference = (CameraFunctions)this.GetComponent("CameraFunctions");
+		this.utilityFunctionsReference = (UtilityFunctions)this.GetComponent("UtilityFunctions");
+		this.keyboardMouseFunctionsReference = (KeyboardMouseFunctions)this.GetComponent("KeyboardMouseFunctions");
+		this.timelineManagerFunctionsReference = (TimelineManagerFunctions)this.GetComponent("TimelineManagerFunctions");
 	}
 
 	/// <summary>
@@ -79,7 +79,7 @@ public class GUIFunctions : MonoBehaviour
 		{
 			for (IEnumerator rendererEnumerator = this.mainScriptReference.allRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 			{
-				renderer = ((Renderer)rendererEnumerator.Current);
+				renderer = (Renderer)rendererEnumerator.Current;
 				origColor = renderer.material.GetColor("_OrigColor");
 				// Copying the current alpha into origColor makes the equality test ignore alpha,
 				// so a part that is already see-through still passes and is made see-through
@@ -101,7 +101,7 @@ public class GUIFunctions : MonoBehaviour
 						this.timelineManagerFunctionsReference.visibilityHash[renderer.gameObject.transform.GetInstanceID()] = 1;
 						for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 						{
-							material = ((Material)materialEnumerator.Current);
+							material = (Material)materialEnumerator.Current;
 							material.shader = this.mainScriptReference.transSecretShader;
 							Color transColor = material.color;
 							transColor.a = this.mainScriptReference.transLevel;
@@ -118,17 +118,12 @@ public class GUIFunctions : MonoBehaviour
 					renderer.enabled = true;
 					for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 					{
-						material = ((Material)materialEnumerator.Current);
+						material = (Material)materialEnumerator.Current;
 						origAlpha = material.GetColor("_OrigColor").a;
 						// The shader to restore is looked up by material name, so every material
 						// that can reach this branch needs an entry in shaderHash. Two materials
 						// with the same name share one entry.
-						object shaderObject = this.xmlFunctionsReference.shaderHash[material.name];
-						if (!(shaderObject is Shader))
-						{
-							shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-						}
-						material.shader = (Shader)shaderObject;
+						material.shader = (Shader)this.xmlFunctionsReference.shaderHash[material.name];
 						Color solidColor = material.color;
 						solidColor.a = origAlpha;
 						material.color = solidColor;
@@ -143,7 +138,7 @@ public class GUIFunctions : MonoBehaviour
 			{
 				for (IEnumerator rendererEnumerator = this.xmlFunctionsReference.extraRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 				{
-					renderer = ((Renderer)rendererEnumerator.Current);
+					renderer = (Renderer)rendererEnumerator.Current;
 					origColor = renderer.material.GetColor("_OrigColor");
 					origColor.a = renderer.material.color.a;
 					if (renderer.material.color == origColor)
@@ -153,7 +148,7 @@ public class GUIFunctions : MonoBehaviour
 							this.timelineManagerFunctionsReference.visibilityHash[renderer.gameObject.transform.GetInstanceID()] = 1;
 							for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 							{
-								material = ((Material)materialEnumerator.Current);
+								material = (Material)materialEnumerator.Current;
 								material.shader = this.mainScriptReference.transSecretShader;
 								Color transColor = material.color;
 								transColor.a = this.mainScriptReference.transLevel;
@@ -167,16 +162,11 @@ public class GUIFunctions : MonoBehaviour
 						renderer.enabled = true;
 						for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 						{
-							material = ((Material)materialEnumerator.Current);
+							material = (Material)materialEnumerator.Current;
 							origAlpha = material.GetColor("_OrigColor").a;
 							// Extra renderers keep their own name-to-shader table, separate from
 							// shaderHash, so their lookups must go to extraShaderHash.
-							object shaderObject = this.xmlFunctionsReference.extraShaderHash[material.name];
-							if (!(shaderObject is Shader))
-							{
-								shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-							}
-							material.shader = (Shader)shaderObject;
+							material.shader = (Shader)this.xmlFunctionsReference.extraShaderHash[material.name];
 							Color solidColor = material.color;
 							solidColor.a = origAlpha;
 							material.color = solidColor;
@@ -192,12 +182,7 @@ public class GUIFunctions : MonoBehaviour
 			// every member is shown.
 			for (int i = 0; i < this.selectionFunctionsReference.selectedObjects.length; i++)
 			{
-				object selectedItem = this.selectionFunctionsReference.selectedObjects[i];
-				if (!(selectedItem is GameObject))
-				{
-					selectedItem = Boo.Lang.Runtime.RuntimeServices.Coerce(selectedItem, typeof(GameObject));
-				}
-				selectedObject = ((GameObject)selectedItem);
+				selectedObject = (GameObject)this.selectionFunctionsReference.selectedObjects[i];
 				int objectIndex = 0;
 				int exceptionIndex = 0;
 				int memberIndex = 0;
@@ -212,7 +197,7 @@ public class GUIFunctions : MonoBehaviour
 				}
 				for (objectIndex = 0; objectIndex < this.mainScriptReference.exceptionObjectLists.Count; objectIndex++)
 				{
-					exceptionList = ((ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex]);
+					exceptionList = (ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex];
 					// If the selected part appears more than once in one list, the whole list is
 					// shown once per match. Showing twice leaves the same end state.
 					for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
@@ -228,7 +213,7 @@ public class GUIFunctions : MonoBehaviour
 				}
 				for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjects.Count; objectIndex++)
 				{
-					exceptionObject = ((GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex]);
+					exceptionObject = (GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex];
 					if (selectedObject.transform.parent == exceptionObject.transform)
 					{
 						this.visibilityFunctionsReference.showObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, exceptionObject.transform.GetInstanceID()));
@@ -236,7 +221,7 @@ public class GUIFunctions : MonoBehaviour
 				}
 				for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjectLists.Count; objectIndex++)
 				{
-					exceptionList = ((ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex]);
+					exceptionList = (ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex];
 					for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 					{
 						if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -257,11 +242,11 @@ public class GUIFunctions : MonoBehaviour
 			// see-through.
 			for (IEnumerator rendererEnumerator = this.mainScriptReference.allRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 			{
-				renderer = ((Renderer)rendererEnumerator.Current);
+				renderer = (Renderer)rendererEnumerator.Current;
 				this.timelineManagerFunctionsReference.visibilityHash[renderer.gameObject.transform.GetInstanceID()] = 1;
 				for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 				{
-					material = ((Material)materialEnumerator.Current);
+					material = (Material)materialEnumerator.Current;
 					material.shader = this.mainScriptReference.transSecretShader;
 					Color transColor = material.color;
 					transColor.a = this.mainScriptReference.transLevel;
@@ -273,11 +258,11 @@ public class GUIFunctions : MonoBehaviour
 			{
 				for (IEnumerator rendererEnumerator = this.xmlFunctionsReference.extraRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 				{
-					renderer = ((Renderer)rendererEnumerator.Current);
+					renderer = (Renderer)rendererEnumerator.Current;
 					this.timelineManagerFunctionsReference.visibilityHash[renderer.gameObject.transform.GetInstanceID()] = 1;
 					for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 					{
-						material = ((Material)materialEnumerator.Current);
+						material = (Material)materialEnumerator.Current;
 						material.shader = this.mainScriptReference.transSecretShader;
 						Color transColor = material.color;
 						transColor.a = this.mainScriptReference.transLevel;
@@ -306,7 +291,7 @@ public class GUIFunctions : MonoBehaviour
 			float origAlpha = 0f;
 			for (IEnumerator rendererEnumerator = this.mainScriptReference.allRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 			{
-				renderer = ((Renderer)rendererEnumerator.Current);
+				renderer = (Renderer)rendererEnumerator.Current;
 				origColor = renderer.material.GetColor("_OrigColor");
 				origColor.a = renderer.material.color.a;
 				if (renderer.material.color == origColor)
@@ -328,14 +313,9 @@ public class GUIFunctions : MonoBehaviour
 					renderer.enabled = true;
 					for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 					{
-						material = ((Material)materialEnumerator.Current);
+						material = (Material)materialEnumerator.Current;
 						origAlpha = material.GetColor("_OrigColor").a;
-						object shaderObject = this.xmlFunctionsReference.shaderHash[material.name];
-						if (!(shaderObject is Shader))
-						{
-							shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-						}
-						material.shader = (Shader)shaderObject;
+						material.shader = (Shader)this.xmlFunctionsReference.shaderHash[material.name];
 						Color solidColor = material.color;
 						solidColor.a = origAlpha;
 						material.color = solidColor;
@@ -348,7 +328,7 @@ public class GUIFunctions : MonoBehaviour
 			{
 				for (IEnumerator rendererEnumerator = this.xmlFunctionsReference.extraRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 				{
-					renderer = ((Renderer)rendererEnumerator.Current);
+					renderer = (Renderer)rendererEnumerator.Current;
 					origColor = renderer.material.GetColor("_OrigColor");
 					origColor.a = renderer.material.color.a;
 					if (renderer.material.color == origColor)
@@ -365,14 +345,9 @@ public class GUIFunctions : MonoBehaviour
 						renderer.enabled = true;
 						for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 						{
-							material = ((Material)materialEnumerator.Current);
+							material = (Material)materialEnumerator.Current;
 							origAlpha = material.GetColor("_OrigColor").a;
-							object shaderObject = this.xmlFunctionsReference.extraShaderHash[material.name];
-							if (!(shaderObject is Shader))
-							{
-								shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-							}
-							material.shader = (Shader)shaderObject;
+							material.shader = (Shader)this.xmlFunctionsReference.extraShaderHash[material.name];
 							Color solidColor = material.color;
 							solidColor.a = origAlpha;
 							material.color = solidColor;
@@ -391,12 +366,7 @@ public class GUIFunctions : MonoBehaviour
 			});
 			for (int i = 0; i < this.selectionFunctionsReference.selectedObjects.length; i++)
 			{
-				object selectedItem = this.selectionFunctionsReference.selectedObjects[i];
-				if (!(selectedItem is GameObject))
-				{
-					selectedItem = Boo.Lang.Runtime.RuntimeServices.Coerce(selectedItem, typeof(GameObject));
-				}
-				selectedObject = ((GameObject)selectedItem);
+				selectedObject = (GameObject)this.selectionFunctionsReference.selectedObjects[i];
 				int objectIndex = 0;
 				int exceptionIndex = 0;
 				int memberIndex = 0;
@@ -411,7 +381,7 @@ public class GUIFunctions : MonoBehaviour
 				}
 				for (objectIndex = 0; objectIndex < this.mainScriptReference.exceptionObjectLists.Count; objectIndex++)
 				{
-					exceptionList = ((ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex]);
+					exceptionList = (ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex];
 					for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 					{
 						if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -425,7 +395,7 @@ public class GUIFunctions : MonoBehaviour
 				}
 				for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjects.Count; objectIndex++)
 				{
-					exceptionObject = ((GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex]);
+					exceptionObject = (GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex];
 					if (selectedObject.transform.parent == exceptionObject.transform)
 					{
 						this.visibilityFunctionsReference.showObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, exceptionObject.transform.GetInstanceID()));
@@ -433,7 +403,7 @@ public class GUIFunctions : MonoBehaviour
 				}
 				for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjectLists.Count; objectIndex++)
 				{
-					exceptionList = ((ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex]);
+					exceptionList = (ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex];
 					for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 					{
 						if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -463,19 +433,14 @@ public class GUIFunctions : MonoBehaviour
 		Material material = null;
 		for (IEnumerator rendererEnumerator = this.mainScriptReference.allRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 		{
-			renderer = ((Renderer)rendererEnumerator.Current);
+			renderer = (Renderer)rendererEnumerator.Current;
 			origColor = renderer.material.GetColor("_OrigColor");
 			origColor.a = renderer.material.color.a;
 			renderer.enabled = true;
 			for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 			{
-				material = ((Material)materialEnumerator.Current);
-				object shaderObject = this.xmlFunctionsReference.shaderHash[material.name];
-				if (!(shaderObject is Shader))
-				{
-					shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-				}
-				material.shader = (Shader)shaderObject;
+				material = (Material)materialEnumerator.Current;
+				material.shader = (Shader)this.xmlFunctionsReference.shaderHash[material.name];
 				Color solidColor = material.color;
 				// Alpha is forced to 1 here, unlike showAll, which restores each material's saved
 				// _OrigColor alpha. A material that was meant to be partly see-through becomes
@@ -490,19 +455,14 @@ public class GUIFunctions : MonoBehaviour
 		{
 			for (IEnumerator rendererEnumerator = this.xmlFunctionsReference.extraRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 			{
-				renderer = ((Renderer)rendererEnumerator.Current);
+				renderer = (Renderer)rendererEnumerator.Current;
 				origColor = renderer.material.GetColor("_OrigColor");
 				origColor.a = renderer.material.color.a;
 				renderer.enabled = true;
 				for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 				{
-					material = ((Material)materialEnumerator.Current);
-					object shaderObject = this.xmlFunctionsReference.extraShaderHash[material.name];
-					if (!(shaderObject is Shader))
-					{
-						shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-					}
-					material.shader = (Shader)shaderObject;
+					material = (Material)materialEnumerator.Current;
+					material.shader = (Shader)this.xmlFunctionsReference.extraShaderHash[material.name];
 					Color solidColor = material.color;
 					solidColor.a = 1f;
 					material.color = solidColor;
@@ -524,19 +484,14 @@ public class GUIFunctions : MonoBehaviour
 			// state rather than the 0 written just above.
 			for (IEnumerator keyEnumerator = UnityRuntimeServices.GetEnumerator(disabledInFrame.Keys); keyEnumerator.MoveNext(); UnityRuntimeServices.Update(keyEnumerator, hiddenID), this.timelineManagerFunctionsReference.visibilityHash.Remove(hiddenID), UnityRuntimeServices.Update(keyEnumerator, hiddenID))
 			{
-				hiddenID = ((int)keyEnumerator.Current);
+				hiddenID = (int)keyEnumerator.Current;
 				this.visibilityFunctionsReference.hideObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, hiddenID));
 			}
 		}
 		int selectionIndex = 0;
 		while (selectionIndex < this.selectionFunctionsReference.selectedObjects.length)
 		{
-			object selectedItem = this.selectionFunctionsReference.selectedObjects[selectionIndex];
-			if (!(selectedItem is GameObject))
-			{
-				selectedItem = Boo.Lang.Runtime.RuntimeServices.Coerce(selectedItem, typeof(GameObject));
-			}
-			selectedObject = ((GameObject)selectedItem);
+			selectedObject = (GameObject)this.selectionFunctionsReference.selectedObjects[selectionIndex];
 			int objectIndex = 0;
 			int exceptionIndex = 0;
 			int memberIndex = 0;
@@ -551,7 +506,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.mainScriptReference.exceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -565,7 +520,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjects.Count; objectIndex++)
 			{
-				exceptionObject = ((GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex]);
+				exceptionObject = (GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex];
 				if (selectedObject.transform.parent == exceptionObject.transform)
 				{
 					this.visibilityFunctionsReference.showObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, exceptionObject.transform.GetInstanceID()));
@@ -573,7 +528,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -592,7 +547,7 @@ public class GUIFunctions : MonoBehaviour
 		// string.
 		for (IEnumerator addedEnumerator = UnityRuntimeServices.GetEnumerator(this.visibilityFunctionsReference.addedObjects); addedEnumerator.MoveNext(); UnityRuntimeServices.Update(addedEnumerator, addedEntry))
 		{
-			addedEntry = ((DictionaryEntry)addedEnumerator.Current);
+			addedEntry = (DictionaryEntry)addedEnumerator.Current;
 			this.visibilityFunctionsReference.showObjectByID(addedEntry.Key.ToString());
 		}
 	}
@@ -609,18 +564,13 @@ public class GUIFunctions : MonoBehaviour
 		float origAlpha = 0f;
 		for (IEnumerator rendererEnumerator = this.mainScriptReference.allRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 		{
-			renderer = ((Renderer)rendererEnumerator.Current);
+			renderer = (Renderer)rendererEnumerator.Current;
 			renderer.enabled = true;
 			for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 			{
-				material = ((Material)materialEnumerator.Current);
+				material = (Material)materialEnumerator.Current;
 				origAlpha = material.GetColor("_OrigColor").a;
-				object shaderObject = this.xmlFunctionsReference.shaderHash[material.name];
-				if (!(shaderObject is Shader))
-				{
-					shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-				}
-				material.shader = (Shader)shaderObject;
+				material.shader = (Shader)this.xmlFunctionsReference.shaderHash[material.name];
 				Color solidColor = material.color;
 				solidColor.a = origAlpha;
 				material.color = solidColor;
@@ -632,18 +582,13 @@ public class GUIFunctions : MonoBehaviour
 		{
 			for (IEnumerator rendererEnumerator = this.xmlFunctionsReference.extraRenderers.GetEnumerator(); rendererEnumerator.MoveNext(); )
 			{
-				renderer = ((Renderer)rendererEnumerator.Current);
+				renderer = (Renderer)rendererEnumerator.Current;
 				renderer.enabled = true;
 				for (IEnumerator materialEnumerator = renderer.materials.GetEnumerator(); materialEnumerator.MoveNext(); )
 				{
-					material = ((Material)materialEnumerator.Current);
+					material = (Material)materialEnumerator.Current;
 					origAlpha = material.GetColor("_OrigColor").a;
-					object shaderObject = this.xmlFunctionsReference.extraShaderHash[material.name];
-					if (!(shaderObject is Shader))
-					{
-						shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-					}
-					material.shader = (Shader)shaderObject;
+					material.shader = (Shader)this.xmlFunctionsReference.extraShaderHash[material.name];
 					Color solidColor = material.color;
 					solidColor.a = origAlpha;
 					material.color = solidColor;
@@ -665,7 +610,7 @@ public class GUIFunctions : MonoBehaviour
 				// recorded state.
 				for (IEnumerator keyEnumerator = UnityRuntimeServices.GetEnumerator(disabledInFrame.Keys); keyEnumerator.MoveNext(); UnityRuntimeServices.Update(keyEnumerator, hiddenID), this.timelineManagerFunctionsReference.visibilityHash.Remove(hiddenID), UnityRuntimeServices.Update(keyEnumerator, hiddenID))
 				{
-					hiddenID = ((int)keyEnumerator.Current);
+					hiddenID = (int)keyEnumerator.Current;
 					this.visibilityFunctionsReference.hideObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, hiddenID));
 				}
 			}
@@ -710,12 +655,7 @@ public class GUIFunctions : MonoBehaviour
 		// 10] and seekTime 7 the index is 1. If none qualify, index stays 0.
 		for (int i = 0; i < this.timelineManagerFunctionsReference.keyframes.length; i++)
 		{
-			object keyframeItem = this.timelineManagerFunctionsReference.keyframes[i];
-			if (!(keyframeItem is keyframeObject))
-			{
-				keyframeItem = Boo.Lang.Runtime.RuntimeServices.Coerce(keyframeItem, typeof(keyframeObject));
-			}
-			keyframeObject keyframe = ((keyframeObject)keyframeItem);
+			keyframeObject keyframe = (keyframeObject)this.timelineManagerFunctionsReference.keyframes[i];
 			if (keyframe.startTime <= this.timelineManagerFunctionsReference.seekTime)
 			{
 				index = i;
@@ -752,12 +692,7 @@ public class GUIFunctions : MonoBehaviour
 			// gameObject on it then throws.
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityRuntimeServices.GetTypeOf(this.selectionFunctionsReference.selectedObjects[i]), typeof(GameObject)))
 			{
-				object selectedItem = this.selectionFunctionsReference.selectedObjects[i];
-				if (!(selectedItem is GameObject))
-				{
-					selectedItem = Boo.Lang.Runtime.RuntimeServices.Coerce(selectedItem, typeof(GameObject));
-				}
-				selectedObject = ((GameObject)selectedItem);
+				selectedObject = (GameObject)this.selectionFunctionsReference.selectedObjects[i];
 			}
 			else if ((this.selectionFunctionsReference.selectedObjects[i] as Transform).gameObject != null)
 			{
@@ -785,7 +720,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.mainScriptReference.exceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -799,7 +734,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjects.Count; objectIndex++)
 			{
-				exceptionObject = ((GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex]);
+				exceptionObject = (GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex];
 				if (selectedObject.transform.parent == exceptionObject.transform)
 				{
 					this.visibilityFunctionsReference.hideObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, exceptionObject.transform.GetInstanceID()));
@@ -807,7 +742,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -838,12 +773,7 @@ public class GUIFunctions : MonoBehaviour
 		{
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityRuntimeServices.GetTypeOf(this.selectionFunctionsReference.selectedObjects[i]), typeof(GameObject)))
 			{
-				object selectedItem = this.selectionFunctionsReference.selectedObjects[i];
-				if (!(selectedItem is GameObject))
-				{
-					selectedItem = Boo.Lang.Runtime.RuntimeServices.Coerce(selectedItem, typeof(GameObject));
-				}
-				selectedObject = ((GameObject)selectedItem);
+				selectedObject = (GameObject)this.selectionFunctionsReference.selectedObjects[i];
 			}
 			else if ((this.selectionFunctionsReference.selectedObjects[i] as Transform).gameObject != null)
 			{
@@ -878,7 +808,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.mainScriptReference.exceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -892,7 +822,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjects.Count; objectIndex++)
 			{
-				exceptionObject = ((GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex]);
+				exceptionObject = (GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex];
 				if (selectedObject.transform.parent == exceptionObject.transform)
 				{
 					this.visibilityFunctionsReference.showObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, exceptionObject.transform.GetInstanceID()));
@@ -900,7 +830,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -931,12 +861,7 @@ public class GUIFunctions : MonoBehaviour
 		{
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityRuntimeServices.GetTypeOf(this.selectionFunctionsReference.selectedObjects[i]), typeof(GameObject)))
 			{
-				object selectedItem = this.selectionFunctionsReference.selectedObjects[i];
-				if (!(selectedItem is GameObject))
-				{
-					selectedItem = Boo.Lang.Runtime.RuntimeServices.Coerce(selectedItem, typeof(GameObject));
-				}
-				selectedObject = ((GameObject)selectedItem);
+				selectedObject = (GameObject)this.selectionFunctionsReference.selectedObjects[i];
 			}
 			else if ((this.selectionFunctionsReference.selectedObjects[i] as Transform).gameObject != null)
 			{
@@ -975,7 +900,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.mainScriptReference.exceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -989,7 +914,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjects.Count; objectIndex++)
 			{
-				exceptionObject = ((GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex]);
+				exceptionObject = (GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex];
 				if (selectedObject.transform.parent == exceptionObject.transform)
 				{
 					this.visibilityFunctionsReference.transparentObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, exceptionObject.transform.GetInstanceID()));
@@ -997,7 +922,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -1024,12 +949,7 @@ public class GUIFunctions : MonoBehaviour
 		{
 			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityRuntimeServices.GetTypeOf(this.selectionFunctionsReference.selectedObjects[i]), typeof(GameObject)))
 			{
-				object selectedItem = this.selectionFunctionsReference.selectedObjects[i];
-				if (!(selectedItem is GameObject))
-				{
-					selectedItem = Boo.Lang.Runtime.RuntimeServices.Coerce(selectedItem, typeof(GameObject));
-				}
-				selectedObject = ((GameObject)selectedItem);
+				selectedObject = (GameObject)this.selectionFunctionsReference.selectedObjects[i];
 			}
 			else if ((this.selectionFunctionsReference.selectedObjects[i] as Transform).gameObject != null)
 			{
@@ -1049,21 +969,11 @@ public class GUIFunctions : MonoBehaviour
 					// shaderHash.
 					if (this.xmlFunctionsReference.extraShaderHash.ContainsKey(materials[materialIndex].name))
 					{
-						object extraShaderObject = this.xmlFunctionsReference.extraShaderHash[materials[materialIndex].name];
-						if (!(extraShaderObject is Shader))
-						{
-							extraShaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(extraShaderObject, typeof(Shader));
-						}
-						materials[materialIndex].shader = (Shader)extraShaderObject;
+						materials[materialIndex].shader = (Shader)this.xmlFunctionsReference.extraShaderHash[materials[materialIndex].name];
 					}
 					else
 					{
-						object shaderObject = this.xmlFunctionsReference.shaderHash[materials[materialIndex].name];
-						if (!(shaderObject is Shader))
-						{
-							shaderObject = Boo.Lang.Runtime.RuntimeServices.Coerce(shaderObject, typeof(Shader));
-						}
-						materials[materialIndex].shader = (Shader)shaderObject;
+						materials[materialIndex].shader = (Shader)this.xmlFunctionsReference.shaderHash[materials[materialIndex].name];
 					}
 					Color solidColor = materials[materialIndex].color;
 					// The alpha comes from each material's _OrigColor, so a material meant to be
@@ -1089,7 +999,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.mainScriptReference.exceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.mainScriptReference.exceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)
@@ -1103,7 +1013,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjects.Count; objectIndex++)
 			{
-				exceptionObject = ((GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex]);
+				exceptionObject = (GameObject)this.xmlFunctionsReference.extraExceptionObjects[objectIndex];
 				if (selectedObject.transform.parent == exceptionObject.transform)
 				{
 					this.visibilityFunctionsReference.showObjectByID(Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, exceptionObject.transform.GetInstanceID()));
@@ -1111,7 +1021,7 @@ public class GUIFunctions : MonoBehaviour
 			}
 			for (objectIndex = 0; objectIndex < this.xmlFunctionsReference.extraExceptionObjectLists.Count; objectIndex++)
 			{
-				exceptionList = ((ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex]);
+				exceptionList = (ExceptionList)this.xmlFunctionsReference.extraExceptionObjectLists[objectIndex];
 				for (exceptionIndex = 0; exceptionIndex < exceptionList.exceptions.Count; exceptionIndex++)
 				{
 					if (selectedObject.transform == exceptionList.exceptions[exceptionIndex].transform)

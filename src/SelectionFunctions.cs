@@ -130,15 +130,11 @@ public class SelectionFunctions : MonoBehaviour
         // entry.
         if (this.xmlFunctionsReference.extraGamObjHash.ContainsKey(uniquekey))
         {
-            object extraEntry = this.xmlFunctionsReference.extraGamObjHash[uniquekey];
-            if (!(extraEntry is GameObject)) extraEntry = RuntimeServices.Coerce(extraEntry, typeof(GameObject));
-            target = (GameObject)extraEntry;
+            target = (GameObject)this.xmlFunctionsReference.extraGamObjHash[uniquekey];
         }
         else
         {
-            object entry = this.xmlFunctionsReference.gamObjHash[uniquekey];
-            if (!(entry is GameObject)) entry = RuntimeServices.Coerce(entry, typeof(GameObject));
-            target = (GameObject)entry;
+            target = (GameObject)this.xmlFunctionsReference.gamObjHash[uniquekey];
         }
 
         // The "Saved Views" node is never selectable by ID.
@@ -148,15 +144,11 @@ public class SelectionFunctions : MonoBehaviour
         GameObject duplicate;
         // duplicateObjects holds the copy made when a "^" chain was split. The copy replaces the
         // hashed object only while its renderer is enabled, so hidden copies are never selected.
-        object duplicateEntry = this.mainScriptReference.duplicateObjects[uniquekey];
-        if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
-        duplicate = (GameObject)duplicateEntry;
+        duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
 
         if (duplicate != null && duplicate.transform.renderer.enabled)
         {
-            object duplicateObject = this.mainScriptReference.duplicateObjects[uniquekey];
-            if (!(duplicateObject is GameObject)) duplicateObject = RuntimeServices.Coerce(duplicateObject, typeof(GameObject));
-            target = (GameObject)duplicateObject;
+            target = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
         }
 
         this.selectVisibleObject(target);
@@ -171,30 +163,22 @@ public class SelectionFunctions : MonoBehaviour
 
         if (this.xmlFunctionsReference.extraGamObjHash.ContainsKey(uniquekey))
         {
-            object extraEntry = this.xmlFunctionsReference.extraGamObjHash[uniquekey];
-            if (!(extraEntry is GameObject)) extraEntry = RuntimeServices.Coerce(extraEntry, typeof(GameObject));
-            target = (GameObject)extraEntry;
+            target = (GameObject)this.xmlFunctionsReference.extraGamObjHash[uniquekey];
         }
         else
         {
-            object entry = this.xmlFunctionsReference.gamObjHash[uniquekey];
-            if (!(entry is GameObject)) entry = RuntimeServices.Coerce(entry, typeof(GameObject));
-            target = (GameObject)entry;
+            target = (GameObject)this.xmlFunctionsReference.gamObjHash[uniquekey];
         }
 
         if (target.name == "Saved Views")
         return;
 
         GameObject duplicate;
-        object duplicateEntry = this.mainScriptReference.duplicateObjects[uniquekey];
-        if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
-        duplicate = (GameObject)duplicateEntry;
+        duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
 
         if (duplicate != null && duplicate.transform.renderer.enabled)
         {
-            object duplicateObject = this.mainScriptReference.duplicateObjects[uniquekey];
-            if (!(duplicateObject is GameObject)) duplicateObject = RuntimeServices.Coerce(duplicateObject, typeof(GameObject));
-            target = (GameObject)duplicateObject;
+            target = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
         }
         this.selectObject(target);
     }
@@ -213,14 +197,10 @@ public class SelectionFunctions : MonoBehaviour
         if (obj.childCount != 0)
             while (childEnumerator.MoveNext())
             {
-                object current = childEnumerator.Current;
-                if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
-                curObj = (Transform)current;
+                curObj = (Transform)childEnumerator.Current;
 
                 //get the GameObject associated with the Transform found in the hash
-                object duplicateEntry = this.mainScriptReference.duplicateObjects[curObj.GetInstanceID()];
-                if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
-                duplicateObj = (GameObject)duplicateEntry;
+                duplicateObj = (GameObject)this.mainScriptReference.duplicateObjects[curObj.GetInstanceID()];
 
                 // The Update calls write the current element back into the runtime enumerator;
                 // they are kept right after each curObj assignment.
@@ -287,14 +267,10 @@ public class SelectionFunctions : MonoBehaviour
         if (obj.childCount != 0)
             while (childEnumerator.MoveNext())
             {
-                object current = childEnumerator.Current;
-                if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
-                curObj = (Transform)current;
+                curObj = (Transform)childEnumerator.Current;
 
                 //get the GameObject associated with the Transform found in the hash
-                object duplicateEntry = this.mainScriptReference.duplicateObjects[curObj.GetInstanceID()];
-                if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
-                duplicateObj = (GameObject)duplicateEntry;
+                duplicateObj = (GameObject)this.mainScriptReference.duplicateObjects[curObj.GetInstanceID()];
 
                 UnityRuntimeServices.Update(childEnumerator, curObj);
 
@@ -350,9 +326,7 @@ public class SelectionFunctions : MonoBehaviour
         if (obj.childCount != 0)
             while (childEnumerator.MoveNext())
             {
-                object current = childEnumerator.Current;
-                if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
-                curObj = (Transform)current;
+                curObj = (Transform)childEnumerator.Current;
                 if (curObj.renderer != null)
                 {
                     Material[] materials = curObj.renderer.materials;
@@ -397,9 +371,7 @@ public class SelectionFunctions : MonoBehaviour
                 // converted to a GameObject before its materials are restored.
                 if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetTypeOf(this.selectedObjects[i]), typeof(GameObject)))
                 {
-                    object entry = this.selectedObjects[i];
-                    if (!(entry is GameObject)) entry = RuntimeServices.Coerce(entry, typeof(GameObject));
-                    gameObj = (GameObject)entry;
+                    gameObj = (GameObject)this.selectedObjects[i];
                 }
                 else if (((this.selectedObjects[i] as Transform)).gameObject != null)
                     gameObj = ((this.selectedObjects[i] as Transform)).gameObject;
@@ -458,9 +430,7 @@ public class SelectionFunctions : MonoBehaviour
         {
             if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetTypeOf(this.selectedObjects[i]), typeof(GameObject)))
             {
-                object entry = this.selectedObjects[i];
-                if (!(entry is GameObject)) entry = RuntimeServices.Coerce(entry, typeof(GameObject));
-                gameObj = (GameObject)entry;
+                gameObj = (GameObject)this.selectedObjects[i];
             }
             else if (((this.selectedObjects[i] as Transform)).gameObject != null)
                 gameObj = ((this.selectedObjects[i] as Transform)).gameObject;
@@ -480,18 +450,14 @@ public class SelectionFunctions : MonoBehaviour
         lastIndex = this.selectedObjects.length;
         if (lastIndex >= 1)
         {
-            object lastEntry = this.selectedObjects[lastIndex - 1];
-            if (!(lastEntry is GameObject)) lastEntry = RuntimeServices.Coerce(lastEntry, typeof(GameObject));
-            this.lastSelectedObject = (GameObject)lastEntry;
+            this.lastSelectedObject = (GameObject)this.selectedObjects[lastIndex - 1];
             // Walks backwards to the nearest selected entry that has a renderer, so parents pushed
             // by selectParent are skipped. The loop can read index -1 once lastIndex reaches 0 and
             // the entry still has no renderer.
             while (!this.lastSelectedObject.renderer && lastIndex >= 1)
             {
                 lastIndex--;
-                object previousEntry = this.selectedObjects[lastIndex];
-                if (!(previousEntry is GameObject)) previousEntry = RuntimeServices.Coerce(previousEntry, typeof(GameObject));
-                this.lastSelectedObject = (GameObject)previousEntry;
+                this.lastSelectedObject = (GameObject)this.selectedObjects[lastIndex];
             }
         }
         // Once the list is empty, or no entry with a renderer was found, there is no leaf to
@@ -511,21 +477,15 @@ public class SelectionFunctions : MonoBehaviour
 
         if (this.xmlFunctionsReference.extraGamObjHash.ContainsKey(uniquekey))
         {
-            object extraEntry = this.xmlFunctionsReference.extraGamObjHash[uniquekey];
-            if (!(extraEntry is GameObject)) extraEntry = RuntimeServices.Coerce(extraEntry, typeof(GameObject));
-            target = (GameObject)extraEntry;
+            target = (GameObject)this.xmlFunctionsReference.extraGamObjHash[uniquekey];
         }
         else
         {
-            object entry = this.xmlFunctionsReference.gamObjHash[uniquekey];
-            if (!(entry is GameObject)) entry = RuntimeServices.Coerce(entry, typeof(GameObject));
-            target = (GameObject)entry;
+            target = (GameObject)this.xmlFunctionsReference.gamObjHash[uniquekey];
         }
         
         GameObject duplicate;
-        object duplicateEntry = this.mainScriptReference.duplicateObjects[uniquekey];
-        if (!(duplicateEntry is GameObject)) duplicateEntry = RuntimeServices.Coerce(duplicateEntry, typeof(GameObject));
-        duplicate = (GameObject)duplicateEntry;
+        duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
         
         // A duplicate with an enabled renderer stands in for the original key's object, matching
         // the object the select-by-ID paths highlighted.
@@ -559,9 +519,7 @@ public class SelectionFunctions : MonoBehaviour
             gameObj = null;
             if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetTypeOf(this.selectedObjects[j]), typeof(GameObject)))
             {
-                object selectedEntry = this.selectedObjects[j];
-                if (!(selectedEntry is GameObject)) selectedEntry = RuntimeServices.Coerce(selectedEntry, typeof(GameObject));
-                gameObj = (GameObject)selectedEntry;
+                gameObj = (GameObject)this.selectedObjects[j];
             }
             else if (((this.selectedObjects[j] as Transform)).gameObject != null)
 			{
@@ -582,16 +540,12 @@ public class SelectionFunctions : MonoBehaviour
         
 		if (lastIndex >= 1)
         {
-            object lastEntry = this.selectedObjects[lastIndex - 1];
-            if (!(lastEntry is GameObject)) lastEntry = RuntimeServices.Coerce(lastEntry, typeof(GameObject));
-            this.lastSelectedObject = (GameObject)lastEntry;
+            this.lastSelectedObject = (GameObject)this.selectedObjects[lastIndex - 1];
             while (!this.lastSelectedObject.renderer && lastIndex >= 1)
             {
                 lastIndex--;
-                object previousEntry = this.selectedObjects[lastIndex];
-                if (!(previousEntry is GameObject)) previousEntry = RuntimeServices.Coerce(previousEntry, typeof(GameObject));
                 //if the last element of the selected Object doesn't have a reference to a renderer, take the second to last object
-                this.lastSelectedObject = (GameObject)previousEntry;
+                this.lastSelectedObject = (GameObject)this.selectedObjects[lastIndex];
             }
         }
 
@@ -646,9 +600,7 @@ public class SelectionFunctions : MonoBehaviour
         IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(obj);
             while (childEnumerator.MoveNext())
             {
-                object current = childEnumerator.Current;
-                if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
-                curObj = (Transform)current;
+                curObj = (Transform)childEnumerator.Current;
                 this.timelineManagerFunctionsReference.selectionHash[curObj.GetInstanceID()] = 1;
                 UnityRuntimeServices.Update(childEnumerator, curObj);
                 
@@ -666,9 +618,7 @@ public class SelectionFunctions : MonoBehaviour
         IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(obj);
             while (childEnumerator.MoveNext())
             {
-                object current = childEnumerator.Current;
-                if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
-                curObj = (Transform)current;
+                curObj = (Transform)childEnumerator.Current;
                 
                 // Only children whose names start with "^" are selected. Nested ifs: a "^" leaf is
                 // selected, and any other child is searched deeper.
@@ -705,9 +655,7 @@ public class SelectionFunctions : MonoBehaviour
             this.timelineManagerFunctionsReference.onRails = false;
             GameObject highestParent = null;
             GameObject thisKeyObj = null;
-            object keyEntry = this.mainScriptReference.getColorHash()[this.keyboardMouseFunctionsReference.currentKey];
-            if (!(keyEntry is GameObject)) keyEntry = RuntimeServices.Coerce(keyEntry, typeof(GameObject));
-            thisKeyObj = (GameObject)keyEntry;
+            thisKeyObj = (GameObject)this.mainScriptReference.getColorHash()[this.keyboardMouseFunctionsReference.currentKey];
             highestParent = thisKeyObj;
             if (thisKeyObj != null)
             {
