@@ -141,14 +141,13 @@ public class SelectionFunctions : MonoBehaviour
         if (target.name == "Saved Views")
         return;
 
-        GameObject duplicate;
         // duplicateObjects holds the copy made when a "^" chain was split. The copy replaces the
         // hashed object only while its renderer is enabled, so hidden copies are never selected.
-        duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
+        GameObject duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
 
         if (duplicate != null && duplicate.transform.renderer.enabled)
         {
-            target = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
+            target = duplicate;
         }
 
         this.selectVisibleObject(target);
@@ -173,12 +172,11 @@ public class SelectionFunctions : MonoBehaviour
         if (target.name == "Saved Views")
         return;
 
-        GameObject duplicate;
-        duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
+        GameObject duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
 
         if (duplicate != null && duplicate.transform.renderer.enabled)
         {
-            target = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
+            target = duplicate;
         }
         this.selectObject(target);
     }
@@ -484,8 +482,7 @@ public class SelectionFunctions : MonoBehaviour
             target = (GameObject)this.xmlFunctionsReference.gamObjHash[uniquekey];
         }
         
-        GameObject duplicate;
-        duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
+        GameObject duplicate = (GameObject)this.mainScriptReference.duplicateObjects[uniquekey];
         
         // A duplicate with an enabled renderer stands in for the original key's object, matching
         // the object the select-by-ID paths highlighted.
